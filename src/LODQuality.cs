@@ -1,0 +1,33 @@
+using UnityEngine;
+
+public class LODQuality : MonoBehaviour
+{
+
+    public int m_CurrentLOD;
+
+    void Start()
+    {
+        // Higher quality maps to a smaller number here: high 100, medium 200, low 300.
+        if (QualityManager.Instance.CurrentGPUQuality == QualityManager.GPUQualitySet.highQuality)
+        {
+            SetLOD(100);
+        }
+        if (QualityManager.Instance.CurrentGPUQuality == QualityManager.GPUQualitySet.mediumQuality)
+        {
+            SetLOD(200);
+        }
+        if (QualityManager.Instance.CurrentGPUQuality == QualityManager.GPUQualitySet.lowQuality)
+        {
+            SetLOD(300);
+        }
+    }
+
+    public void SetLOD(int LOD)
+    {
+        // The shader comes from sharedMaterial, so this cap reaches every material using that
+        // shader.
+        this.renderer.sharedMaterial.shader.maximumLOD = LOD;
+        m_CurrentLOD = LOD;
+
+	}
+}

@@ -1,0 +1,34 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class QuitPopup : BasePopup
+{
+    protected override void Awake()
+    {
+        base.Awake();
+    }
+
+    protected override void StateIntroUpdate()
+    {
+        // Skips the base intro update and moves straight to state 2.
+        m_ScreenStateMachine.SetState(2);
+    }
+
+    protected override void StateOutUpdate()
+    {
+        Destroy(gameObject);
+    }
+
+    public void ButtonNoOnTap()
+    {
+        m_ScreenStateMachine.SetState(3);
+    }
+
+    public void ButtonYesOnTap()
+    {
+        // Saving must finish before Application.Quit, since the process may end without another
+        // frame.
+        ProfileManager.Instance.SaveAllFiles();
+        Application.Quit();
+    }
+}

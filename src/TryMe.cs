@@ -1,0 +1,47 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Test helper that applies the scene's ambiances one after another every m_LoopTimer seconds.
+/// </summary>
+public class TryMe : MonoBehaviour
+{
+
+	private int[] m_AmbianceList;
+	public float m_LoopTimer = 2f;
+
+	// Use this for initialization
+	void Start()
+	{
+		StartCoroutine("AutomaticSwitch");
+	}
+
+	IEnumerator AutomaticSwitch()
+	{
+		// Initialization.
+		yield return new WaitForSeconds(m_LoopTimer);
+		m_AmbianceList = LightmapsManager.Instance.GetSceneAmbiances(Application.loadedLevelName);
+		int l_Incrementation = 0;
+
+		if (m_AmbianceList == null) { yield break; }
+
+		while (true)
+		{
+			yield return new WaitForSeconds(m_LoopTimer);
+
+			// Restart the loop if need.
+			if (l_Incrementation > m_AmbianceList.Length - 1)
+			{
+				l_Incrementation = 0;
+			}
+
+			// Only the list length is used: ambiances 0 to Length-1 are applied in turn. An empty
+			// list applies 0 every time.
+			ApplicationConfig.LIGHTMAP_AMBIANCE l_RandomedAmbiance = (ApplicationConfig.LIGHTMAP_AMBIANCE)l_Incrementation;
+			LightmapsManager.Instance.LoadLightMap(l_RandomedAmbiance);
+
+			// Loop.
+			l_Incrementation++;
+		}
+	}
+}
