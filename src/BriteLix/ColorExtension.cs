@@ -122,8 +122,8 @@ namespace BriteLix {
                     case 5: aCol.r = chroma + m; aCol.g =       m; aCol.b = x      + m; break;
                 }
             } else {
-                // Grey: all channels equal lightness m, and alpha is left untouched.
-                aCol.r = m; aCol.g = m; aCol.b = m;
+                // Grey: all channels equal lightness l, and alpha is left untouched.
+                aCol.r = l; aCol.g = l; aCol.b = l;
             }
         }
 

@@ -47,5 +47,26 @@ namespace RenvoTec
 			}
 			return aDictionary;
 		}
+
+		/// <summary>
+		/// The mirror of Read: an Int32 entry count, then each key followed by its value.
+		/// </summary>
+		public static void Write(BinaryWriter aBinWriter, TDictionary aDictionary)
+		{
+			try
+			{
+				aBinWriter.Write(aDictionary.Count);
+
+				foreach (KeyValuePair<TKey, TValue> lEntry in aDictionary)
+				{
+					mKeySrzTypeExt.ToBinStream(aBinWriter, lEntry.Key);
+					mValSrzTypeExt.ToBinStream(aBinWriter, lEntry.Value);
+				}
+			}
+			catch (Exception ex)
+			{
+				throw new RenvoTecException("Something went wrong in RenvoTec. Check the inner exception.", ex);
+			}
+		}
 	}
 }

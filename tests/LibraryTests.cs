@@ -1,0 +1,226 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.Serialization;
+using BriteLix;
+using RenvoTec;
+using UnityEngine;
+using Xunit;
+using XmlTool;
+
+public class LibraryTests
+{
+	[Fact]
+	public void UlpComparesAcrossZeroAndAtNanAndInfinity()
+	{
+		Assert.True(FpComp.EQ(-float.Epsilon, float.Epsilon));
+		Assert.True(FpComp.EQ(0.0f, -0.0f));
+		Assert.False(FpComp.EQ(1.0f, 1.0001f));
+		Assert.False(FpComp.EQ(float.NaN, float.NaN));
+		Assert.True(FpComp.EQ(float.PositiveInfinity, float.PositiveInfinity));
+		Assert.False(FpComp.EQ(float.MaxValue, float.PositiveInfinity));
+		Assert.True(FpComp.EQ(-double.Epsilon, 0.0));
+		Assert.False(FpComp.EQ(double.NaN, double.NaN));
+		Assert.True(FpComp.GT(2.0f, 1.0f) && !FpComp.GT(1.0f + 1e-7f, 1.0f));
+		Assert.Throws<ArgumentOutOfRangeException>(() => FpComp.EQ(1.0f, 1.0f, 0));
+	}
+
+	[Fact]
+	public void BinaryFieldsAndIndexStepping()
+	{
+		Binary32 one = 1.0f;
+		Assert.Equal(127u, one.ExponentBits);
+		Assert.Equal(0, one.Exponent);
+		one.Exponent = 1;
+		Assert.Equal(2.0f, one.AsFloat);
+		Binary32 negZero = -0.0f;
+		Assert.Equal(-1, negZero.Sign);
+		Assert.Equal(0, negZero.Index);
+		negZero++;
+		Assert.Equal(float.Epsilon, negZero.AsFloat);
+		Binary32 zero = 0.0f;
+		zero--;
+		Assert.Equal(-float.Epsilon, zero.AsFloat);
+		Binary32 max = float.MaxValue;
+		max++;
+		Assert.True(max.IsInfinite);
+		Assert.True(new Binary32(0x7FC00000u).IsNan);
+		Assert.True((Binary32)1.0f == (Binary32)1.00001f);
+
+		Binary64 d = 1.0;
+		Assert.Equal(1023ul, d.ExponentBits);
+		d++;
+		Assert.Equal(1.0 + Math.Pow(2, -52), d.AsDouble);
+		Binary64 dz = -0.0;
+		dz++;
+		Assert.Equal(double.Epsilon, dz.AsDouble);
+	}
+
+	[Fact]
+	public void HexAndBinStrings()
+	{
+		Assert.Equal("3F800000", 1.0f.HexBits());
+		Assert.Equal("1 10000000 00000000000000000000000", (-2.0f).BinBits());
+		Assert.Equal("3FF0000000000000", 1.0.HexBits());
+		Assert.Equal(66, 1.0.BinBits().Length);
+		Assert.EndsWith("0101", 5u.BinBits());
+		Assert.Equal(0.15625f, 0.15625f.ToBinUInt32().ToBinSingle());
+	}
+
+	[Fact]
+	public void ColourConversionsAndTags()
+	{
+		Color c = new Color(0.2f, 0.6f, 0.4f, 1.0f);
+		HslColor hsl = c.getHsl();
+		Assert.Equal(150.0f, hsl.h, 3);
+		Assert.Equal(0.5f, hsl.s, 4);
+		Assert.Equal(0.4f, hsl.l, 4);
+		Color back = Color.clear;
+		ColorExtension.setHsl(ref back, hsl);
+		Assert.True(back.EQ(new Color(0.2f, 0.6f, 0.4f, 0.0f), 64));
+
+		Color grey = new Color(0.5f, 0.5f, 0.5f, 1.0f);
+		Assert.True(float.IsNaN(grey.getH()));
+		ColorExtension.setS(ref grey, 1.0f);
+		Assert.Equal(0.5f, grey.r);
+
+		Color fromYuv = Color.black;
+		ColorExtension.setYDbDr(ref fromYuv, c.getYDbDr());
+		Assert.True(fromYuv.EQ(c, 4096));
+
+		Color orange = new Color(1.0f, 0.5f, 0.0f, 1.0f);
+		Assert.Equal("[#FF8000]", orange.Tag());
+		Assert.Equal("0xFF8000FF", orange.ToHex());
+		orange.a = 0.5f;
+		Assert.Equal("[#FF800080]", orange.Tag());
+		Assert.Equal("10[#FFFFFF]^[#]", "10^".FixCoinGlyphColor());
+	}
+
+	class ItemLike : IDravatroSerializable
+	{
+		public int m_Version = 10;
+		public float m_Hp;
+		public bool m_Lock;
+		public string m_IdName;
+		public ulong m_Coins;
+		public List<string> m_Paths = new List<string>();
+
+		public void WriteBinary(BinaryWriter aOutput)
+		{
+			DravatroSerializer<int>.Write(aOutput, m_Version);
+			DravatroSerializer<float>.Write(aOutput, m_Hp);
+			DravatroSerializer<bool>.Write(aOutput, m_Lock);
+			DravatroSerializer<string>.Write(aOutput, m_IdName);
+			DravatroSerializer<ulong>.Write(aOutput, m_Coins);
+			DravatroSerializer<List<string>, string>.Write(aOutput, m_Paths);
+		}
+
+		public IDravatroSerializable ReadBinary(BinaryReader aInput)
+		{
+			DravatroSerializer<int>.Read(aInput, ref m_Version);
+			DravatroSerializer<float>.Read(aInput, ref m_Hp);
+			DravatroSerializer<bool>.Read(aInput, ref m_Lock);
+			DravatroSerializer<string>.Read(aInput, ref m_IdName);
+			DravatroSerializer<ulong>.Read(aInput, ref m_Coins);
+			DravatroSerializer<List<string>, string>.Read(aInput, ref m_Paths);
+			return this;
+		}
+	}
+
+	[Fact]
+	public void RenvoTecRoundTripsObjectsAndDictionaries()
+	{
+		MemoryStream stream = new MemoryStream();
+		BinaryWriter writer = new BinaryWriter(stream);
+		ItemLike item = new ItemLike { m_Hp = 12.5f, m_Lock = true, m_IdName = "Sword_1", m_Coins = ulong.MaxValue };
+		item.m_Paths.Add("Items/Sword");
+		DravatroSerializerClass<ItemLike>.Write(writer, item);
+		Dictionary<int, bool> tutorials = new Dictionary<int, bool> { { 3, true }, { 7, false } };
+		DravatroSerializer<Dictionary<int, bool>, int, bool>.Write(writer, tutorials);
+
+		BinaryReader reader = new BinaryReader(new MemoryStream(stream.ToArray()));
+		ItemLike read = null;
+		DravatroSerializerClass<ItemLike>.Read(reader, ref read);
+		Dictionary<int, bool> readTutorials = new Dictionary<int, bool>();
+		DravatroSerializer<Dictionary<int, bool>, int, bool>.Read(reader, ref readTutorials);
+
+		Assert.Equal(new object[] { 10, 12.5f, true, "Sword_1", ulong.MaxValue }, new object[] { read.m_Version, read.m_Hp, read.m_Lock, read.m_IdName, read.m_Coins });
+		Assert.Equal(item.m_Paths, read.m_Paths);
+		Assert.Equal(tutorials, readTutorials);
+		Assert.Equal(stream.Length, reader.BaseStream.Position);
+	}
+
+	[Fact]
+	public void TruncatedStreamGivesRenvoTecException()
+	{
+		MemoryStream stream = new MemoryStream();
+		DravatroSerializer<Dictionary<int, bool>, int, bool>.Write(new BinaryWriter(stream), new Dictionary<int, bool> { { 1, true }, { 2, true } });
+		byte[] cut = new byte[stream.Length - 1];
+		Array.Copy(stream.ToArray(), cut, cut.Length);
+
+		Dictionary<int, bool> read = new Dictionary<int, bool>();
+		Assert.Throws<RenvoTecException>(() => DravatroSerializer<Dictionary<int, bool>, int, bool>.Read(new BinaryReader(new MemoryStream(cut)), ref read));
+		Assert.Single(read);
+		ItemLike item = new ItemLike();
+		Assert.Throws<RenvoTecException>(() => DravatroSerializerClass<ItemLike>.Read(new BinaryReader(new MemoryStream(cut)), ref item));
+	}
+
+	[Serializable]
+	class ConfigLike : ISerializable
+	{
+		public string m_Scene;
+		public int m_Index;
+
+		public ConfigLike() { }
+
+		protected ConfigLike(SerializationInfo info, StreamingContext context)
+		{
+			m_Scene = info.GetString("scene");
+			m_Index = info.GetInt32("index");
+		}
+
+		public void GetObjectData(SerializationInfo info, StreamingContext context)
+		{
+			info.AddValue("scene", m_Scene);
+			info.AddValue("index", m_Index);
+		}
+	}
+
+	[Fact]
+	public void SerializationExtentionRoundTrips()
+	{
+		Dictionary<string, List<string>> categories = new Dictionary<string, List<string>> { { "combat", new List<string> { "swipe", "tap" } } };
+		Dictionary<string, List<string>> readCategories = categories.DravatroSerialize().DravatroDeserializeToDictionary<string, List<string>>();
+		Assert.Equal(categories["combat"], readCategories["combat"]);
+
+		List<ConfigLike> configs = new List<ConfigLike> { new ConfigLike { m_Scene = "Level_1", m_Index = 2 } };
+		List<ConfigLike> readConfigs = SerializationExtention.DravatroDeserializeToList<ConfigLike>(configs.DravatroSerialize());
+		Assert.Equal("Level_1", readConfigs[0].m_Scene);
+		Assert.Equal(2, readConfigs[0].m_Index);
+	}
+
+	[Fact]
+	public void XmlParserReadsLanguageSheetAndPaths()
+	{
+		XmlParser parser = new XmlParser();
+		XmlNode root = parser.Parse("<?xml version=\"1.0\"?>\n<!-- sheet -->\n<root>\n <string name=\"play\">Play &amp; win</string>\n <string name='quit'/>\n"
+			+ " <menu><title lang=\"en\">Main<![CDATA[ <menu>]]></title></menu>\n</root>");
+
+		List<string> keys = new List<string>();
+		foreach (XmlNode element in root.GetChildList())
+			keys.Add(element.GetName() + ":" + element.GetAttribute("name") + ":" + element.GetElement());
+		Assert.Equal(new[] { "string:play:Play & win", "string:quit:", "menu::" }, keys);
+
+		XmlNode title = parser.GetNode("root/menu/title");
+		Assert.Equal("Main <menu>", title.GetElement());
+		Assert.Equal("en", title.GetAttribute("lang"));
+		Assert.Same(root, parser.GetNode("root"));
+		Assert.Null(parser.GetNode("root/menu/subtitle"));
+		Assert.Null(parser.GetNode("other/menu"));
+
+		string rest;
+		new XmlNode("<a><b/></a><c/>", out rest);
+		Assert.Equal("<c/>", rest);
+		Assert.Throws<FormatException>(() => parser.Parse("<root><a></root>"));
+	}
+}
