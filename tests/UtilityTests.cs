@@ -29,6 +29,39 @@ public class UtilityTests
 	}
 
 	[Fact]
+	public void TimerPausesRestartsFiresOnceAndCoolsDown()
+	{
+		EngineHost.Reset();
+		EngineHost.Step(1.0f);
+		Timer timer = new Timer();
+		timer.start();
+		EngineHost.Step(2.0f);
+		Assert.Equal(2.0f, timer.pause(), 3);
+		EngineHost.Step(5.0f);
+		timer.start();
+		EngineHost.Step(3.0f);
+		Assert.Equal(5.0f, timer.elapsedTime, 3);
+		Assert.Equal(0.0f, timer.restart(), 3);
+
+		Timer once = new Timer();
+		Assert.False(once.once(1.5f));
+		EngineHost.Step(1.0f);
+		Assert.False(once.once(1.5f));
+		EngineHost.Step(1.0f);
+		Assert.True(once.once(1.5f));
+		EngineHost.Step(1.0f);
+		Assert.False(once.once(1.5f));
+
+		Timer cooldown = new Timer();
+		Assert.False(cooldown.cooldown(true, 2.0f));
+		EngineHost.Step(1.0f);
+		Assert.False(cooldown.cooldown(false, 2.0f));
+		EngineHost.Step(1.5f);
+		Assert.True(cooldown.cooldown(false, 2.0f));
+		Assert.False(cooldown.isRunning());
+	}
+
+	[Fact]
 	public void TweenCurvesAtTheirEndsAndMiddle()
 	{
 		Func<float, float>[] curves = { Tween.linear, Tween.inSin, Tween.outSin, Tween.inOutSin, Tween.inCirc, Tween.outCirc,
