@@ -22,7 +22,9 @@ public class ComplementLevelDesign : MonoBehaviour
 #region --------------------- MONOBEHAVIOUR FUNCTIONS ---------------------
     void OnDestroy()
     {
-        m_Instance = null;
+        // Only the held instance clears it, so a destroyed duplicate leaves the singleton set.
+        if (m_Instance == this)
+            m_Instance = null;
     }
 
     void Awake()
