@@ -80,11 +80,6 @@ namespace UnityEngine
 			get { return m_Playing != null && Time.time - m_PlayStart < m_Playing.length; }
 		}
 
-		public bool IsPlaying(string name)
-		{
-			return isPlaying && m_Playing.name == name;
-		}
-
 		/// <summary>Plays the default clip.</summary>
 		public bool Play()
 		{

@@ -29,11 +29,6 @@ namespace UnityEngine
 		{
 			get { return m_IsDone; }
 		}
-
-		public float progress
-		{
-			get { return m_IsDone ? 1f : 0f; }
-		}
 	}
 
 	/// <summary>A running coroutine; yielding it waits until it ends.</summary>

@@ -1,8 +1,6 @@
 // Part of the stand-in for the Unity engine, written from the game's callers.
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -75,18 +73,6 @@ namespace UnityEngine
 			return copy;
 		}
 
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			Object copy = Instantiate(original);
-			Transform t = copy is GameObject ? ((GameObject)copy).transform : copy is Component ? ((Component)copy).transform : null;
-			if (t != null)
-			{
-				t.position = position;
-				t.rotation = rotation;
-			}
-			return copy;
-		}
-
 		/// <summary>Destroys the object at the end of the current frame.</summary>
 		public static void Destroy(Object obj)
 		{
@@ -134,12 +120,6 @@ namespace UnityEngine
 			for (int i = 0; i < found.Count; i++)
 				result.SetValue(found[i], i);
 			return (Object[])result;
-		}
-
-		public static Object FindObjectOfType(Type type)
-		{
-			Object[] all = FindObjectsOfType(type);
-			return all.Length > 0 ? all[0] : null;
 		}
 	}
 }
