@@ -168,6 +168,10 @@ public class CurrentUserManager : MonoBehaviour
         }
         public static void Write(InventoryData i_Info, string i_Path)
         {
+            using (BinaryWriter lWriter = new BinaryWriter(File.Create(i_Path)))
+            {
+                i_Info.WriteBinary(lWriter);
+            }
         }
     }
     #region Getter/Setter

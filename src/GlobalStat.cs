@@ -1,4 +1,3 @@
-using GameBase;
 using UnityEngine;
 using System;
 using System.IO;
@@ -346,12 +345,13 @@ public class GlobalStat : RenvoTec.IDravatroSerializable
     }
 
     /// <summary>
-    /// Reads no version, so the stream must start at the nation value. Fields outside this layout
-    /// keep whatever they held: equip state, icon, trail, hit effect and m_Version. The int is cast
-    /// to NATION without a range check, so out-of-range values pass through.
+    /// Reads the version first, as WriteBinary writes it. Fields outside this layout keep whatever
+    /// they held: equip state, icon, trail and hit effect. The int is cast to NATION without a
+    /// range check, so out-of-range values pass through.
     /// </summary>
     public RenvoTec.IDravatroSerializable ReadBinary(BinaryReader aInput)
     {
+        RenvoTec.DravatroSerializer<int>.Read(aInput, ref m_Version);
         int lValue = 0;
         RenvoTec.DravatroSerializer<int>.Read(aInput, ref lValue);
         m_Nation = ( NATION )lValue;
@@ -401,5 +401,9 @@ public class GlobalStat : RenvoTec.IDravatroSerializable
 
     public static void Write(GlobalStat i_Stat, string i_Path)
     {
+        using (BinaryWriter lWriter = new BinaryWriter(File.Create(i_Path)))
+        {
+            i_Stat.WriteBinary(lWriter);
+        }
     }
 }

@@ -154,6 +154,9 @@ public class InfoStatPlayer : AbstractStatInfo
 	
 	public static void Write(InfoStatPlayer i_Info, string i_Path)
 	{
-		
+		using (BinaryWriter lWriter = new BinaryWriter(File.Create(i_Path)))
+		{
+			i_Info.WriteBinary(lWriter);
+		}
 	}
 }

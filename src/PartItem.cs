@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.IO;
 using RenvoTec;
-using GameBase;
 
 [Serializable]
 public class PartItem : AbstractStatInfo 
@@ -176,5 +175,9 @@ public class PartItem : AbstractStatInfo
 
     public static void Write(PartItem i_Info, string i_Path)
     {
+        using (BinaryWriter lWriter = new BinaryWriter(File.Create(i_Path)))
+        {
+            i_Info.WriteBinary(lWriter);
+        }
     }
 }
