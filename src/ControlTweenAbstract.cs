@@ -304,7 +304,7 @@ public abstract class ControlTweenAbstract : MonoBehaviour
     }
 	
 	public void PunchPosition(GameObject target,Hashtable args){
-		ValnorexTween.PunchRotation(target,args, ref m_tweens);		
+		ValnorexTween.PunchPosition(target,args, ref m_tweens);		
 		RegisterVariables();
     }
 	
