@@ -231,8 +231,8 @@ public class ValnorexTween
 		switch (sv.type)
 		{
 			case "move": StartMove(sv); break;
-			case "scale": StartScale(sv); break;
-			case "rotate": StartRotate(sv); break;
+			case "scale":
+			case "rotate": StartScaleOrRotate(sv); break;
 			case "look": StartLook(sv); break;
 			case "shake":
 			case "punch": StartShakeOrPunch(sv); break;
@@ -366,37 +366,24 @@ public class ValnorexTween
 		}
 	}
 
-	private static void StartScale(SavedVariables sv)
-	{
-		Transform t = sv.targetTransform;
-		Hashtable args = sv.tweenArguments;
-		Vector3 start = t.localScale;
-		Vector3 end;
-		switch (sv.method)
-		{
-			case "add": end = start + (Vector3)args["amount"]; break;
-			case "by": end = Vector3.Scale(start, (Vector3)args["amount"]); break;
-			default: end = (Vector3)args["scale"]; break;
-		}
-		Between(sv, start, end, v => t.localScale = v);
-	}
-
 	/// <summary>
-	/// To and from take the shortest way round; add adds degrees, by adds whole turns.
+	/// Add adds amount. By multiplies a scale, and adds whole turns to a rotation. To and from
+	/// turn a rotation the shortest way round.
 	/// </summary>
-	private static void StartRotate(SavedVariables sv)
+	private static void StartScaleOrRotate(SavedVariables sv)
 	{
 		Transform t = sv.targetTransform;
 		Hashtable args = sv.tweenArguments;
-		Vector3 start = t.eulerAngles;
+		bool scale = sv.type == "scale";
+		Vector3 start = scale ? t.localScale : t.eulerAngles;
 		Vector3 end;
 		switch (sv.method)
 		{
 			case "add": end = start + (Vector3)args["amount"]; break;
-			case "by": end = start + (Vector3)args["amount"] * 360f; break;
-			default: end = start + DeltaAngles(start, (Vector3)args["rotation"]); break;
+			case "by": end = scale ? Vector3.Scale(start, (Vector3)args["amount"]) : start + (Vector3)args["amount"] * 360f; break;
+			default: end = scale ? (Vector3)args["scale"] : start + DeltaAngles(start, (Vector3)args["rotation"]); break;
 		}
-		Between(sv, start, end, v => t.eulerAngles = v);
+		Between(sv, start, end, scale ? (System.Action<Vector3>)(v => t.localScale = v) : v => t.eulerAngles = v);
 	}
 
 	private static void StartLook(SavedVariables sv)

@@ -1,0 +1,225 @@
+using System.Collections;
+using UnityEngine;
+using Xunit;
+
+// Issue 5: the tweens (ValnorexTween driven by ControlTween, ControlTweenForPhysic and the test driver).
+public class TweenTests
+{
+	static GameObject Make(string name, out ControlTween ct)
+	{
+		GameObject go = new GameObject(name);
+		ct = go.AddComponent<ControlTween>();
+		return go;
+	}
+
+	static void Steps(int frames, float dt = 0.1f)
+	{
+		for (int i = 0; i < frames; i++)
+			EngineHost.Step(dt);
+	}
+
+	static void Near(Vector3 expected, Vector3 actual, float tolerance = 0.01f)
+	{
+		Assert.True(Vector3.Distance(expected, actual) < tolerance, "expected " + expected + " got " + actual);
+	}
+
+	static void Near(Color expected, Color actual)
+	{
+		Assert.True(Mathf.Abs(expected.r - actual.r) + Mathf.Abs(expected.g - actual.g) + Mathf.Abs(expected.b - actual.b) + Mathf.Abs(expected.a - actual.a) < 0.01f, "expected " + expected + " got " + actual);
+	}
+
+	[Fact]
+	public void MoveToReachesThePositionLinearlyAndLeavesTheList()
+	{
+		EngineHost.Reset();
+		GameObject go = Make("mover", out ControlTween ct);
+		ct.MoveTo(go, ValnorexTween.Hash("position", new Vector3(4, 0, 0), "time", 2, "easetype", ValnorexTween.EaseType.linear));
+		Assert.Equal(1, ControlTweenAbstract.Count(go));
+
+		Steps(11);
+		Near(new Vector3(2, 0, 0), go.transform.position, 0.05f);
+		Steps(12);
+		Near(new Vector3(4, 0, 0), go.transform.position);
+		Assert.Equal(0, ControlTweenAbstract.Count(go));
+	}
+
+	[Fact]
+	public void ScaleRotateAndColorReachTheirEnds()
+	{
+		EngineHost.Reset();
+		GameObject go = Make("box", out ControlTween ct);
+		Renderer renderer = go.AddComponent<MeshRenderer>();
+		renderer.material.color = Color.white;
+
+		ct.ScaleTo(go, new Vector3(2, 3, 4), 1f);
+		ct.RotateTo(go, new Vector3(0, 90, 0), 1f);
+		ct.ColorTo(go, Color.red, 1f);
+		ct.FadeTo(go, ValnorexTween.Hash("alpha", 0, "time", 1, "delay", 0.5f));
+		Steps(20);
+
+		Near(new Vector3(2, 3, 4), go.transform.localScale);
+		Near(new Vector3(0, 90, 0), go.transform.eulerAngles);
+		Near(new Color(1, 0, 0, 0), renderer.material.color);
+		Assert.Equal(0, ControlTweenAbstract.Count(go));
+	}
+
+	[Fact]
+	public void DelayHoldsTheStartAndLoopTypesRepeat()
+	{
+		EngineHost.Reset();
+		GameObject delayed = Make("delayed", out ControlTween ct);
+		ct.MoveTo(delayed, ValnorexTween.Hash("position", new Vector3(0, 2, 0), "time", 1, "delay", 1));
+		GameObject looped = Make("looped", out ControlTween ctLoop);
+		ctLoop.MoveTo(looped, ValnorexTween.Hash("position", new Vector3(1, 0, 0), "time", 1, "looptype", ValnorexTween.LoopType.loop));
+		GameObject pingPong = Make("pingpong", out ControlTween ctPing);
+		ctPing.MoveTo(pingPong, ValnorexTween.Hash("position", new Vector3(1, 0, 0), "time", 1, "looptype", ValnorexTween.LoopType.pingPong));
+
+		Steps(8);
+		Near(Vector3.zero, delayed.transform.position);
+		Steps(5);
+		Assert.True(delayed.transform.position.y > 0.1f);
+		Near(new Vector3(0.2f, 0, 0), looped.transform.position, 0.15f);
+		Near(new Vector3(0.8f, 0, 0), pingPong.transform.position, 0.15f);
+		Steps(10);
+		Near(new Vector3(0, 2, 0), delayed.transform.position);
+		Assert.Equal(1, ControlTweenAbstract.Count(looped));
+		Assert.Equal(1, ControlTweenAbstract.Count(pingPong));
+	}
+
+	[Fact]
+	public void PauseResumeStopAndCountActOnTargetAndChildren()
+	{
+		EngineHost.Reset();
+		GameObject parent = Make("parent", out ControlTween ct);
+		GameObject child = Make("child", out ControlTween ctChild);
+		child.transform.parent = parent.transform;
+		ct.MoveTo(parent, new Vector3(10, 0, 0), 10f);
+		ct.ScaleTo(parent, new Vector3(3, 3, 3), 10f);
+		ctChild.ScaleTo(child, ValnorexTween.Hash("scale", new Vector3(5, 5, 5), "time", 1, "delay", 2));
+
+		Assert.Equal(2, ControlTweenAbstract.Count(parent));
+		Assert.Equal(1, ControlTweenAbstract.Count(parent, "MOVE"));
+		Assert.Equal(1, ControlTweenAbstract.Count(parent, "scaleto"));
+		Steps(10);
+		ControlTweenAbstract.Pause(parent, true);
+		Vector3 held = parent.transform.position;
+		Steps(30);
+		Near(held, parent.transform.position);
+		Near(Vector3.one, child.transform.localScale);
+
+		// One second of the child's two-second delay is left after the resume.
+		ControlTweenAbstract.Resume(parent, true);
+		Steps(8);
+		Assert.True(parent.transform.position.x > held.x);
+		Near(Vector3.one, child.transform.localScale);
+		Steps(14);
+		Near(new Vector3(5, 5, 5), child.transform.localScale);
+
+		ControlTweenAbstract.Stop(parent, "move");
+		Steps(2);
+		Assert.Equal(1, ControlTweenAbstract.Count(parent));
+		ControlTweenAbstract.Stop(parent, true);
+		Vector3 scale = parent.transform.localScale;
+		Steps(3);
+		Assert.Equal(0, ControlTweenAbstract.Count(parent));
+		Near(scale, parent.transform.localScale);
+	}
+
+	[Fact]
+	public void TweenRegisteredInsideTheUpdatePassIsDeferredAndStillRuns()
+	{
+		EngineHost.Reset();
+		GameObject go = Make("mover", out ControlTween ct);
+		ct.MoveTo(go, new Vector3(1, 0, 0), 0.5f);
+		// The pass that finishes the tween ends with the control still inside its update.
+		Steps(7);
+		Assert.Equal(0, ControlTweenAbstract.Count(go));
+
+		ct.MoveTo(go, new Vector3(1, 1, 0), 0.5f);
+		Assert.Equal(0, ControlTweenAbstract.Count(go));
+		Steps(1);
+		Assert.Equal(1, ControlTweenAbstract.Count(go));
+		Steps(8);
+		Near(new Vector3(1, 1, 0), go.transform.position);
+	}
+
+	[Fact]
+	public void PhysicTweenMovesInFixedUpdateAndHandsTheRigidbodyBack()
+	{
+		EngineHost.Reset();
+		GameObject go = new GameObject("body");
+		Rigidbody body = go.AddComponent<Rigidbody>();
+		ControlTweenForPhysic ct = go.AddComponent<ControlTweenForPhysic>();
+		ct.MoveTo(go, ValnorexTween.Hash("time", 1, "position", new Vector3(-7, 10, -16)));
+
+		Steps(3);
+		Assert.True(body.isKinematic);
+		Assert.True(go.transform.position.y > 0f);
+		Steps(10);
+		Near(new Vector3(-7, 10, -16), go.transform.position);
+		Assert.Equal(0, ControlTweenAbstract.Count(go));
+		Assert.False(body.isKinematic);
+	}
+
+	static GameObject Driver(testValnorexTween.ValnorexTweenTestEnum type, out Renderer renderer)
+	{
+		GameObject go = Make("driven", out ControlTween ct);
+		renderer = go.AddComponent<MeshRenderer>();
+		renderer.material.color = Color.white;
+		testValnorexTween test = go.AddComponent<testValnorexTween>();
+		test.testType = type;
+		test.ct = ct;
+		return go;
+	}
+
+	[Fact]
+	public void TestDriverMoveToFollowsThePathWhileColouringAndPausing()
+	{
+		EngineHost.Reset();
+		GameObject go = Driver(testValnorexTween.ValnorexTweenTestEnum.MoveTo, out Renderer renderer);
+		Steps(41);
+		Assert.Equal(3, ControlTweenAbstract.Count(go));
+		Steps(10);
+		// One second along a four-second path that starts at the object: near the path's first point.
+		Near(new Vector3(-5, 5, 5), go.transform.position, 1.5f);
+		Near(Color.blue, renderer.material.color);
+
+		// Paused from two seconds after the start, for two seconds.
+		Steps(11);
+		Vector3 held = go.transform.position;
+		Steps(15);
+		Near(held, go.transform.position);
+		Steps(10);
+		Assert.True(Vector3.Distance(held, go.transform.position) > 1f);
+	}
+
+	[Fact]
+	public void TestDriverColorationWaitsOutItsDelayThroughPauseAndResume()
+	{
+		EngineHost.Reset();
+		GameObject go = Driver(testValnorexTween.ValnorexTweenTestEnum.Coloration, out Renderer renderer);
+		GameObject child = new GameObject("child");
+		child.transform.parent = go.transform;
+		Renderer childRenderer = child.AddComponent<MeshRenderer>();
+		childRenderer.material.color = Color.white;
+
+		Steps(100);
+		Near(Color.white, childRenderer.material.color);
+		Steps(40);
+		Near(Color.green, renderer.material.color);
+		Near(Color.green, childRenderer.material.color);
+	}
+
+	[Fact]
+	public void TestDriverPunchPositionMovesTheObjectAndSettles()
+	{
+		EngineHost.Reset();
+		GameObject go = Driver(testValnorexTween.ValnorexTweenTestEnum.PunchPosition, out Renderer renderer);
+		Steps(43);
+		Assert.True(go.transform.position.x > 10f);
+		Assert.Equal(go.transform.position.x, go.transform.position.z, 3);
+		Near(Vector3.zero, go.transform.eulerAngles);
+		Steps(38);
+		Near(Vector3.zero, go.transform.position, 0.5f);
+	}
+}
