@@ -108,7 +108,8 @@ public class ValnorexTween
 	}
 
 	/// <summary>
-	/// Turns the pending tweens into entries of into and empties the table.
+	/// Turns the pending tweens into entries of into and empties the table. Keys read here: time
+	/// (1 second when missing), delay, looptype, easetype (linear when missing) and userealtime.
 	/// </summary>
 	public static void RetrieveArgs(Hashtable tweens, List<SavedVariables> into)
 	{
@@ -383,7 +384,14 @@ public class ValnorexTween
 			case "by": end = scale ? Vector3.Scale(start, (Vector3)args["amount"]) : start + (Vector3)args["amount"] * 360f; break;
 			default: end = scale ? (Vector3)args["scale"] : start + DeltaAngles(start, (Vector3)args["rotation"]); break;
 		}
-		Between(sv, start, end, scale ? (System.Action<Vector3>)(v => t.localScale = v) : v => t.eulerAngles = v);
+		if (scale)
+		{
+			Between(sv, start, end, v => t.localScale = v);
+		}
+		else
+		{
+			Between(sv, start, end, v => t.eulerAngles = v);
+		}
 	}
 
 	private static void StartLook(SavedVariables sv)
@@ -458,7 +466,13 @@ public class ValnorexTween
 			{
 				Color a = sv.colors[i, 0];
 				Color b = sv.colors[i, 1];
-				renderers[i].material.color = new Color(sv.ease(a.r, b.r, sv.percentage), sv.ease(a.g, b.g, sv.percentage), sv.ease(a.b, b.b, sv.percentage), sv.ease(a.a, b.a, sv.percentage));
+				Color value = renderers[i].material.color;
+				if (sv.type == "color")
+				{
+					value = new Color(sv.ease(a.r, b.r, sv.percentage), sv.ease(a.g, b.g, sv.percentage), sv.ease(a.b, b.b, sv.percentage));
+				}
+				value.a = sv.ease(a.a, b.a, sv.percentage);
+				renderers[i].material.color = value;
 			}
 		};
 	}

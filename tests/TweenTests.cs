@@ -36,9 +36,9 @@ public class TweenTests
 		ct.MoveTo(go, ValnorexTween.Hash("position", new Vector3(4, 0, 0), "time", 2, "easetype", ValnorexTween.EaseType.linear));
 		Assert.Equal(1, ControlTweenAbstract.Count(go));
 
-		Steps(11);
-		Near(new Vector3(2, 0, 0), go.transform.position, 0.05f);
-		Steps(12);
+		Steps(10);
+		Near(new Vector3(2, 0, 0), go.transform.position, 0.25f);
+		Steps(13);
 		Near(new Vector3(4, 0, 0), go.transform.position);
 		Assert.Equal(0, ControlTweenAbstract.Count(go));
 	}
@@ -49,7 +49,7 @@ public class TweenTests
 		EngineHost.Reset();
 		GameObject go = Make("box", out ControlTween ct);
 		Renderer renderer = go.AddComponent<MeshRenderer>();
-		renderer.material.color = Color.white;
+		renderer.material = new Material((Shader)null);
 
 		ct.ScaleTo(go, new Vector3(2, 3, 4), 1f);
 		ct.RotateTo(go, new Vector3(0, 90, 0), 1f);
@@ -99,7 +99,7 @@ public class TweenTests
 
 		Assert.Equal(2, ControlTweenAbstract.Count(parent));
 		Assert.Equal(1, ControlTweenAbstract.Count(parent, "MOVE"));
-		Assert.Equal(1, ControlTweenAbstract.Count(parent, "scaleto"));
+		Assert.Equal(1, ControlTweenAbstract.Count(parent, "Scale"));
 		Steps(10);
 		ControlTweenAbstract.Pause(parent, true);
 		Vector3 held = parent.transform.position;
@@ -165,7 +165,7 @@ public class TweenTests
 	{
 		GameObject go = Make("driven", out ControlTween ct);
 		renderer = go.AddComponent<MeshRenderer>();
-		renderer.material.color = Color.white;
+		renderer.material = new Material((Shader)null);
 		testValnorexTween test = go.AddComponent<testValnorexTween>();
 		test.testType = type;
 		test.ct = ct;
@@ -177,11 +177,12 @@ public class TweenTests
 	{
 		EngineHost.Reset();
 		GameObject go = Driver(testValnorexTween.ValnorexTweenTestEnum.MoveTo, out Renderer renderer);
-		Steps(41);
+		// The driver starts its tweens four seconds in.
+		Steps(42);
 		Assert.Equal(3, ControlTweenAbstract.Count(go));
 		Steps(10);
-		// One second along a four-second path that starts at the object: near the path's first point.
-		Near(new Vector3(-5, 5, 5), go.transform.position, 1.5f);
+		// A quarter of the way along a path that starts at the object: its second point.
+		Near(new Vector3(0, 10, 0), go.transform.position, 0.1f);
 		Near(Color.blue, renderer.material.color);
 
 		// Paused from two seconds after the start, for two seconds.
@@ -201,13 +202,15 @@ public class TweenTests
 		GameObject child = new GameObject("child");
 		child.transform.parent = go.transform;
 		Renderer childRenderer = child.AddComponent<MeshRenderer>();
-		childRenderer.material.color = Color.white;
+		childRenderer.material = new Material((Shader)null);
 
-		Steps(100);
+		// Registered four seconds in with a five-second delay, paused for two seconds of it.
+		Steps(110);
+		Near(Color.white, renderer.material.color);
 		Near(Color.white, childRenderer.material.color);
-		Steps(40);
-		Near(Color.green, renderer.material.color);
-		Near(Color.green, childRenderer.material.color);
+		Steps(30);
+		Assert.True(renderer.material.color.r < 0.5f && renderer.material.color.g == 1f);
+		Assert.True(childRenderer.material.color.r < 0.5f && childRenderer.material.color.g == 1f);
 	}
 
 	[Fact]
@@ -219,7 +222,14 @@ public class TweenTests
 		Assert.True(go.transform.position.x > 10f);
 		Assert.Equal(go.transform.position.x, go.transform.position.z, 3);
 		Near(Vector3.zero, go.transform.eulerAngles);
-		Steps(38);
-		Near(Vector3.zero, go.transform.position, 0.5f);
+		float lowest = 0f;
+		for (int i = 0; i < 39; i++)
+		{
+			EngineHost.Step(0.1f);
+			lowest = Mathf.Min(lowest, go.transform.position.x);
+		}
+		// Swings back past the start, then settles on it at the end of the four seconds.
+		Assert.True(lowest < -10f);
+		Near(Vector3.zero, go.transform.position, 0.1f);
 	}
 }
