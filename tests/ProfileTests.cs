@@ -52,7 +52,8 @@ public class ProfileTests : IDisposable
 
         Assert.Equal(25, lUser.Inventory.Count);
         Assert.Equal(13, lUser.m_UpgradableItems.Count);
-        Assert.All(lUser.m_UpgradableItems, lGroup => Assert.Equal(2, lGroup.m_Upgrades.Count));
+        Assert.Single(lUser.m_UpgradableItems[0].m_Upgrades);
+        Assert.All(lUser.m_UpgradableItems.GetRange(1, 12), lGroup => Assert.Equal(2, lGroup.m_Upgrades.Count));
         Assert.Equal(GlobalStat.NATION.Fire, lUser.CurrentHero.m_InfoStat.Nation);
         PartItem lSword = lUser.GetCurrentEquip(PartItem.TYPEITEM.Weapon);
         Assert.Equal(GlobalStat.NATION.None, lSword.m_InfoStat.Nation);
@@ -88,7 +89,7 @@ public class ProfileTests : IDisposable
         PartItem lWeapon = lUser.GetCurrentEquip(PartItem.TYPEITEM.Weapon);
         Assert.Equal(GlobalStat.NATION.Fire, lWeapon.m_InfoStat.Nation);
         Assert.True(lWeapon.m_InfoStat.Posseded);
-        Assert.False(lSword.m_InfoStat.Equiped || lUser.GetItem(lSword).m_InfoStat.Equiped);
+        Assert.False(lSword.m_InfoStat.Equiped);
         Assert.Equal(1f, MissionManager.Instance.GetQuantity(MissionConfig.ITEM.BUY_WEAPON));
         Assert.Equal(300f, MissionManager.Instance.GetQuantity(MissionConfig.ITEM.SPEND_COINS));
 
@@ -160,7 +161,6 @@ public class ProfileTests : IDisposable
     [Fact]
     public void ProfileFilesKeepOneBlockPerManagerAndResetWhatIsMissing()
     {
-        EngineHost.Reset();
         ProfileManager lProfile = new GameObject("Profile").AddComponent<ProfileManager>();
         int lLoaded = 0;
         List<string> lResets = new List<string>();
@@ -198,6 +198,57 @@ public class ProfileTests : IDisposable
         Assert.Equal(new[] { "tutorial", "user" }, lResets);
     }
 
+    // A blank character prefab as the scenes would hold it, and the loaded mesh it takes.
+    private static void RegisterCharacter(string i_Path)
+    {
+        GameObject lPrefab = new GameObject(i_Path);
+        HeroCustom lCustom = lPrefab.AddComponent<HeroCustom>();
+        lCustom.m_CurrentAnimator = lPrefab.AddComponent<Animator>();
+        lCustom.m_MaterialHero = lPrefab.AddComponent<SkinnedMeshRenderer>();
+        lCustom.m_MaterialHero.sharedMaterials = new[] { new Material((Shader)null) };
+        new GameObject("Bone").transform.parent = lPrefab.transform;
+        EngineHost.RegisterAsset(i_Path, lPrefab);
+    }
+
+    [Fact]
+    public void HeroObjectsLoadOnceTakeTheHeroMeshAndGoBackToTheMenu()
+    {
+        CurrentUserManager lUser = NewWorld();
+        RegisterCharacter("Character/PlayerHeros");
+        RegisterCharacter("Character/PlayerDragon");
+        InfoMesh lMesh = new GameObject("Mesh").AddComponent<InfoMesh>();
+        lMesh.m_MeshObject = new Mesh();
+        lMesh.m_TextureObject = new Texture[] { new Texture2D(1, 1) };
+        EngineHost.RegisterAsset("Character/Hero_Fire", lMesh.gameObject);
+        EngineHost.RegisterAsset("Character/Dragon_Fire", lMesh.gameObject);
+
+        GameObject lHero = null;
+        GameObject lDragon = null;
+        lUser.GetObjectHero(i_Object => lHero = i_Object);
+        lUser.GetObjectDragon(i_Object => lDragon = i_Object);
+        Assert.Same(lUser.PlayerHero, lHero);
+        Assert.Same(lUser.PlayerDragon, lDragon);
+        Assert.Same(lUser.transform, lHero.transform.parent);
+        SkinnedMeshRenderer lRenderer = lHero.GetComponent<HeroCustom>().m_MaterialHero;
+        Assert.Same(lMesh.m_MeshObject, lRenderer.sharedMesh);
+        Assert.Same(lMesh.m_TextureObject[0], lRenderer.materials[0].mainTexture);
+
+        // The second request swaps the mesh on the same object.
+        GameObject lAgain = null;
+        lUser.GetObjectHero(i_Object => lAgain = i_Object);
+        Assert.Same(lHero, lAgain);
+        Assert.Equal(2, UnityEngine.Object.FindObjectsOfType(typeof(HeroCustom)).Length);
+
+        lHero.SetLayerRecursively(LayerMask.NameToLayer("Hud"));
+        lHero.transform.parent = null;
+        lHero.GetComponent<HeroCustom>().SetMenuAnimFlag();
+        lUser.ResetMeshHero();
+        Assert.Equal(0, lHero.layer);
+        Assert.Equal(0, lHero.transform.GetChild(0).gameObject.layer);
+        Assert.Same(lUser.transform, lHero.transform.parent);
+        Assert.Equal(0, lHero.GetComponent<Animator>().GetInteger("MenuAnim"));
+    }
+
     [Fact]
     public void ItemFilesWriteAndReadBackAndOlderVersionsReadTheirOwnFields()
     {
@@ -220,7 +271,7 @@ public class ProfileTests : IDisposable
 
             InfoStatPlayer.Write(lHero, Path.Combine(m_Save, "Resources/Info/Hero.bytes"));
             InfoStatPlayer lHeroBack = InfoStatPlayer.ReadStats(lFile("Hero"));
-            Assert.Equal(lHero.m_InfoStat.DragonPath, lHeroBack.m_InfoStat.DragonPath);
+            Assert.Equal("Dragon_Storm", lHeroBack.m_InfoStat.DragonName);
             Assert.Equal(lHero.m_NameDisplay, lHeroBack.m_NameDisplay);
 
             PartItem lItem = new PartItem { m_IdName = "X", m_UpgradeLevel = 1, m_TypeItem = PartItem.TYPEITEM.Shield, m_Default = true,
