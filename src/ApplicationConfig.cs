@@ -4,4 +4,22 @@
 /// </summary>
 public class ApplicationConfig
 {
+    /// <summary>
+    /// Enemy types; a level pattern's config is indexed by the value, so None has none.
+    /// </summary>
+    public enum ENEMY
+    {
+        None = -1,
+        Melee,
+        RangeSolider,
+        Bomb,
+    }
+
+    /// <summary>
+    /// Kinds of hit on the player.
+    /// </summary>
+    public enum HitType
+    {
+        None,
+    }
 }

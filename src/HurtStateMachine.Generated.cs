@@ -1,8 +1,5 @@
 using UnityEngine;
 using System;
-using Tenacity;
-using DravatroCharacterController;
-using Pathfinding;
 
 /// <summary>
 /// Runs the enemy hurt animation states.
@@ -40,7 +37,7 @@ public class HurtStateMachine : CharacterStateMachine
 
 	protected override void Start()
 	{
-		base.Awake();
+		base.Start();
 
 		// Gives every layer of the first animator full weight; m_Animator must hold at least one
 		// entry.

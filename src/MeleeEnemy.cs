@@ -1,4 +1,3 @@
-using GalteTra.Core.StateMachines;
 using UnityEngine;
 
 /// <summary>
