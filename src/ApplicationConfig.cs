@@ -4,22 +4,43 @@
 /// </summary>
 public class ApplicationConfig
 {
-    /// <summary>
-    /// Enemy types; a level pattern's config is indexed by the value, so None has none.
-    /// </summary>
-    public enum ENEMY
-    {
-        None = -1,
-        Melee,
-        RangeSolider,
-        Bomb,
-    }
+	/// <summary>
+	/// The game states LoaderManager preloads for; each value indexes LoaderManager.mObjectToPoolTest.
+	/// Count stays last: it is the number of states and LoaderManager's "nothing loaded yet" value.
+	/// </summary>
+	public enum GAMESTATE
+	{
+		Menu,
+		Game,
+		Count
+	}
 
-    /// <summary>
-    /// Kinds of hit on the player.
-    /// </summary>
-    public enum HitType
-    {
-        None,
-    }
+	/// <summary>
+	/// Lightmap ambiances; the name is the folder under Lightmaps/&lt;scene&gt;/ and the int value the
+	/// key saved by LightmapsManager and DynamicLightmapShaman.
+	/// </summary>
+	public enum LIGHTMAP_AMBIANCE
+	{
+		Day,
+		Night
+	}
+
+	/// <summary>
+	/// Enemy types; a level pattern's config is indexed by the value, so None has none.
+	/// </summary>
+	public enum ENEMY
+	{
+		None = -1,
+		Melee,
+		RangeSolider,
+		Bomb,
+	}
+
+	/// <summary>
+	/// Kinds of hit on the player.
+	/// </summary>
+	public enum HitType
+	{
+		None,
+	}
 }
