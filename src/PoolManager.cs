@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// <summary>
 /// Pool of prefab instances keyed by prefab name. LoaderManager fills the static pool with
 /// AddPrefabToStaticPool; GetObjectForType hands out an active instance and calls OnUnpool on its
-/// AbstractPoolObjects, PoolObject takes it back, calls OnPool and deactivates it under the pool.
+/// AbstractPoolObject, PoolObject takes it back, calls OnPool and deactivates it under the pool.
 /// Instances are named after their prefab, which is how PoolObject finds their entry.
 /// </summary>
 public class PoolManager : MonoBehaviour
@@ -151,7 +151,8 @@ public class PoolManager : MonoBehaviour
 
 		instance.transform.parent = null;
 		instance.SetActive(true);
-		foreach (AbstractPoolObject poolObject in instance.GetComponents<AbstractPoolObject>())
+		AbstractPoolObject poolObject = instance.GetComponent<AbstractPoolObject>();
+		if (poolObject != null)
 		{
 			poolObject.OnUnpool();
 		}
@@ -159,7 +160,7 @@ public class PoolManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Takes an instance back: OnPool runs on its AbstractPoolObjects, then it is deactivated and kept
+	/// Takes an instance back: OnPool runs on its AbstractPoolObject, then it is deactivated and kept
 	/// under the pool. An instance already in the pool is left alone; one whose prefab is not pooled
 	/// is destroyed.
 	/// </summary>
@@ -181,7 +182,8 @@ public class PoolManager : MonoBehaviour
 			return;
 		}
 
-		foreach (AbstractPoolObject poolObject in i_Object.GetComponents<AbstractPoolObject>())
+		AbstractPoolObject poolObject = i_Object.GetComponent<AbstractPoolObject>();
+		if (poolObject != null)
 		{
 			poolObject.OnPool();
 		}
