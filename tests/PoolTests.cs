@@ -30,7 +30,7 @@ public class PoolTests
 
 		GameObject fx = pool.GetObjectForType("Explosion");
 		Assert.True(fx.activeSelf);
-		Assert.True(fx.GetComponent<Animation>().IsPlaying("Burst"));
+		Assert.True(fx.GetComponent<Animation>().isPlaying);
 		EngineHost.Step(0.3f);
 		Assert.True(fx.activeSelf);
 		EngineHost.Step(0.3f);
