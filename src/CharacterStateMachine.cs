@@ -84,12 +84,11 @@ public class CharacterStateMachine : AbstractPoolObject
 	{
 		foreach( Enum __state in Enum.GetValues( i_State.GetType() ) )
 		{
-			foreach( State __component in GetComponents<State>() )
+			Type __type = GetType().Assembly.GetType( m_ScriptPrefix + __state );
+			State __component = __type != null ? gameObject.GetComponent( __type ) as State : null;
+			if( __component != null )
 			{
-				if( __component.GetType().Name == m_ScriptPrefix + __state )
-				{
-					m_States[ Convert.ToInt32( __state ) ] = __component;
-				}
+				m_States[ Convert.ToInt32( __state ) ] = __component;
 			}
 		}
 	}
