@@ -16,6 +16,7 @@ public class PlayerCharacter : BaseCharacter
 	private const string SCRIPT_PREFIX = "Player";
 
 	public PlayerDragon				m_ScriptPlayerDragon;
+	public string					mFXHurtDeathName	= string.Empty;
 	public string					mFXHurtAnim			= string.Empty;
 	public string					mFXDeathAnim		= string.Empty;
 
@@ -85,11 +86,6 @@ public class PlayerCharacter : BaseCharacter
 	{
 		get { return CurrentUserManager.Instance.CurrentHero.BaseStat; }
 	}
-
-	private PartItem Weapon
-	{
-		get { return CurrentUserManager.Instance.GetCurrentEquip( PartItem.TYPEITEM.Weapon ); }
-	}
 	#endregion
 
 	/// <summary>
@@ -116,7 +112,10 @@ public class PlayerCharacter : BaseCharacter
 		InputDetectionManager.CallbackObjectHit += OnObjectHit;
 		InputDetectionManager.CallbackObjectTap += OnObjectTap;
 		InputDetectionManager.CallbackStateSlash += OnStateSlash;
-		InputDetectionManager.Instance.LoadCurrentTrail( Weapon.m_InfoStat.m_PathTrail, Weapon.m_InfoStat.m_TrailName );
+
+		// The equipped weapon's trail, or InputDetectionManager's default one when it names none.
+		PartItem lWeapon = CurrentUserManager.Instance.GetCurrentEquip( PartItem.TYPEITEM.Weapon );
+		InputDetectionManager.Instance.LoadCurrentTrail( lWeapon.m_InfoStat.m_PathTrail, lWeapon.m_InfoStat.m_TrailName );
 	}
 
 	protected override void OnDestroy()
@@ -197,11 +196,11 @@ public class PlayerCharacter : BaseCharacter
 	}
 
 	/// <summary>
-	/// The pool name of the equipped weapon's hit effect.
+	/// The pool name of the effect played on a hurt or dying enemy.
 	/// </summary>
 	public string GetHurtDeathFXName()
 	{
-		return Weapon.m_InfoStat.m_FXHitName;
+		return mFXHurtDeathName;
 	}
 
 	public void AddCoin( int i_Coins )

@@ -1,0 +1,230 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The host's part of a level. Unity would load the level scene and the enemy, fireball and effect
+/// prefabs from the project; here they are built in code, as blank placeholders holding the game's
+/// scripts with their Inspector values. A level holds the main camera with the player's targets, the
+/// HUD camera, the player with its dragon, the swipe detection, the combo, the hurt flash, and the
+/// LevelManager with the level's patterns in front of the player. Level 1 sends two melee enemies, level
+/// 2 a fireball thrower, level 3 both.
+/// </summary>
+public static class LevelScene
+{
+	public const string HitFX = "fxHit";
+	private const string RedXFX = "fxRedX";
+	private const string RepulseFX = "fxRepulse";
+
+	private static GameObject s_Melee;
+	private static GameObject s_Range;
+	private static GameObject s_Fireball;
+
+	/// <summary>
+	/// The prefabs the levels pool, under "category/name".
+	/// </summary>
+	public static void Register()
+	{
+		GameObject trail = Prefab("fxTrail_Default");
+		Child(trail, "Trail").AddComponent<TrailRenderer>();
+		EngineHost.RegisterAsset("Trails/fxTrail_Default", trail);
+
+		GameObject hit = Prefab(HitFX);
+		Animation animation = hit.AddComponent<Animation>();
+		animation.AddClip(Clip("Hurt", 0.3f), "Hurt");
+		animation.AddClip(Clip("Death", 1f), "Death");
+		EngineHost.RegisterAsset("FX/" + HitFX, hit);
+		EngineHost.RegisterAsset("FX/" + RedXFX, Prefab(RedXFX));
+		GameObject repulse = Prefab(RepulseFX);
+		Child(repulse, "Reflect");
+		Child(repulse, "Attack");
+		EngineHost.RegisterAsset("FX/" + RepulseFX, repulse);
+
+		s_Fireball = Prefab("Fireball");
+		Fireball fireball = s_Fireball.AddComponent<Fireball>();
+		fireball.m_CollisionSize = 1f;
+		fireball.mHitTargetDistance = 0.5f;
+		fireball.mAnimOn = "On";
+		fireball.mAnimOff = "Off";
+		fireball.mFXForward = FireballFX(s_Fireball, "Forward");
+		fireball.mFXBackward = FireballFX(s_Fireball, "Backward");
+		fireball.mFXAttackHit = Child(s_Fireball, "AttackHit");
+		fireball.mFXReflectHit = Child(s_Fireball, "ReflectHit");
+		fireball.mFXRepulseName = RepulseFX;
+		fireball.mFXReflectRepulseName = "Reflect";
+		fireball.mFXAttackRepulseName = "Attack";
+		EngineHost.RegisterAsset("Enemies/Fireball", s_Fireball);
+
+		s_Melee = Prefab("MeleeEnemy");
+		Timed<EnemySpawn>(s_Melee, 0.5f);
+		Timed<EnemyIdle>(s_Melee, 2f);
+		Timed<EnemyMeleeAttack>(s_Melee, 1f);
+		Timed<EnemyHurt>(s_Melee, 0.6f);
+		Timed<EnemyHurt2>(s_Melee, 0.6f);
+		Timed<EnemyDeath>(s_Melee, 1f);
+		Timed<EnemyLeave>(s_Melee, 1f);
+		MeleeEnemy melee = Enemy<MeleeEnemy>(s_Melee, ApplicationConfig.ENEMY.Melee, Stat(25f, 0.5f, 10, 5));
+		melee.mVisualForMatSwap = melee.mVisual[0];
+		EngineHost.RegisterAsset("Enemies/MeleeEnemy", s_Melee);
+
+		s_Range = Prefab("RangeEnemy");
+		Timed<EnemySpawn>(s_Range, 0.5f);
+		Timed<EnemyIdle>(s_Range, 1f);
+		Timed<EnemyRangeAttackIn>(s_Range, 0.3f);
+		Timed<EnemyRangeAttackLoop>(s_Range, 0f);
+		Timed<EnemyRangeAttackThrow>(s_Range, 0.3f);
+		Timed<EnemyRangeAttackOut>(s_Range, 0.3f);
+		Timed<EnemyAngryAttack>(s_Range, 1f);
+		Timed<EnemyHurt>(s_Range, 0.6f);
+		Timed<EnemyDeath>(s_Range, 1f);
+		Timed<EnemyLeave>(s_Range, 1f);
+		EnemyStat stat = Stat(2f, 0f, 10, 10);
+		stat.m_TimeBetweenAttack = 1f;
+		stat.m_FireballSpeed = 5f;
+		RangeEnemy range = Enemy<RangeEnemy>(s_Range, ApplicationConfig.ENEMY.RangeSolider, stat);
+		range.mRedXFXName = RedXFX;
+		range.mFireBall = s_Fireball;
+		range.mFireBallStartingPos = Child(s_Range, "FireballStart").transform;
+		s_Range.AddComponent<HurtStateMachine>();
+		EngineHost.RegisterAsset("Enemies/RangeEnemy", s_Range);
+	}
+
+	/// <summary>
+	/// The level scene of that level (1-based), with its prefabs in the pool.
+	/// </summary>
+	public static void Build(int i_Level)
+	{
+		GameObject camera = new GameObject("Main Camera");
+		camera.tag = "MainCamera";
+		camera.AddComponent<Camera>();
+		GameObject targets = Scene("CameraTargetPlayer");
+		Child(targets, "Target").transform.localPosition = new Vector3(0f, -0.5f, 1f);
+		targets.AddComponent<CameraTargetPlayer>();
+		targets.SetActive(true);
+
+		GameObject hurtFX = Scene("FullScreenHurtFX");
+		hurtFX.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null);
+		hurtFX.AddComponent<FullScreenHurtFX>();
+		hurtFX.SetActive(true);
+
+		GameObject input = Scene("InputDetectionManager");
+		input.AddComponent<InputDetectionManager>().m_HUDCamera = new GameObject("HUD Camera").AddComponent<Camera>();
+		input.SetActive(true);
+		new GameObject("ComboManager").AddComponent<ComboManager>();
+
+		PoolManager.Instance.AddPrefabToStaticPool("FX", HitFX, null, 6);
+		PoolManager.Instance.AddPrefabToStaticPool("FX", RedXFX, null, 2);
+		PoolManager.Instance.AddPrefabToStaticPool("FX", RepulseFX, null, 2);
+		PoolManager.Instance.AddPrefabToStaticPool("Enemies", "Fireball", null, 2);
+		PoolManager.Instance.AddPrefabToStaticPool("Enemies", "MeleeEnemy", null, 2);
+		PoolManager.Instance.AddPrefabToStaticPool("Enemies", "RangeEnemy", null, 1);
+
+		GameObject player = Scene("Player");
+		PlayerDragon dragon = player.AddComponent<PlayerDragon>();
+		dragon.mHeroAnimator = player.AddComponent<Animator>();
+		dragon.mDragonHead = Child(player, "DragonHead").transform;
+		player.AddComponent<PlayerAttack>();
+		PlayerCharacter character = player.AddComponent<PlayerCharacter>();
+		character.m_ScriptPlayerDragon = dragon;
+		character.mFXHurtDeathName = HitFX;
+		character.mFXHurtAnim = "Hurt";
+		character.mFXDeathAnim = "Death";
+
+		// The patterns ride with the player, in front of the camera.
+		LevelInfo info = Scene("Level").AddComponent<LevelInfo>();
+		info.m_TimeMinSpawnEnemy = info.m_TimeMaxSpawnEnemy = 1f;
+		info.m_Paterns = new List<GameObject>();
+		info.m_EnemyConfigs = new List<LevelInfo.RangeConfig>();
+		if (i_Level != 2)
+			Pattern(info, player, s_Melee, new Vector3(-2f, 0f, 10f), new Vector3(2f, 0f, 10f));
+		if (i_Level != 1)
+			Pattern(info, player, s_Range, new Vector3(0f, 1f, 12f));
+		info.gameObject.AddComponent<LevelManager>().mLevelInfo = info;
+		info.gameObject.SetActive(true);
+		player.SetActive(true);
+	}
+
+	/// <summary>
+	/// A pattern of one enemy of that prefab at each local position, using each type's first config.
+	/// </summary>
+	private static void Pattern(LevelInfo i_Info, GameObject i_Player, GameObject i_Enemy, params Vector3[] i_Positions)
+	{
+		GameObject pattern = Child(i_Player, i_Enemy.name + "Pattern");
+		pattern.AddComponent<EnemyPattern>();
+		foreach (Vector3 position in i_Positions)
+		{
+			GameObject spawner = Child(pattern, "Spawner");
+			spawner.transform.localPosition = position;
+			spawner.AddComponent<EnemySpawner>().mEnemy = i_Enemy;
+		}
+		i_Info.m_Paterns.Add(pattern);
+		i_Info.m_EnemyConfigs.Add(new LevelInfo.RangeConfig(new int[] { 0, 0, 0 }));
+	}
+
+	private static T Enemy<T>(GameObject i_Prefab, ApplicationConfig.ENEMY i_Type, EnemyStat i_Stat) where T : BaseEnemy
+	{
+		i_Prefab.AddComponent<Animator>();
+		T enemy = i_Prefab.AddComponent<T>();
+		enemy.mEnemyType = i_Type;
+		enemy.mEnemyConfigs = new List<EnemyStat> { i_Stat };
+		enemy.mVisual = new SkinnedMeshRenderer[] { i_Prefab.AddComponent<SkinnedMeshRenderer>() };
+		enemy.mHurtInvincibleTime = 0.3f;
+		enemy.m_CollisionSize = 2f;
+		return enemy;
+	}
+
+	private static EnemyStat Stat(float i_Hp, float i_Def, int i_Atk, int i_Coins)
+	{
+		EnemyStat stat = new EnemyStat();
+		stat.m_Hp = i_Hp;
+		stat.m_Def = i_Def;
+		stat.m_Atk = i_Atk;
+		stat.m_CoinsGiven = i_Coins;
+		return stat;
+	}
+
+	private static void Timed<T>(GameObject i_Prefab, float i_Duration) where T : TimedState
+	{
+		i_Prefab.AddComponent<T>().mDuration = i_Duration;
+	}
+
+	private static Animation FireballFX(GameObject i_Fireball, string i_Name)
+	{
+		Animation animation = Child(i_Fireball, i_Name).AddComponent<Animation>();
+		animation.AddClip(Clip("On", 1f), "On");
+		animation.AddClip(Clip("Off", 0.3f), "Off");
+		return animation;
+	}
+
+	private static AnimationClip Clip(string i_Name, float i_Length)
+	{
+		AnimationClip clip = new AnimationClip();
+		clip.name = i_Name;
+		clip.length = i_Length;
+		return clip;
+	}
+
+	/// <summary>
+	/// Built inactive, so that it wakes once its Inspector values are set.
+	/// </summary>
+	private static GameObject Scene(string i_Name)
+	{
+		GameObject go = new GameObject(i_Name);
+		go.SetActive(false);
+		return go;
+	}
+
+	/// <summary>
+	/// Built inactive, so that only its clones wake.
+	/// </summary>
+	private static GameObject Prefab(string i_Name)
+	{
+		return Scene(i_Name);
+	}
+
+	private static GameObject Child(GameObject i_Parent, string i_Name)
+	{
+		GameObject go = new GameObject(i_Name);
+		go.transform.parent = i_Parent.transform;
+		return go;
+	}
+}
