@@ -337,7 +337,7 @@ public class HelpManager : UnityEngine.MonoBehaviour
     #endregion
 
 
-    public bool ShowTuto(HelpType i_TutoName, Callback i_TutoEnd)
+    public bool ShowTuto(HelpType i_TutoName, Callback i_TutoEnd = null)
     {
         // Returns true only the first time a type is asked for. The flag is set after the popup is
         // requested.

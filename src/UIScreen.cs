@@ -25,9 +25,9 @@ public class UIScreen : BaseScreen
 				var index = 0;
 				if (UIManager.instance.m_ListCameraSettings.Count > 0)
 				{
-					// An entry whose mask equals this screen's layer is replaced at its own index,
+					// An entry whose mask is this screen's layer mask is replaced at its own index,
 					// keeping the camera order behind popups.
-					var i = UIManager.instance.m_ListCameraSettings.FindIndex(CameraSet => (int)CameraSet.mask == m_Layer);
+					var i = UIManager.instance.m_ListCameraSettings.FindIndex(CameraSet => (int)CameraSet.mask == 1 << m_Layer);
 					if (i != -1)
 					{
 						UIManager.instance.m_ListCameraSettings.RemoveAt(i);
