@@ -225,7 +225,7 @@ namespace UnityEngine
 			to.OnCloned();
 		}
 
-		/// <summary>References into the cloned hierarchy point at the copies; arrays and lists are copied; the rest is shared.</summary>
+		/// <summary>References into the cloned hierarchy point at the copies; arrays, lists and [Serializable] classes are copied; the rest is shared.</summary>
 		static object Remap(object value, Dictionary<Object, Object> map)
 		{
 			Object obj = value as Object;
@@ -251,6 +251,18 @@ namespace UnityEngine
 				IList copy = (IList)Activator.CreateInstance(value.GetType());
 				foreach (object item in list)
 					copy.Add(Remap(item, map));
+				return copy;
+			}
+			Type type = value == null ? null : value.GetType();
+			if (type != null && type.IsClass && type.IsSerializable && !type.IsGenericType && !typeof(Delegate).IsAssignableFrom(type) && !type.FullName.StartsWith("System."))
+			{
+				// An Inspector-set [Serializable] class is kept by value: the copy gets its own, remapped.
+				object copy = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+				for (Type t = type; t != null; t = t.BaseType)
+				{
+					foreach (FieldInfo field in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+						field.SetValue(copy, Remap(field.GetValue(value), map));
+				}
 				return copy;
 			}
 			return value;
