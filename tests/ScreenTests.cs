@@ -105,15 +105,17 @@ public class ScreenTests : IDisposable
 		fx.SetActive(false);
 		EngineHost.RegisterAsset("FX/Spark", fx);
 		PoolManager.Instance.AddPrefabToStaticPool("FX", "Spark", null, 1);
-		Assert.NotNull(PoolManager.Instance.GetObjectForType("Spark", true));
+		GameObject spark = PoolManager.Instance.GetObjectForType("Spark", true);
+		Assert.Null(PoolManager.Instance.GetObjectForType("Spark", true));
 
 		app.LoadLevel("Level1", false);
 		Frames(1);
 		Assert.Equal("Level1", Application.loadedLevelName);
+		Assert.True(spark == null);
+		Assert.NotNull(PoolManager.Instance.GetObjectForType("Spark", true));
 		Assert.True(app.IsLockScreen);
 		Frames(30);
 		Assert.False(app.IsLockScreen);
-		Assert.Null(PoolManager.Instance.GetObjectForType("Spark", true));
 
 		app.LoadLevel("Level2");
 		bool loadingShown = false;
