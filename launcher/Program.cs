@@ -104,11 +104,12 @@ public static class Program
 	/// <summary>
 	/// The shown objects holding a script of the type, by name (by label for the controls).
 	/// </summary>
-	private static string Names(Type i_Type)
+	private static string Names(params Type[] i_Types)
 	{
 		List<string> names = new List<string>();
-		foreach (Component script in UnityEngine.Object.FindObjectsOfType(i_Type))
-			names.Add(script is UIButton ? Label((UIButton)script) : script.name);
+		foreach (Type type in i_Types)
+			foreach (Component script in UnityEngine.Object.FindObjectsOfType(type))
+				names.Add(script is UIButton ? Label((UIButton)script) : script.name);
 		return "[" + string.Join(", ", names) + "]";
 	}
 
@@ -129,19 +130,19 @@ public static class Program
 	}
 
 	/// <summary>
-	/// Runs a frame, then more while a screen change is on (at most ten seconds), and tells what is shown
+	/// Runs a frame, then more while the input is locked by a screen change (at most ten seconds), and tells what is shown
 	/// when it changed.
 	/// </summary>
 	private static void Settle()
 	{
 		Step();
-		for (int i = 0; i < 300 && ApplicationManager.Instance != null && ApplicationManager.Instance.IsLockScreen; i++)
+		for (int i = 0; i < 300 && UIManager.instance != null && (UIManager.instance.IsInputLocked() || ApplicationManager.Instance.IsLockScreen); i++)
 			Step();
 		if (EngineHost.QuitRequested || ApplicationManager.Instance == null)
 			return;
 
 		string shown = "scene " + Application.loadedLevelName
-			+ ", screens " + Names(typeof(BaseScreen)) + Names(typeof(LoadingScreen))
+			+ ", screens " + Names(typeof(BaseScreen), typeof(LoadingScreen))
 			+ ", popups " + Names(typeof(BasePopup))
 			+ ", controls " + Names(typeof(UIButton))
 			+ ", coins " + CurrentUserManager.Instance.CurrentCoins;

@@ -48,7 +48,8 @@ public class ScreenTests : IDisposable
 
 	static T Shown<T>() where T : Object
 	{
-		return (T)Object.FindObjectOfType(typeof(T));
+		Object[] shown = Object.FindObjectsOfType(typeof(T));
+		return shown.Length > 0 ? (T)shown[0] : null;
 	}
 
 	[Fact]
