@@ -36,6 +36,8 @@ public static class Program
 			}
 			Settle();
 		}
+		if (EngineHost.QuitRequested)
+			Console.WriteLine("the game quit");
 		return 0;
 	}
 
