@@ -12,7 +12,7 @@ public static class LauncherScene
 {
 	public const string FirstScene = "ApplicationLauncher";
 	public const float FrameTime = 1f / 30f;
-	public const string LevelButtonKey = "LEVEL_BUTTON";
+	public const string LevelButtonKey = "LEVEL_BTN";
 	public static readonly string[] Levels = { "Level1", "Level2", "Level3" };
 
 	/// <summary>
