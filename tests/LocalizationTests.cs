@@ -81,7 +81,7 @@ public class LocalizationTests
 	private static LocalizedAsset NewLogo()
 	{
 		GameObject l_Object = new GameObject("Logo");
-		l_Object.AddComponent<MeshRenderer>();
+		l_Object.AddComponent<MeshRenderer>().material = new Material((Shader)null);
 		LocalizedAsset l_Asset = l_Object.AddComponent<LocalizedAsset>();
 		l_Asset.m_AssetName = "Logo";
 		return l_Asset;
