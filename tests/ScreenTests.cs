@@ -251,7 +251,7 @@ public class ScreenTests : IDisposable
 	}
 
 	[Fact]
-	public void ObbScreenOpensTheLauncherAndTheBackKeyWaitsForPopups()
+	public void ObbScreenOpensTheLauncherAndTheBackKeyAndCamerasWaitForPopups()
 	{
 		int launched = 0;
 		EngineHost.RegisterScene(LauncherScene.FirstScene, () => launched++);
@@ -263,11 +263,15 @@ public class ScreenTests : IDisposable
 		EngineHost.Reset();
 		Started();
 		int backs = 0;
-		Shown<LevelSelectorScreen>().m_AndroidBackMethod = () => backs++;
+		LevelSelectorScreen screen = Shown<LevelSelectorScreen>();
+		screen.m_AndroidBackMethod = () => backs++;
 		PopupManager.Instance.ShowPopup(ApplicationConfig.POPUP.QuitPopup);
 		EngineHost.SetKeyDown(KeyCode.Escape);
 		Frames(1);
 		Assert.Equal(0, backs);
+		// Unlocked behind a popup, the screen's camera entry is replaced in place, not added again.
+		screen.UnlockScreen();
+		Assert.Single(UIManager.instance.m_ListCameraSettings);
 		UIManager.instance.Press(Control("ButtonNo"));
 		Frames(2);
 		EngineHost.SetKeyDown(KeyCode.Escape);
