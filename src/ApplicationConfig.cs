@@ -26,6 +26,7 @@ public class ApplicationConfig
 	}
 
 	/// <summary>
+<<<<<<< HEAD
 	/// Enemy types; a level pattern's config is indexed by the value, so None has none.
 	/// </summary>
 	public enum ENEMY
@@ -42,5 +43,56 @@ public class ApplicationConfig
 	public enum HitType
 	{
 		None,
+=======
+	/// The screens; each name is the prefab loaded from "Screens".
+	/// </summary>
+	public enum SCREEN
+	{
+		None,
+		LoadingScreen,
+		MainMenuScreen,
+		LevelSelectorScreen,
+	}
+
+	/// <summary>
+	/// The scenes that hold screens; each name is the scene name.
+	/// </summary>
+	public enum SCENE
+	{
+		UIMainScreen,
+	}
+
+	/// <summary>
+	/// The layers; each name is the layer name.
+	/// </summary>
+	public enum LAYER
+	{
+		Hud,
+		NoCamera,
+	}
+
+	/// <summary>
+	/// The popups; each name is the prefab loaded from "Popups".
+	/// </summary>
+	public enum POPUP
+	{
+		MeeleeTutorialPopup,
+		BombTutorialPopup,
+		DragonTutorialPopup,
+		CoinsTutorialPopup,
+		PowerUpTutorialPopup,
+		QuitPopup,
+	}
+
+	/// <summary>
+	/// The application's build information.
+	/// </summary>
+	public class ApplicationData
+	{
+		public static ApplicationData LoadBuildbotConfig()
+		{
+			return new ApplicationData();
+		}
+>>>>>>> main
 	}
 }
