@@ -26,24 +26,6 @@ public class ApplicationConfig
 	}
 
 	/// <summary>
-<<<<<<< HEAD
-	/// Enemy types; a level pattern's config is indexed by the value, so None has none.
-	/// </summary>
-	public enum ENEMY
-	{
-		None = -1,
-		Melee,
-		RangeSolider,
-		Bomb,
-	}
-
-	/// <summary>
-	/// Kinds of hit on the player.
-	/// </summary>
-	public enum HitType
-	{
-		None,
-=======
 	/// The screens; each name is the prefab loaded from "Screens".
 	/// </summary>
 	public enum SCREEN
@@ -93,6 +75,24 @@ public class ApplicationConfig
 		{
 			return new ApplicationData();
 		}
->>>>>>> main
+	}
+
+	/// <summary>
+	/// Enemy types; a level pattern's config is indexed by the value, so None has none.
+	/// </summary>
+	public enum ENEMY
+	{
+		None = -1,
+		Melee,
+		RangeSolider,
+		Bomb,
+	}
+
+	/// <summary>
+	/// Kinds of hit on the player.
+	/// </summary>
+	public enum HitType
+	{
+		None,
 	}
 }
