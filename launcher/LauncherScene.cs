@@ -6,7 +6,7 @@ using UnityEngine;
 /// The host's part of the start. Unity would load the first scene, the screen and popup prefabs and the
 /// levels from the project; here they are built in code. The first scene holds one object per manager
 /// with the Inspector values the scripts need; the screens and popups are blank placeholders holding the
-/// game's scripts, cameras and buttons; the scenes the screens and levels load are empty.
+/// game's scripts, cameras and buttons; the menu scene is empty and LevelScene builds the levels.
 /// </summary>
 public static class LauncherScene
 {
@@ -28,8 +28,12 @@ public static class LauncherScene
 	{
 		EngineHost.RegisterScene(FirstScene, BuildFirstScene);
 		EngineHost.RegisterScene(ApplicationConfig.SCENE.UIMainScreen.ToString(), delegate { });
-		foreach (string level in Levels)
-			EngineHost.RegisterScene(level, delegate { });
+		for (int i = 0; i < Levels.Length; i++)
+		{
+			int level = i + 1;
+			EngineHost.RegisterScene(Levels[i], delegate { LevelScene.Build(level); });
+		}
+		LevelScene.Register();
 
 		EngineHost.RegisterAsset("Screens/LevelSelectorScreen", LevelSelectorScreenPrefab());
 		EngineHost.RegisterAsset("Screens/MainMenuScreen", ScreenPrefab<UIScreen>("MainMenuScreen").gameObject);

@@ -58,11 +58,11 @@ public static class LevelScene
 		Timed<EnemySpawn>(s_Melee, 0.5f);
 		Timed<EnemyIdle>(s_Melee, 2f);
 		Timed<EnemyMeleeAttack>(s_Melee, 1f);
-		Timed<EnemyHurt>(s_Melee, 0.6f);
-		Timed<EnemyHurt2>(s_Melee, 0.6f);
+		Timed<EnemyHurt>(s_Melee, 1f);
+		Timed<EnemyHurt2>(s_Melee, 1f);
 		Timed<EnemyDeath>(s_Melee, 1f);
 		Timed<EnemyLeave>(s_Melee, 1f);
-		MeleeEnemy melee = Enemy<MeleeEnemy>(s_Melee, ApplicationConfig.ENEMY.Melee, Stat(25f, 0.5f, 10, 5));
+		MeleeEnemy melee = Enemy<MeleeEnemy>(s_Melee, ApplicationConfig.ENEMY.Melee, Stat(15f, 0.5f, 10, 5));
 		melee.mVisualForMatSwap = melee.mVisual[0];
 		EngineHost.RegisterAsset("Enemies/MeleeEnemy", s_Melee);
 
@@ -144,6 +144,22 @@ public static class LevelScene
 	}
 
 	/// <summary>
+	/// In a level, the hero's health, the combo and the enemies shown with their health.
+	/// </summary>
+	public static string Shown()
+	{
+		if (PlayerCharacter.Instance == null)
+			return string.Empty;
+
+		List<string> enemies = new List<string>();
+		foreach (BaseEnemy enemy in (BaseEnemy[])Object.FindObjectsOfType(typeof(BaseEnemy)))
+			enemies.Add(enemy.name + " " + enemy.CurrentStat.Hp + " hp");
+		return ", hero hp " + CurrentUserManager.Instance.CurrentHero.CurrentStat.Hp
+			+ ", combo " + ComboManager.Instance.ComboCount
+			+ ", enemies [" + string.Join(", ", enemies) + "]";
+	}
+
+	/// <summary>
 	/// A pattern of one enemy of that prefab at each local position, using each type's first config.
 	/// </summary>
 	private static void Pattern(LevelInfo i_Info, GameObject i_Player, GameObject i_Enemy, params Vector3[] i_Positions)
@@ -167,7 +183,7 @@ public static class LevelScene
 		enemy.mEnemyType = i_Type;
 		enemy.mEnemyConfigs = new List<EnemyStat> { i_Stat };
 		enemy.mVisual = new SkinnedMeshRenderer[] { i_Prefab.AddComponent<SkinnedMeshRenderer>() };
-		enemy.mHurtInvincibleTime = 0.3f;
+		enemy.mHurtInvincibleTime = 0.5f;
 		enemy.m_CollisionSize = 2f;
 		return enemy;
 	}

@@ -147,7 +147,8 @@ public static class Program
 			+ ", screens " + Names(typeof(BaseScreen), typeof(LoadingScreen))
 			+ ", popups " + Names(typeof(BasePopup))
 			+ ", controls " + Names(typeof(UIButton))
-			+ ", coins " + CurrentUserManager.Instance.CurrentCoins;
+			+ ", coins " + CurrentUserManager.Instance.CurrentCoins
+			+ LevelScene.Shown();
 		if (shown != s_Shown)
 			Console.WriteLine("shown: " + shown);
 		s_Shown = shown;
