@@ -1,0 +1,6 @@
+/// <summary>
+/// A block of text in the credits.
+/// </summary>
+public class CreditText : BaseCreditObject
+{
+}
