@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
-public class UIButton : MonoBehaviour
+public class UIButton : MonoBehaviour, IActionButton
 {
 	public List<UIActionInfo> actionInfo = new List<UIActionInfo>();
 

@@ -76,14 +76,14 @@ public class UIManager : MonoBehaviour
 	/// Binds the method of the target's T script to the button for that pointer event; a method taking a
 	/// string gets the argument.
 	/// </summary>
-	public static void AddAction<T>(UIButton i_Button, GameObject i_Target, string i_Method, POINTER_INFO.INPUT_EVENT i_Event, string i_Argument) where T : MonoBehaviour
+	public static void AddAction<T>(IActionButton i_Button, GameObject i_Target, string i_Method, POINTER_INFO.INPUT_EVENT i_Event, string i_Argument) where T : MonoBehaviour
 	{
 		UIActionInfo info = new UIActionInfo();
 		info.scriptWithMethodToInvoke = i_Target.GetComponent<T>();
 		info.methodToInvoke = i_Method;
 		info.sArgument = i_Argument;
 		info.whenToInvoke = i_Event;
-		i_Button.actionInfo.Add(info);
+		i_Button.GetActionInfo().Add(info);
 	}
 
 	/// <summary>
