@@ -7,7 +7,8 @@ using UnityEngine;
 /// scripts with their Inspector values. A level holds the main camera with the player's targets, the
 /// HUD camera, the player with its dragon, the swipe detection, the combo, the hurt flash, and the
 /// LevelManager with the level's patterns in front of the player. Level 1 sends two melee enemies, level
-/// 2 a fireball thrower, level 3 both.
+/// 2 a fireball thrower, level 3 both. The player follows the splines of the level's tiles, laid along z
+/// from the origin, and the main camera follows the player.
 /// </summary>
 public static class LevelScene
 {
@@ -18,6 +19,8 @@ public static class LevelScene
 	private static GameObject s_Melee;
 	private static GameObject s_Range;
 	private static GameObject s_Fireball;
+	private static GameObject s_Tile;
+	private static GameObject s_Rock;
 
 	/// <summary>
 	/// The prefabs the levels pool, under "category/name".
@@ -86,6 +89,22 @@ public static class LevelScene
 		range.mFireBallStartingPos = Child(s_Range, "FireballStart").transform;
 		s_Range.AddComponent<HurtStateMachine>();
 		EngineHost.RegisterAsset("Enemies/RangeEnemy", s_Range);
+
+		// A straight tile 20 long with two prop slots, and a prop.
+		s_Tile = Prefab("Tile");
+		GameObject path = Child(s_Tile, "Path");
+		path.AddComponent<Spline>();
+		for (int i = 0; i <= 2; i++)
+			Child(path, "Node").transform.localPosition = new Vector3(0f, 0f, 10f * i);
+		EnvironmentInfo tile = s_Tile.AddComponent<EnvironmentInfo>();
+		tile.mNextEnvPos = Child(s_Tile, "Next").transform;
+		tile.mNextEnvPos.localPosition = new Vector3(0f, 0f, 20f);
+		tile.mPropSlots = new List<Transform> { Child(s_Tile, "SlotLeft").transform, Child(s_Tile, "SlotRight").transform };
+		tile.mPropSlots[0].localPosition = new Vector3(-4f, 0f, 10f);
+		tile.mPropSlots[1].localPosition = new Vector3(4f, 0f, 15f);
+		EngineHost.RegisterAsset("Environment/Tile", s_Tile);
+		s_Rock = Prefab("Rock");
+		EngineHost.RegisterAsset("Environment/Rock", s_Rock);
 	}
 
 	/// <summary>
@@ -96,6 +115,10 @@ public static class LevelScene
 		GameObject camera = new GameObject("Main Camera");
 		camera.tag = "MainCamera";
 		camera.AddComponent<Camera>();
+		camera.AddComponent<FollowPlayerPos>();
+		CameraAnim lean = camera.AddComponent<CameraAnim>();
+		lean.m_Animator = camera.AddComponent<Animator>();
+		lean.m_ParamName = "Angle";
 		GameObject targets = Scene("CameraTargetPlayer");
 		Child(targets, "Target").transform.localPosition = new Vector3(0f, -0.5f, 1f);
 		targets.AddComponent<CameraTargetPlayer>();
@@ -117,12 +140,22 @@ public static class LevelScene
 		PoolManager.Instance.AddPrefabToStaticPool("Enemies", "Fireball", null, 2);
 		PoolManager.Instance.AddPrefabToStaticPool("Enemies", "MeleeEnemy", null, 2);
 		PoolManager.Instance.AddPrefabToStaticPool("Enemies", "RangeEnemy", null, 1);
+		PoolManager.Instance.AddPrefabToStaticPool("Environment", "Tile", null, 4);
+		PoolManager.Instance.AddPrefabToStaticPool("Environment", "Rock", null, 4);
+
+		EnvironmentManager environment = Scene("EnvironmentManager").AddComponent<EnvironmentManager>();
+		for (int i = 0; i < 10; i++)
+			environment.mEnvironments.Add(s_Tile);
+		environment.mProps.Add(s_Rock);
+		environment.mStartEnvY = -3f;
+		environment.gameObject.SetActive(true);
 
 		GameObject player = Scene("Player");
 		PlayerDragon dragon = player.AddComponent<PlayerDragon>();
 		dragon.mHeroAnimator = player.AddComponent<Animator>();
 		dragon.mDragonHead = Child(player, "DragonHead").transform;
 		player.AddComponent<PlayerAttack>();
+		player.AddComponent<FollowSpline>().mMoveSpeed = 3f;
 		PlayerCharacter character = player.AddComponent<PlayerCharacter>();
 		character.m_ScriptPlayerDragon = dragon;
 		character.mFXHurtDeathName = HitFX;
@@ -144,7 +177,8 @@ public static class LevelScene
 	}
 
 	/// <summary>
-	/// In a level, the hero's health, the combo and the enemies shown with their health.
+	/// In a level, the hero's health, the combo, the enemies shown with their health and where the
+	/// player is.
 	/// </summary>
 	public static string Shown()
 	{
@@ -156,7 +190,8 @@ public static class LevelScene
 			enemies.Add(enemy.name + " " + enemy.CurrentStat.Hp + " hp");
 		return ", hero hp " + CurrentUserManager.Instance.CurrentHero.CurrentStat.Hp
 			+ ", combo " + ComboManager.Instance.ComboCount
-			+ ", enemies [" + string.Join(", ", enemies) + "]";
+			+ ", enemies [" + string.Join(", ", enemies) + "]"
+			+ ", player at " + PlayerCharacter.Instance.transform.position;
 	}
 
 	/// <summary>

@@ -83,7 +83,7 @@ public class EnvironmentManager : MonoBehaviour
 
 	/// <summary>
 	/// Spawns the next tiles of the level until i_Count are out. OnUnpool has put a new tile at
-	/// mStartEnvY, which it keeps.
+	/// mStartEnvY, which it keeps, except the first: the player starts on it, so it is up at once.
 	/// </summary>
 	private void SpawnTiles(int i_Count)
 	{
@@ -93,7 +93,8 @@ public class EnvironmentManager : MonoBehaviour
 			++mNextEnvIndex;
 
 			Transform lStart = mTiles.Count > 0 ? mTiles[mTiles.Count - 1].mNextEnvPos : transform;
-			lTile.transform.position = new Vector3(lStart.position.x, lTile.transform.position.y, lStart.position.z);
+			float lY = mTiles.Count > 0 ? lTile.transform.position.y : lStart.position.y;
+			lTile.transform.position = new Vector3(lStart.position.x, lY, lStart.position.z);
 			lTile.transform.rotation = lStart.rotation;
 			mTiles.Add(lTile.GetComponent<EnvironmentInfo>());
 		}

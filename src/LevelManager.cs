@@ -64,6 +64,17 @@ public class LevelManager : MonoBehaviour
 	}
 
 	/// <summary>
+	/// The ultimate attack's fireball explodes (its UltimateFX reports it).
+	/// </summary>
+	public void UltimateExplode()
+	{
+		if( FXUltimateExplode != null )
+		{
+			FXUltimateExplode();
+		}
+	}
+
+	/// <summary>
 	/// Every swipe target dies at once: the enemies, and the fireballs, which go back to their
 	/// thrower.
 	/// </summary>

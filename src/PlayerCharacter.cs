@@ -22,6 +22,7 @@ public class PlayerCharacter : BaseCharacter
 
 	private static PlayerCharacter	mInstance;
 	private PlayerAttack			mPlayerAttack;
+	private FollowSpline			mFollowSpline;
 	private bool					mIsInvincible		= false;
 
 	/// <summary>
@@ -97,6 +98,7 @@ public class PlayerCharacter : BaseCharacter
 
 		mInstance = this;
 		mPlayerAttack = GetComponent<PlayerAttack>();
+		mFollowSpline = GetComponent<FollowSpline>();
 		CurrentUserManager.Instance.CurrentHero.InitCurrentStat();
 
 		SetScriptPrefix( SCRIPT_PREFIX );
@@ -128,11 +130,17 @@ public class PlayerCharacter : BaseCharacter
 	}
 
 	/// <summary>
-	/// Health and power regenerate by their Regen stats per second, up to the base stats.
+	/// The camera leans with the turn of the player's path. Health and power regenerate by their Regen
+	/// stats per second, up to the base stats.
 	/// </summary>
 	protected override void Update()
 	{
 		base.Update();
+
+		if( CallbackAngle != null && mFollowSpline != null )
+		{
+			CallbackAngle( mFollowSpline.TurnAngle );
+		}
 
 		if( IsDead )
 		{
