@@ -1,0 +1,198 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+/// <summary>Issue 10: the power meter and ultimate attack, and the life bar, in the launcher's level 1.</summary>
+public class HudTests : IDisposable
+{
+	readonly string m_Save = Path.Combine(Path.GetTempPath(), "hud-tests-" + Guid.NewGuid().ToString("N"));
+
+	public HudTests()
+	{
+		EngineHost.Reset();
+		EngineHost.PersistentDataPath = m_Save;
+	}
+
+	public void Dispose()
+	{
+		// Leaving the level destroys the player and the HUD, which unhooks them from the static events.
+		Application.LoadLevel("UIMainScreen");
+		WorldTests.Frames(1);
+		EngineHost.Reset();
+		if (Directory.Exists(m_Save))
+			Directory.Delete(m_Save, true);
+	}
+
+	static GlobalStat Base
+	{
+		get { return CurrentUserManager.Instance.CurrentHero.BaseStat; }
+	}
+
+	static GlobalStat Current
+	{
+		get { return CurrentUserManager.Instance.CurrentHero.CurrentStat; }
+	}
+
+	static T Hud<T>(Action<T> i_Inspector) where T : MonoBehaviour
+	{
+		GameObject go = new GameObject("HUD");
+		go.SetActive(false);
+		i_Inspector(go.AddComponent<T>());
+		go.SetActive(true);
+		return go.GetComponent<T>();
+	}
+
+	static UIProgressBar Bar(string i_Name)
+	{
+		return new GameObject(i_Name).AddComponent<UIProgressBar>();
+	}
+
+	[Fact]
+	public void FullPowerTurnsTheMeterOnAndTheUltimateExplodesOnEveryEnemyAfterKeepingThePlayerSafe()
+	{
+		WorldTests.Level1();
+		WorldTests.Until(() => WorldTests.Shown<MeleeEnemy>().Length == 2);
+		PlayerCharacter player = PlayerCharacter.Instance;
+		GameObject fx = new GameObject("UltimateFX");
+		fx.SetActive(false);
+		fx.AddComponent<UltimateFX>().mExplodeTime = 1f;
+		EngineHost.RegisterAsset("FX/UltimateFX", fx);
+		Current.RegenPower = 0f;
+		player.Power = Base.Power / 2f;
+		HUDUltimateAttack hud = Hud<HUDUltimateAttack>(h =>
+		{
+			h.mProgressBar = Bar("Meter");
+			h.mFireball = new GameObject("Fireball").AddComponent<PackedSprite>();
+			h.mFireball.animations.AddRange(new[] { "OFF", "ON" });
+			h.mFireBallHUDFX = new GameObject("HUDFX");
+			h.mFireBallHUDFX.SetActive(false);
+			h.mFireBallDragonFX = new GameObject[] { fx, fx, fx, fx, fx };
+			h.mParticleRenderers = new GameObject[0];
+		});
+		WorldTests.Frames(1);
+		Assert.Equal(0.5f, hud.mProgressBar.Value);
+		Assert.Equal(0, hud.mFireball.CurrentAnim);
+		hud.UseUltimateAttack();
+		Assert.Equal(Base.Power / 2f, Current.Power);
+		Assert.Empty(WorldTests.Shown<UltimateFX>());
+		Assert.DoesNotContain(PopupManager.Instance.m_ListPopup, p => p.name == "PowerUpTutorialPopup(Clone)");
+
+		player.Power = Base.Power;
+		player.Power = Base.Power;
+		Assert.Equal(1f, hud.mProgressBar.Value);
+		Assert.Equal(1, hud.mFireball.CurrentAnim);
+		Assert.Single(PopupManager.Instance.m_ListPopup, p => p.name == "PowerUpTutorialPopup(Clone)");
+
+		hud.UseUltimateAttack();
+		Assert.Equal(0f, Current.Power);
+		Assert.Equal(0f, hud.mProgressBar.Value);
+		WorldTests.Frames(1);
+		UltimateFX spawned = Assert.Single(WorldTests.Shown<UltimateFX>());
+		Vector3 front = player.m_ScriptPlayerDragon.mDragonHead.position + player.transform.forward * 3f;
+		Assert.True(Vector3.Distance(front, spawned.transform.position) < 1e-4f);
+		float hp = Current.Hp;
+		player.HandleHit(10, ApplicationConfig.ENEMY.Melee, ApplicationConfig.HitType.None);
+		Assert.Equal(hp, Current.Hp);
+		Assert.All(WorldTests.Shown<MeleeEnemy>(), e => Assert.False(e.IsDead));
+
+		WorldTests.Frames(30);
+		Assert.True(hud.mFireBallHUDFX.activeSelf);
+		Assert.All(WorldTests.Shown<MeleeEnemy>(), e => Assert.True(e.IsDead));
+		player.HandleHit(10, ApplicationConfig.ENEMY.Melee, ApplicationConfig.HitType.None);
+		Assert.True(Current.Hp < hp);
+	}
+
+	[Fact]
+	public void AHitDropsTheMainBarAtOnceAndSlidesTheSecondRedWhileRegenAndRisesGoUp()
+	{
+		WorldTests.Level1();
+		PlayerCharacter player = PlayerCharacter.Instance;
+		LifeBar bar = Hud<LifeBar>(b =>
+		{
+			b.m_MainBar = Bar("Main");
+			b.m_SecondaryBar = Bar("Secondary");
+		});
+		WorldTests.Frames(1);
+		Current.RegenHp = 0f;
+
+		player.HandleHit(40, ApplicationConfig.ENEMY.Melee, ApplicationConfig.HitType.None);
+		float hit = Current.Hp / Base.Hp;
+		Assert.True(hit < 1f);
+		Assert.Equal(hit, bar.m_MainBar.Value);
+		Assert.Equal(1f, bar.m_SecondaryBar.Value);
+		Assert.Equal(Color.red, bar.m_SecondaryBar.Color);
+		WorldTests.Frames(12);
+		Assert.InRange(bar.m_SecondaryBar.Value, hit + 0.01f, 0.99f);
+		WorldTests.Frames(13);
+		Assert.Equal(hit, bar.m_SecondaryBar.Value);
+		Assert.False(bar.IsUpdating);
+
+		Current.RegenHp = 3f;
+		WorldTests.Frames(10);
+		Assert.Equal(Current.Hp / Base.Hp, bar.m_MainBar.Value, 4);
+		Assert.True(bar.m_MainBar.Value > hit);
+
+		float from = bar.m_SecondaryBar.Value;
+		bar.StartGUIUpdate(1f);
+		Assert.Equal(Color.green, bar.m_SecondaryBar.Color);
+		WorldTests.Frames(12);
+		Assert.InRange(bar.m_SecondaryBar.Value, from + 0.01f, 0.99f);
+	}
+
+	static HeroCustomisation HeroView(GameObject i_SwordFX)
+	{
+		HeroCustomisation view = Hud<HeroCustomisation>(v =>
+		{
+			v.m_TAG_Weapon = new GameObject("Weapon").transform;
+			v.m_TAG_Shield = new GameObject("Shield").transform;
+			v.m_TAG_Flag = new GameObject("Flag").transform;
+			v.m_TAG_Shadow = new GameObject("Shadow").transform;
+			v.m_FX_Sword_Shop = new GameObject[] { i_SwordFX };
+		});
+		WorldTests.Frames(1);
+		return view;
+	}
+
+	[Fact]
+	public void TheHeroViewShowsTheEquipmentOnHudWithItsShadowInMenusOnDefaultInLevelsAndTheShopsNationFX()
+	{
+		LauncherScene.Start();
+		WorldTests.Frames(30);
+		CurrentUserManager user = CurrentUserManager.Instance;
+		user.AddOrSubtractCoins(320);
+		foreach (string item in new[] { "Shield_Ice_0", "Flag_Rock_0" })
+			Assert.True(user.BuyItem(PartItem.ReadStats((TextAsset)Resources.Load("Info/Items/" + item, typeof(TextAsset)))));
+		List<string> meshes = new List<string>();
+		foreach (PartItem.TYPEITEM type in new[] { PartItem.TYPEITEM.Weapon, PartItem.TYPEITEM.Shield, PartItem.TYPEITEM.Flag })
+		{
+			GlobalStat stat = user.GetCurrentEquip(type).m_InfoStat;
+			EngineHost.RegisterAsset(stat.MeshPath + "/" + stat.m_MeshName, new GameObject(stat.m_MeshName));
+			meshes.Add(stat.m_MeshName + "(Clone)");
+		}
+		EngineHost.RegisterAsset("LightProbes/Hero_ShadowProjector", new GameObject("Projector"));
+		GameObject swordFX = new GameObject("SwordFX");
+		EngineHost.RegisterAsset("FX/SwordFX", swordFX);
+
+		HeroCustomisation view = HeroView(swordFX);
+		Transform[] tags = { view.m_TAG_Weapon, view.m_TAG_Shield, view.m_TAG_Flag };
+		for (int i = 0; i < 3; i++)
+		{
+			Assert.Equal(meshes[i], tags[i].GetChild(0).name);
+			Assert.Equal(LayerMask.NameToLayer("Hud"), tags[i].GetChild(0).gameObject.layer);
+		}
+		Assert.Equal(LayerMask.NameToLayer("Hud_Shadow"), view.m_TAG_Shadow.GetChild(0).gameObject.layer);
+		view.ShowFxNation(CustomisationScreen.Customisation_Category.SWORD, GlobalStat.NATION.Fire);
+		Assert.Equal("SwordFX(Clone)", view.m_TAG_Weapon.GetChild(1).name);
+		view.ShowFxNation(CustomisationScreen.Customisation_Category.SWORD, GlobalStat.NATION.Ice);
+		WorldTests.Frames(1);
+		Assert.Equal(1, view.m_TAG_Weapon.childCount);
+
+		WorldTests.Level1();
+		view = HeroView(swordFX);
+		Assert.Equal(LayerMask.NameToLayer("Default"), view.m_TAG_Flag.GetChild(0).gameObject.layer);
+		Assert.Equal(0, view.m_TAG_Shadow.childCount);
+	}
+}
