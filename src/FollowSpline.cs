@@ -125,16 +125,16 @@ public class FollowSpline : MonoBehaviour
 
 				mCurSpline = EnvironmentManager.Instance.GetNextSpline(mCurSpline);
 
+				// With no next spline, movement stops for good, because Update returns early from then
+				// on.
+				if (mCurSpline == null)
+				{
+					return;
+				}
+
 				mCurrentNormalizedPosOnSpline = mCurSpline.ConvertDistanceToNormalizedParameter(mCurrentPosOnSpline);
 
 			}
-
-            // With no next spline, movement stops for good, because Update returns early from then
-            // on.
-            if (mCurSpline == null)
-            {
-                return;
-            }
 
         	lSplinePoint = mCurSpline.GetPositionOnSpline(mCurrentNormalizedPosOnSpline);
         }

@@ -93,6 +93,16 @@ public class WorldTests : IDisposable
 		Until(() => follow.CurrentSpline == Tile(40f).Path);
 		Assert.Null(Tile(0f));
 		Assert.All(Tile(80f).mPropSlots, slot => Assert.Equal(0, slot.childCount));
+
+		// The level ends after its fifth tile: the player stops at its end.
+		List<string> log = new List<string>();
+		EngineHost.Log = log.Add;
+		EnvironmentManager.Instance.mEnvironments.RemoveRange(5, 5);
+		follow.MoveSpeed = 30f;
+		Frames(90);
+		Assert.Null(follow.CurrentSpline);
+		Assert.InRange(player.position.z, 98.9f, 100f);
+		Assert.DoesNotContain(log, line => line.StartsWith("Exception"));
 	}
 
 	[Fact]
