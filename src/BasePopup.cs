@@ -1,11 +1,11 @@
 /// <summary>
 /// A popup run by a screen state machine: it starts in the intro state (1), then is shown (2), then goes
-/// out (3). Subclasses move between the states and override each state's Enter and Update.
+/// out (3). Subclasses move between the states and override the intro's Update and the out state's Enter
+/// and Update; the shown state does nothing.
 /// </summary>
 public class BasePopup : AbstractPopup
 {
     protected const int STATE_INTRO = 1;
-    protected const int STATE_SHOWN = 2;
     protected const int STATE_OUT = 3;
 
     protected ScreenStateMachine m_ScreenStateMachine;
@@ -13,8 +13,7 @@ public class BasePopup : AbstractPopup
     protected virtual void Awake()
     {
         m_ScreenStateMachine = new ScreenStateMachine();
-        m_ScreenStateMachine.AddState(STATE_INTRO, StateIntroEnter, StateIntroUpdate);
-        m_ScreenStateMachine.AddState(STATE_SHOWN, StateShownEnter, StateShownUpdate);
+        m_ScreenStateMachine.AddState(STATE_INTRO, null, StateIntroUpdate);
         m_ScreenStateMachine.AddState(STATE_OUT, StateOutEnter, StateOutUpdate);
     }
 
@@ -28,19 +27,7 @@ public class BasePopup : AbstractPopup
         m_ScreenStateMachine.Update();
     }
 
-    protected virtual void StateIntroEnter()
-    {
-    }
-
     protected virtual void StateIntroUpdate()
-    {
-    }
-
-    protected virtual void StateShownEnter()
-    {
-    }
-
-    protected virtual void StateShownUpdate()
     {
     }
 

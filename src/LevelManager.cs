@@ -21,14 +21,6 @@ public class LevelManager : MonoBehaviour
 		get { return mInstance; }
 	}
 
-	/// <summary>
-	/// Enemies killed or gone since the level started.
-	/// </summary>
-	public int EnemyDiedCount
-	{
-		get { return mEnemyDiedCount; }
-	}
-
 	void Awake()
 	{
 		mInstance = this;

@@ -36,14 +36,9 @@ public class MissionManager : MonoBehaviour
     /// </summary>
     public void Notify(MissionConfig.TYPE i_Type, MissionConfig.GROUP i_Group, QuantityBasedMissionStruct i_Mission)
     {
-        m_Quantities[i_Mission.m_Item] = GetQuantity(i_Mission.m_Item) + i_Mission.m_Quantity;
-        Debug.Log("[MissionManager] " + i_Mission.m_Item + " " + m_Quantities[i_Mission.m_Item]);
-    }
-
-    public float GetQuantity(MissionConfig.ITEM i_Item)
-    {
         float lQuantity;
-        m_Quantities.TryGetValue(i_Item, out lQuantity);
-        return lQuantity;
+        m_Quantities.TryGetValue(i_Mission.m_Item, out lQuantity);
+        m_Quantities[i_Mission.m_Item] = lQuantity + i_Mission.m_Quantity;
+        Debug.Log("[MissionManager] " + i_Mission.m_Item + " " + m_Quantities[i_Mission.m_Item]);
     }
 }

@@ -5,13 +5,13 @@ public struct QuantityBasedMissionStruct
 {
     public MissionConfig.ITEM m_Item;
     public float m_Quantity;
-    // Kept as given; every caller passes 0 and nothing reads it.
-    public int m_Param;
 
+    /// <summary>
+    /// Every caller passes 0 as i_Param, and nothing reads it, so it is not kept.
+    /// </summary>
     public QuantityBasedMissionStruct(MissionConfig.ITEM i_Item, float i_Quantity, int i_Param)
     {
         m_Item = i_Item;
         m_Quantity = i_Quantity;
-        m_Param = i_Param;
     }
 }

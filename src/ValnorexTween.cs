@@ -26,11 +26,10 @@ public class ValnorexTween
 	}
 
 	/// <summary>
-	/// The material colour the colour and fade tweens act on.
+	/// The type of SavedVariables.namedcolorvalue; no value of it is named or read.
 	/// </summary>
 	public enum NamedValueColor
 	{
-		_Color
 	}
 
 	/// <summary>

@@ -8,30 +8,14 @@ using RANGE = RangeEnemy.RangeEnemyStates;
 using STATE = BaseEnemy.BaseEnemyStates;
 
 /// <summary>Issue 9: combat in the launcher's levels: swipes and taps, melee and range enemies, fireballs, combo, tutorials.</summary>
-public class CombatTests : IDisposable
+public class CombatTests : WorldTests
 {
-	readonly string m_Save = Path.Combine(Path.GetTempPath(), "combat-tests-" + Guid.NewGuid().ToString("N"));
-
-	public CombatTests()
-	{
-		EngineHost.Reset();
-		EngineHost.PersistentDataPath = m_Save;
-	}
-
-	public void Dispose()
+	public override void Dispose()
 	{
 		// Leaving the level destroys the player, which unhooks it from the static input events.
 		Application.LoadLevel("UIMainScreen");
 		Frames(1);
-		EngineHost.Reset();
-		if (Directory.Exists(m_Save))
-			Directory.Delete(m_Save, true);
-	}
-
-	static void Frames(int n)
-	{
-		for (int i = 0; i < n; i++)
-			EngineHost.Step(LauncherScene.FrameTime);
+		base.Dispose();
 	}
 
 	static void Until(Func<bool> condition)
@@ -85,11 +69,6 @@ public class CombatTests : IDisposable
 		get { return CurrentUserManager.Instance.CurrentHero.CurrentStat; }
 	}
 
-	static float Mission(MissionConfig.ITEM item)
-	{
-		return MissionManager.Instance.GetQuantity(item);
-	}
-
 	[Fact]
 	public void SwipeHurtsAMeleeEnemyByTheHerosAttackAfterDefAndEnoughHitsKillIt()
 	{
@@ -113,7 +92,6 @@ public class CombatTests : IDisposable
 		Assert.Equal(1f, Mission(MissionConfig.ITEM.DEFEAT_ENEMIES));
 		Assert.Equal(1f, Mission(MissionConfig.ITEM.DISPATCH_ENEMIES));
 		Assert.True(enemy.GetComponentInChildren<Animation>().isPlaying);
-		Assert.Equal(1, LevelManager.Instance.EnemyDiedCount);
 		Assert.Equal(1, ComboManager.Instance.ComboCount);
 
 		Frames(35);
@@ -129,7 +107,6 @@ public class CombatTests : IDisposable
 		Until(() => enemies[0].GetCurrentState() == (int)MELEE.MeleeAttack);
 		Assert.Equal(hp - 2 * enemies[0].CurrentStat.Atk * (1f - Hero.Def), Hero.Hp);
 		Until(() => !enemies[0].gameObject.activeSelf && !enemies[1].gameObject.activeSelf);
-		Assert.Equal(2, LevelManager.Instance.EnemyDiedCount);
 
 		Until(() => Shown<MeleeEnemy>().Length == 2 && Shown<MeleeEnemy>()[0].GetCurrentState() == (int)STATE.Idle);
 		MeleeEnemy enemy = Shown<MeleeEnemy>()[0];
@@ -186,7 +163,6 @@ public class CombatTests : IDisposable
 		Assert.Equal((int)RANGE.AngryAttack, enemy.GetCurrentState());
 		Until(() => !enemy.gameObject.activeSelf);
 		Assert.False(enemy.IsDead);
-		Assert.Equal(1, LevelManager.Instance.EnemyDiedCount);
 	}
 
 	[Fact]

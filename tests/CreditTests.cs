@@ -1,34 +1,12 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 using SCREEN = ApplicationConfig.SCREEN;
 
 /// <summary>Issue 11: the credits screen, CreditManager laying out and scrolling its credit objects.</summary>
-public class CreditTests : IDisposable
+public class CreditTests : WorldTests
 {
 	const string Url = "https://example.com/credits";
-	readonly string m_Save = Path.Combine(Path.GetTempPath(), "credit-tests-" + Guid.NewGuid().ToString("N"));
-
-	public CreditTests()
-	{
-		EngineHost.Reset();
-		EngineHost.PersistentDataPath = m_Save;
-	}
-
-	public void Dispose()
-	{
-		EngineHost.Reset();
-		if (Directory.Exists(m_Save))
-			Directory.Delete(m_Save, true);
-	}
-
-	static void Frames(int n)
-	{
-		for (int i = 0; i < n; i++)
-			EngineHost.Step(LauncherScene.FrameTime);
-	}
 
 	static GameObject Prefab(string i_Name)
 	{

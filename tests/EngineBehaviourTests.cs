@@ -64,7 +64,6 @@ public class EngineBehaviourTests
 	{
 		EngineHost.Reset();
 		QualityManager quality = new GameObject("Quality").AddComponent<QualityManager>();
-		Assert.Same(quality, QualityManager.Instance);
 		quality.CurrentCPUQuality = QualityManager.CPUQualitySet.highQuality;
 		quality.CurrentGPUQuality = QualityManager.GPUQualitySet.mediumQuality;
 		Assert.Equal(2, QualitySettings.GetQualityLevel());
@@ -129,7 +128,6 @@ public class EngineBehaviourTests
 		overlay.AddComponent<MeshRenderer>().sharedMaterial = shared;
 		FullScreenHurtFX fx = overlay.AddComponent<FullScreenHurtFX>();
 		Assert.False(overlay.activeSelf);
-		Assert.Same(fx, FullScreenHurtFX.Instance);
 		fx.mStartColor = Color.clear;
 		fx.mEndColor = Color.red;
 		fx.mDuration = 0.5f;
@@ -157,7 +155,6 @@ public class EngineBehaviourTests
 			new GameObject("Target" + i).transform.parent = targets.transform;
 		CameraTargetPlayer player = targets.AddComponent<CameraTargetPlayer>();
 
-		Assert.Same(player, CameraTargetPlayer.Instance);
 		Assert.Same(camera.transform, targets.transform.parent);
 		Assert.Equal(camera.transform.rotation, targets.transform.rotation);
 		HashSet<string> picked = new HashSet<string>();

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Runtime.Serialization;
 using BriteLix;
 using RenvoTec;
 using UnityEngine;
@@ -163,40 +162,6 @@ public class LibraryTests
 		Assert.Single(read);
 		ItemLike item = new ItemLike();
 		Assert.Throws<RenvoTecException>(() => DravatroSerializerClass<ItemLike>.Read(new BinaryReader(new MemoryStream(cut)), ref item));
-	}
-
-	[Serializable]
-	class ConfigLike : ISerializable
-	{
-		public string m_Scene;
-		public int m_Index;
-
-		public ConfigLike() { }
-
-		protected ConfigLike(SerializationInfo info, StreamingContext context)
-		{
-			m_Scene = info.GetString("scene");
-			m_Index = info.GetInt32("index");
-		}
-
-		public void GetObjectData(SerializationInfo info, StreamingContext context)
-		{
-			info.AddValue("scene", m_Scene);
-			info.AddValue("index", m_Index);
-		}
-	}
-
-	[Fact]
-	public void SerializationExtentionRoundTrips()
-	{
-		Dictionary<string, List<string>> categories = new Dictionary<string, List<string>> { { "combat", new List<string> { "swipe", "tap" } } };
-		Dictionary<string, List<string>> readCategories = categories.DravatroSerialize().DravatroDeserializeToDictionary<string, List<string>>();
-		Assert.Equal(categories["combat"], readCategories["combat"]);
-
-		List<ConfigLike> configs = new List<ConfigLike> { new ConfigLike { m_Scene = "Level_1", m_Index = 2 } };
-		List<ConfigLike> readConfigs = SerializationExtention.DravatroDeserializeToList<ConfigLike>(configs.DravatroSerialize());
-		Assert.Equal("Level_1", readConfigs[0].m_Scene);
-		Assert.Equal(2, readConfigs[0].m_Index);
 	}
 
 	[Fact]

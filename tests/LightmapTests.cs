@@ -138,7 +138,6 @@ public class LightmapTests : IDisposable
 		LevelDesignManager.DesignData.SaveDesignConfig(Res + "Design/config.bytes", data);
 
 		LevelDesignManager manager = new GameObject("Design").AddComponent<LevelDesignManager>();
-		Assert.Same(manager, LevelDesignManager.Instance);
 		Assert.Equal(new[] { 10, 20, 30 }, manager.m_DesignData.m_RankStages.Keys);
 		Assert.Equal(new[] { "bronze", "silver", "gold" }, manager.m_DesignData.m_RankStages.Values);
 

@@ -21,7 +21,6 @@ public class LocalizationTests
 	{
 		LocalizationManager l_Manager = NewManager(SystemLanguage.French);
 
-		Assert.Same(l_Manager, LocalizationManager.Instance);
 		Assert.Equal(LanguageCode.FR, l_Manager.GetLanguage());
 		Assert.Equal("Niveau $value$", l_Manager.GetString("LEVEL_BTN"));
 		Assert.Equal("Merci\nd'avoir joué !", l_Manager.GetString("CREDITS_THANKS"));

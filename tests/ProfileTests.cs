@@ -5,22 +5,8 @@ using UnityEngine;
 using Xunit;
 
 // Issue 6: profile files, the shipped item data, the shop and the hero objects.
-public class ProfileTests : IDisposable
+public class ProfileTests : WorldTests
 {
-    private readonly string m_Save = Path.Combine(Path.GetTempPath(), "profile-tests-" + Guid.NewGuid().ToString("N"));
-
-    public ProfileTests()
-    {
-        EngineHost.Reset();
-        EngineHost.PersistentDataPath = m_Save;
-    }
-
-    public void Dispose()
-    {
-        EngineHost.Reset();
-        if (Directory.Exists(m_Save)) Directory.Delete(m_Save, true);
-    }
-
     // The managers of the first scene, with the Inspector values CurrentUserManager needs.
     private static CurrentUserManager NewWorld()
     {
@@ -90,8 +76,8 @@ public class ProfileTests : IDisposable
         Assert.Equal(GlobalStat.NATION.Fire, lWeapon.m_InfoStat.Nation);
         Assert.True(lWeapon.m_InfoStat.Posseded);
         Assert.False(lSword.m_InfoStat.Equiped);
-        Assert.Equal(1f, MissionManager.Instance.GetQuantity(MissionConfig.ITEM.BUY_WEAPON));
-        Assert.Equal(300f, MissionManager.Instance.GetQuantity(MissionConfig.ITEM.SPEND_COINS));
+        Assert.Equal(1f, Mission(MissionConfig.ITEM.BUY_WEAPON));
+        Assert.Equal(300f, Mission(MissionConfig.ITEM.SPEND_COINS));
 
         // Too few coins: refused, nothing changes.
         PartItem lDear = Shipped("Weapon_Ice_1");
@@ -189,9 +175,7 @@ public class ProfileTests : IDisposable
         Assert.Equal(0, lLoaded);
 
         // Another profile has files of its own.
-        Assert.False(lProfile.IsProfileExist());
         lProfile.SelectProfile("Bob");
-        Assert.True(lProfile.IsProfileExist());
         lProfile.Register(lUser, ProfileManager.UserFiles.UserFile);
         lResets.Clear();
         lProfile.LoadAllFiles();

@@ -7,28 +7,12 @@ using Object = UnityEngine.Object;
 using SCREEN = ApplicationConfig.SCREEN;
 
 /// <summary>Issue 8: the start, screens, popups and tutorials, in the launcher's scene.</summary>
-public class ScreenTests : IDisposable
+public class ScreenTests : WorldTests
 {
-	readonly string m_Save = Path.Combine(Path.GetTempPath(), "screen-tests-" + Guid.NewGuid().ToString("N"));
-
-	public ScreenTests()
+	public override void Dispose()
 	{
-		EngineHost.Reset();
-		EngineHost.PersistentDataPath = m_Save;
-	}
-
-	public void Dispose()
-	{
-		EngineHost.Reset();
+		base.Dispose();
 		EngineHost.DataPath = null;
-		if (Directory.Exists(m_Save))
-			Directory.Delete(m_Save, true);
-	}
-
-	static void Frames(int n)
-	{
-		for (int i = 0; i < n; i++)
-			EngineHost.Step(LauncherScene.FrameTime);
 	}
 
 	static ApplicationManager Started()

@@ -1,0 +1,44 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// Base of the tests that run the game's world: a fresh engine, a save folder of the test's own (deleted
+/// afterwards), and the engine's log.
+/// </summary>
+public abstract class WorldTests : IDisposable
+{
+	protected readonly string m_Save = Path.Combine(Path.GetTempPath(), "world-tests-" + Guid.NewGuid().ToString("N"));
+	protected readonly List<string> m_Log = new List<string>();
+
+	protected WorldTests()
+	{
+		EngineHost.Reset();
+		EngineHost.PersistentDataPath = m_Save;
+		EngineHost.Log = m_Log.Add;
+	}
+
+	public virtual void Dispose()
+	{
+		EngineHost.Log = null;
+		EngineHost.Reset();
+		if (Directory.Exists(m_Save))
+			Directory.Delete(m_Save, true);
+	}
+
+	protected static void Frames(int n)
+	{
+		for (int i = 0; i < n; i++)
+			EngineHost.Step(LauncherScene.FrameTime);
+	}
+
+	/// <summary>
+	/// The running quantity of the mission item, as MissionManager last logged it (0 before any report).
+	/// </summary>
+	protected float Mission(MissionConfig.ITEM i_Item)
+	{
+		string line = m_Log.FindLast(l => l.StartsWith("[MissionManager] " + i_Item + " "));
+		return line == null ? 0f : float.Parse(line.Substring(line.LastIndexOf(' ') + 1));
+	}
+}
