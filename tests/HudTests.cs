@@ -1,29 +1,17 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>Issue 10: the power meter and ultimate attack, and the life bar, in the launcher's level 1.</summary>
-public class HudTests : IDisposable
+/// <summary>Issue 10: the power meter and ultimate attack, the life bar (in the launcher's level 1) and the hero's equipment view.</summary>
+public class HudTests : WorldTests
 {
-	readonly string m_Save = Path.Combine(Path.GetTempPath(), "hud-tests-" + Guid.NewGuid().ToString("N"));
-
-	public HudTests()
+	public override void Dispose()
 	{
-		EngineHost.Reset();
-		EngineHost.PersistentDataPath = m_Save;
-	}
-
-	public void Dispose()
-	{
-		// Leaving the level destroys the player and the HUD, which unhooks them from the static events.
 		Application.LoadLevel("UIMainScreen");
-		WorldTests.Frames(1);
-		EngineHost.Reset();
-		if (Directory.Exists(m_Save))
-			Directory.Delete(m_Save, true);
+		Frames(1);
+		base.Dispose();
 	}
 
 	static GlobalStat Base
@@ -53,8 +41,8 @@ public class HudTests : IDisposable
 	[Fact]
 	public void FullPowerTurnsTheMeterOnAndTheUltimateExplodesOnEveryEnemyAfterKeepingThePlayerSafe()
 	{
-		WorldTests.Level1();
-		WorldTests.Until(() => WorldTests.Shown<MeleeEnemy>().Length == 2);
+		PathTests.Level1();
+		PathTests.Until(() => PathTests.Shown<MeleeEnemy>().Length == 2);
 		PlayerCharacter player = PlayerCharacter.Instance;
 		GameObject fx = new GameObject("UltimateFX");
 		fx.SetActive(false);
@@ -72,12 +60,12 @@ public class HudTests : IDisposable
 			h.mFireBallDragonFX = new GameObject[] { fx, fx, fx, fx, fx };
 			h.mParticleRenderers = new GameObject[0];
 		});
-		WorldTests.Frames(1);
+		Frames(1);
 		Assert.Equal(0.5f, hud.mProgressBar.Value);
 		Assert.Equal(0, hud.mFireball.CurrentAnim);
 		hud.UseUltimateAttack();
 		Assert.Equal(Base.Power / 2f, Current.Power);
-		Assert.Empty(WorldTests.Shown<UltimateFX>());
+		Assert.Empty(PathTests.Shown<UltimateFX>());
 		Assert.DoesNotContain(PopupManager.Instance.m_ListPopup, p => p.name == "PowerUpTutorialPopup(Clone)");
 
 		player.Power = Base.Power;
@@ -89,18 +77,18 @@ public class HudTests : IDisposable
 		hud.UseUltimateAttack();
 		Assert.Equal(0f, Current.Power);
 		Assert.Equal(0f, hud.mProgressBar.Value);
-		WorldTests.Frames(1);
-		UltimateFX spawned = Assert.Single(WorldTests.Shown<UltimateFX>());
+		Frames(1);
+		UltimateFX spawned = Assert.Single(PathTests.Shown<UltimateFX>());
 		Vector3 front = player.m_ScriptPlayerDragon.mDragonHead.position + player.transform.forward * 3f;
 		Assert.True(Vector3.Distance(front, spawned.transform.position) < 1e-4f);
 		float hp = Current.Hp;
 		player.HandleHit(10, ApplicationConfig.ENEMY.Melee, ApplicationConfig.HitType.None);
 		Assert.Equal(hp, Current.Hp);
-		Assert.All(WorldTests.Shown<MeleeEnemy>(), e => Assert.False(e.IsDead));
+		Assert.All(PathTests.Shown<MeleeEnemy>(), e => Assert.False(e.IsDead));
 
-		WorldTests.Frames(30);
+		Frames(30);
 		Assert.True(hud.mFireBallHUDFX.activeSelf);
-		Assert.All(WorldTests.Shown<MeleeEnemy>(), e => Assert.True(e.IsDead));
+		Assert.All(PathTests.Shown<MeleeEnemy>(), e => Assert.True(e.IsDead));
 		player.HandleHit(10, ApplicationConfig.ENEMY.Melee, ApplicationConfig.HitType.None);
 		Assert.True(Current.Hp < hp);
 	}
@@ -108,14 +96,14 @@ public class HudTests : IDisposable
 	[Fact]
 	public void AHitDropsTheMainBarAtOnceAndSlidesTheSecondRedWhileRegenAndRisesGoUp()
 	{
-		WorldTests.Level1();
+		PathTests.Level1();
 		PlayerCharacter player = PlayerCharacter.Instance;
 		LifeBar bar = Hud<LifeBar>(b =>
 		{
 			b.m_MainBar = Bar("Main");
 			b.m_SecondaryBar = Bar("Secondary");
 		});
-		WorldTests.Frames(1);
+		Frames(1);
 		Current.RegenHp = 0f;
 
 		player.HandleHit(40, ApplicationConfig.ENEMY.Melee, ApplicationConfig.HitType.None);
@@ -124,21 +112,21 @@ public class HudTests : IDisposable
 		Assert.Equal(hit, bar.m_MainBar.Value);
 		Assert.Equal(1f, bar.m_SecondaryBar.Value);
 		Assert.Equal(Color.red, bar.m_SecondaryBar.Color);
-		WorldTests.Frames(12);
+		Frames(12);
 		Assert.InRange(bar.m_SecondaryBar.Value, hit + 0.01f, 0.99f);
-		WorldTests.Frames(13);
+		Frames(13);
 		Assert.Equal(hit, bar.m_SecondaryBar.Value);
 		Assert.False(bar.IsUpdating);
 
 		Current.RegenHp = 3f;
-		WorldTests.Frames(10);
+		Frames(10);
 		Assert.Equal(Current.Hp / Base.Hp, bar.m_MainBar.Value, 4);
 		Assert.True(bar.m_MainBar.Value > hit);
 
 		float from = bar.m_SecondaryBar.Value;
 		bar.StartGUIUpdate(1f);
 		Assert.Equal(Color.green, bar.m_SecondaryBar.Color);
-		WorldTests.Frames(12);
+		Frames(12);
 		Assert.InRange(bar.m_SecondaryBar.Value, from + 0.01f, 0.99f);
 	}
 
@@ -152,7 +140,7 @@ public class HudTests : IDisposable
 			v.m_TAG_Shadow = new GameObject("Shadow").transform;
 			v.m_FX_Sword_Shop = new GameObject[] { i_SwordFX };
 		});
-		WorldTests.Frames(1);
+		Frames(1);
 		return view;
 	}
 
@@ -160,7 +148,7 @@ public class HudTests : IDisposable
 	public void TheHeroViewShowsTheEquipmentOnHudWithItsShadowInMenusOnDefaultInLevelsAndTheShopsNationFX()
 	{
 		LauncherScene.Start();
-		WorldTests.Frames(30);
+		Frames(30);
 		CurrentUserManager user = CurrentUserManager.Instance;
 		user.AddOrSubtractCoins(320);
 		foreach (string item in new[] { "Shield_Ice_0", "Flag_Rock_0" })
@@ -187,10 +175,10 @@ public class HudTests : IDisposable
 		view.ShowFxNation(CustomisationScreen.Customisation_Category.SWORD, GlobalStat.NATION.Fire);
 		Assert.Equal("SwordFX(Clone)", view.m_TAG_Weapon.GetChild(1).name);
 		view.ShowFxNation(CustomisationScreen.Customisation_Category.SWORD, GlobalStat.NATION.Ice);
-		WorldTests.Frames(1);
+		Frames(1);
 		Assert.Equal(1, view.m_TAG_Weapon.childCount);
 
-		WorldTests.Level1();
+		PathTests.Level1();
 		view = HeroView(swordFX);
 		Assert.Equal(LayerMask.NameToLayer("Default"), view.m_TAG_Flag.GetChild(0).gameObject.layer);
 		Assert.Equal(0, view.m_TAG_Shadow.childCount);
