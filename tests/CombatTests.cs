@@ -148,6 +148,11 @@ public class CombatTests : IDisposable
 		RangeEnemy enemy = Level<RangeEnemy>("Level 2")[0];
 		float hp = Hero.Hp;
 		Until(() => enemy.FireBallThrownCount == 1);
+		// Another copy of the prefab has no fireball of its own in flight: its KillFireball pools none.
+		GameObject other = (GameObject)Object.Instantiate(Resources.Load("Enemies/RangeEnemy"));
+		other.GetComponent<RangeEnemy>().KillFireball();
+		Object.Destroy(other);
+		Assert.Single(Shown<Fireball>());
 		Until(() => Hero.Hp < hp);
 		Assert.Equal(hp - enemy.CurrentStat.Atk, Hero.Hp);
 

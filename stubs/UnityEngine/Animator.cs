@@ -25,38 +25,23 @@ namespace UnityEngine
 
 		public void SetFloat(string name, float value) { SetFloat(StringToHash(name), value); }
 		public void SetFloat(int id, float value) { m_Floats[id] = value; }
-		public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
-		public float GetFloat(int id) { float v; return m_Floats.TryGetValue(id, out v) ? v : 0f; }
 
-		public void SetInteger(string name, int value) { SetInteger(StringToHash(name), value); }
 		public void SetInteger(int id, int value) { m_Integers[id] = value; }
 		public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
 		public int GetInteger(int id) { int v; return m_Integers.TryGetValue(id, out v) ? v : 0; }
 
 		public void SetBool(string name, bool value) { SetBool(StringToHash(name), value); }
 		public void SetBool(int id, bool value) { m_Bools[id] = value; }
-		public bool GetBool(string name) { return GetBool(StringToHash(name)); }
-		public bool GetBool(int id) { bool v; return m_Bools.TryGetValue(id, out v) && v; }
 
-		/// <summary>A trigger stays set until read here: it is kept as a bool.</summary>
-		public void SetTrigger(string name) { SetBool(name, true); }
-		public void SetTrigger(int id) { SetBool(id, true); }
-
-		/// <summary>Number of layers; one unless the host set more.</summary>
+		/// <summary>Number of layers: the base layer only (no controller asset here).</summary>
 		public int layerCount
 		{
 			get { return m_LayerWeights.Length; }
-			set { System.Array.Resize(ref m_LayerWeights, value); }
 		}
 
 		public void SetLayerWeight(int layerIndex, float weight)
 		{
 			m_LayerWeights[layerIndex] = weight;
-		}
-
-		public float GetLayerWeight(int layerIndex)
-		{
-			return m_LayerWeights[layerIndex];
 		}
 
 		internal override void OnCloned()

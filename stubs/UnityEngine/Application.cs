@@ -5,7 +5,6 @@ namespace UnityEngine
 	public static class Application
 	{
 		internal static string s_LoadedLevelName = string.Empty;
-		internal static int s_LoadedLevel;
 		internal static SystemLanguage s_SystemLanguage = SystemLanguage.English;
 
 		/// <summary>Loads the scene at the end of the current frame (the next Step when called outside one).</summary>
@@ -23,11 +22,6 @@ namespace UnityEngine
 		public static string loadedLevelName
 		{
 			get { return s_LoadedLevelName; }
-		}
-
-		public static int loadedLevel
-		{
-			get { return s_LoadedLevel; }
 		}
 
 		public static string dataPath
@@ -60,7 +54,6 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			s_LoadedLevelName = string.Empty;
-			s_LoadedLevel = 0;
 			s_SystemLanguage = SystemLanguage.English;
 			targetFrameRate = -1;
 		}

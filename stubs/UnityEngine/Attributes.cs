@@ -41,10 +41,4 @@ namespace UnityEngine
 		{
 		}
 	}
-
-	public enum SendMessageOptions
-	{
-		RequireReceiver,
-		DontRequireReceiver
-	}
 }

@@ -4,9 +4,7 @@ namespace UnityEngine
 	public enum CameraClearFlags
 	{
 		Skybox = 1,
-		Color = 2,
-		Depth = 3,
-		Nothing = 4
+		Color = 2
 	}
 
 	/// <summary>
@@ -16,8 +14,6 @@ namespace UnityEngine
 	public sealed class Camera : Behaviour
 	{
 		public float fieldOfView = 60f;
-		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
 		public bool orthographic;
 		public float orthographicSize = 5f;
 		public int cullingMask = -1;

@@ -20,11 +20,7 @@ namespace UnityEngine
 		public static Color blue { get { return new Color(0.0f, 0.0f, 1.0f, 1.0f); } }
 		public static Color white { get { return new Color(1.0f, 1.0f, 1.0f, 1.0f); } }
 		public static Color black { get { return new Color(0.0f, 0.0f, 0.0f, 1.0f); } }
-		public static Color yellow { get { return new Color(1.0f, 0.92156863f, 0.015686275f, 1.0f); } }
 		public static Color cyan { get { return new Color(0.0f, 1.0f, 1.0f, 1.0f); } }
-		public static Color magenta { get { return new Color(1.0f, 0.0f, 1.0f, 1.0f); } }
-		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1.0f); } }
-		public static Color grey { get { return gray; } }
 		public static Color clear { get { return new Color(0.0f, 0.0f, 0.0f, 0.0f); } }
 
 		/// <summary>t is clamped to [0, 1], so t >= 1 gives b.</summary>
@@ -33,20 +29,6 @@ namespace UnityEngine
 			t = Mathf.Clamp01(t);
 			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
 		}
-
-		public static Color operator +(Color a, Color b) { return new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a); }
-		public static Color operator -(Color a, Color b) { return new Color(a.r - b.r, a.g - b.g, a.b - b.b, a.a - b.a); }
-		public static Color operator *(Color a, Color b) { return new Color(a.r * b.r, a.g * b.g, a.b * b.b, a.a * b.a); }
-		public static Color operator *(Color a, float d) { return new Color(a.r * d, a.g * d, a.b * d, a.a * d); }
-		public static Color operator *(float d, Color a) { return a * d; }
-		public static Color operator /(Color a, float d) { return new Color(a.r / d, a.g / d, a.b / d, a.a / d); }
-
-		public static bool operator ==(Color a, Color b)
-		{
-			float dr = a.r - b.r, dg = a.g - b.g, db = a.b - b.b, da = a.a - b.a;
-			return dr * dr + dg * dg + db * db + da * da < 1e-10f;
-		}
-		public static bool operator !=(Color a, Color b) { return !(a == b); }
 
 		public override bool Equals(object other) { return other is Color c && r.Equals(c.r) && g.Equals(c.g) && b.Equals(c.b) && a.Equals(c.a); }
 		public override int GetHashCode() { return HashCode.Combine(r, g, b, a); }

@@ -1,5 +1,4 @@
 // Part of the stand-in for the Unity engine, written from the game's callers.
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -10,24 +9,5 @@ namespace UnityEngine
 		public byte g;
 		public byte b;
 		public byte a;
-
-		public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-
-		public static implicit operator Color32(Color c)
-		{
-			return new Color32(ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a));
-		}
-
-		public static implicit operator Color(Color32 c)
-		{
-			return new Color(c.r / 255.0f, c.g / 255.0f, c.b / 255.0f, c.a / 255.0f);
-		}
-
-		private static byte ToByte(float f) { return (byte)Mathf.Round(Mathf.Clamp01(f) * 255.0f); }
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "RGBA({0}, {1}, {2}, {3})", r, g, b, a);
-		}
 	}
 }

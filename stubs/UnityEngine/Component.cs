@@ -32,9 +32,6 @@ namespace UnityEngine
 
 		// Legacy shortcuts of Unity 4.
 		public Renderer renderer { get { return m_GameObject.renderer; } }
-		public Animation animation { get { return m_GameObject.animation; } }
-		public Camera camera { get { return m_GameObject.camera; } }
-		public Rigidbody rigidbody { get { return m_GameObject.rigidbody; } }
 
 		/// <summary>True when the component takes part in the frame loop: live, in the scene, active.</summary>
 		internal bool IsLive
@@ -75,11 +72,6 @@ namespace UnityEngine
 		internal override bool IsEnabled
 		{
 			get { return m_Enabled; }
-		}
-
-		internal void SetEnabledSilently(bool value)
-		{
-			m_Enabled = value;
 		}
 	}
 }

@@ -69,7 +69,7 @@ namespace UnityEngine
 			Input.s_MouseHeld = buttonDown;
 		}
 
-		/// <summary>The touches of the next frames; after a frame Began/Moved become Stationary and Ended ones go. The first one drives the mouse.</summary>
+		/// <summary>The touches of the next frames; after a frame Began becomes Stationary and Ended ones go. The first one drives the mouse.</summary>
 		public static void SetTouches(params Touch[] touches)
 		{
 			Input.SetTouches(touches);

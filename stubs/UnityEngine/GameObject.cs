@@ -16,10 +16,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -33,11 +29,6 @@ namespace UnityEngine
 		public Transform transform
 		{
 			get { return m_Transform; }
-		}
-
-		public GameObject gameObject
-		{
-			get { return this; }
 		}
 
 		public bool activeSelf
@@ -144,16 +135,11 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName)
 		{
-			SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
+			SendMessage(methodName, null);
 		}
 
 		/// <summary>Calls the method of that name on every script of this object; logs when none has it.</summary>
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
+		public void SendMessage(string methodName, object value)
 		{
 			bool received = false;
 			foreach (Component c in m_Components.ToArray())
@@ -163,7 +149,7 @@ namespace UnityEngine
 				if (Messages.SendWithValue(c, methodName, value))
 					received = true;
 			}
-			if (!received && options == SendMessageOptions.RequireReceiver)
+			if (!received)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 

@@ -6,17 +6,13 @@ namespace UnityEngine
 	public enum TouchPhase
 	{
 		Began,
-		Moved,
 		Stationary,
-		Ended,
-		Canceled
+		Ended
 	}
 
 	public enum KeyCode
 	{
-		None,
-		Escape,
-		Space
+		Escape
 	}
 
 	public struct Touch
@@ -103,11 +99,11 @@ namespace UnityEngine
 			s_PendingKeys.Clear();
 		}
 
-		/// <summary>After a frame a touch that began or moved stands still, and an ended one is gone.</summary>
+		/// <summary>After a frame a touch that began stands still, and an ended one is gone.</summary>
 		internal static void EndFrame()
 		{
 			s_KeysDown.Clear();
-			s_Touches.RemoveAll(t => t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled);
+			s_Touches.RemoveAll(t => t.phase == TouchPhase.Ended);
 			for (int i = 0; i < s_Touches.Count; i++)
 			{
 				Touch t = s_Touches[i];
@@ -122,7 +118,7 @@ namespace UnityEngine
 			if (touches.Length > 0)
 			{
 				s_MousePosition = touches[0].position;
-				s_MouseHeld = touches[0].phase != TouchPhase.Ended && touches[0].phase != TouchPhase.Canceled;
+				s_MouseHeld = touches[0].phase != TouchPhase.Ended;
 			}
 			else
 			{

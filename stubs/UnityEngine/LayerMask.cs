@@ -8,12 +8,6 @@ namespace UnityEngine
 
 		int m_Mask;
 
-		public int value
-		{
-			get { return m_Mask; }
-			set { m_Mask = value; }
-		}
-
 		/// <summary>The layer index of that name, -1 when there is none.</summary>
 		public static int NameToLayer(string layerName)
 		{

@@ -6,9 +6,6 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public const float PI = (float)Math.PI;
-		public const float Infinity = float.PositiveInfinity;
-		public const float NegativeInfinity = float.NegativeInfinity;
-		public const float Epsilon = float.Epsilon;
 		public const float Deg2Rad = PI / 180.0f;
 		public const float Rad2Deg = 180.0f / PI;
 
@@ -19,7 +16,6 @@ namespace UnityEngine
 		public static float Min(float a, float b) { return a < b ? a : b; }
 		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static int Min(int a, int b) { return a < b ? a : b; }
-		public static int Max(int a, int b) { return a > b ? a : b; }
 
 		public static float Min(params float[] values)
 		{
@@ -54,8 +50,6 @@ namespace UnityEngine
 		public static float Clamp01(float value) { return Clamp(value, 0.0f, 1.0f); }
 
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-		public static float LerpUnclamped(float a, float b, float t) { return a + (b - a) * t; }
-		public static float InverseLerp(float a, float b, float value) { return a != b ? Clamp01((value - a) / (b - a)) : 0.0f; }
 
 		public static float MoveTowards(float current, float target, float maxDelta)
 		{
@@ -66,33 +60,17 @@ namespace UnityEngine
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Tan(float f) { return (float)Math.Tan(f); }
-		public static float Asin(float f) { return (float)Math.Asin(f); }
-		public static float Acos(float f) { return (float)Math.Acos(f); }
-		public static float Atan(float f) { return (float)Math.Atan(f); }
-		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
 		public static float Exp(float power) { return (float)Math.Exp(power); }
-		public static float Log(float f) { return (float)Math.Log(f); }
-		public static float Log10(float f) { return (float)Math.Log10(f); }
 
 		public static float Floor(float f) { return (float)Math.Floor(f); }
-		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
-		/// <summary>Rounds half to even.</summary>
-		public static float Round(float f) { return (float)Math.Round(f); }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
 		/// <summary>Rounds half to even.</summary>
 		public static int RoundToInt(float f) { return (int)Math.Round(f); }
 
 		/// <summary>Loops t so that it stays in [0, length].</summary>
 		public static float Repeat(float t, float length) { return Clamp(t - Floor(t / length) * length, 0.0f, length); }
-
-		public static float PingPong(float t, float length)
-		{
-			t = Repeat(t, length * 2.0f);
-			return length - Abs(t - length);
-		}
 
 		/// <summary>Shortest difference between two angles in degrees, in [-180, 180].</summary>
 		public static float DeltaAngle(float current, float target)
@@ -100,11 +78,6 @@ namespace UnityEngine
 			float delta = Repeat(target - current, 360.0f);
 			if (delta > 180.0f) delta -= 360.0f;
 			return delta;
-		}
-
-		public static bool Approximately(float a, float b)
-		{
-			return Abs(b - a) < Max(1e-6f * Max(Abs(a), Abs(b)), Epsilon * 8.0f);
 		}
 	}
 }

@@ -15,10 +15,5 @@ namespace UnityEngine
 		{
 			m_Playing = true;
 		}
-
-		public void Stop()
-		{
-			m_Playing = false;
-		}
 	}
 }

@@ -6,9 +6,6 @@ namespace UnityEngine
 	{
 		private static System.Random s_Random = new System.Random();
 
-		/// <summary>Restarts the sequence from the seed.</summary>
-		public static void InitState(int seed) { s_Random = new System.Random(seed); }
-
 		/// <summary>A float in [0, 1], both ends included.</summary>
 		public static float value { get { return (float)(s_Random.Next() / (double)(int.MaxValue - 1)); } }
 

@@ -62,7 +62,6 @@ namespace UnityEngine
 				}
 				return (Material[])m_SharedMaterials.Clone();
 			}
-			set { sharedMaterials = value; m_OwnMaterials = true; }
 		}
 
 		/// <summary>Nothing is drawn here.</summary>

@@ -8,11 +8,6 @@ namespace UnityEngine
 	{
 		readonly byte[] m_Bytes;
 
-		public TextAsset(string text)
-		{
-			m_Bytes = Encoding.UTF8.GetBytes(text);
-		}
-
 		internal TextAsset(byte[] bytes, string name)
 		{
 			m_Bytes = bytes;

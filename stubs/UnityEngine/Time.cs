@@ -36,12 +36,6 @@ namespace UnityEngine
 			set { s_TimeScale = value; }
 		}
 
-		public static float fixedDeltaTime
-		{
-			get { return s_FixedDeltaTime; }
-			set { s_FixedDeltaTime = value; }
-		}
-
 		internal static void Advance(float dt)
 		{
 			s_DeltaTime = dt * s_TimeScale;

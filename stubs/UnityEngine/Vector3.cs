@@ -16,7 +16,6 @@ namespace UnityEngine
 		public static Vector3 zero { get { return new Vector3(0.0f, 0.0f, 0.0f); } }
 		public static Vector3 one { get { return new Vector3(1.0f, 1.0f, 1.0f); } }
 		public static Vector3 up { get { return new Vector3(0.0f, 1.0f, 0.0f); } }
-		public static Vector3 down { get { return new Vector3(0.0f, -1.0f, 0.0f); } }
 		public static Vector3 right { get { return new Vector3(1.0f, 0.0f, 0.0f); } }
 		public static Vector3 left { get { return new Vector3(-1.0f, 0.0f, 0.0f); } }
 		public static Vector3 forward { get { return new Vector3(0.0f, 0.0f, 1.0f); } }
@@ -27,8 +26,6 @@ namespace UnityEngine
 
 		/// <summary>Unit vector; a (nearly) zero vector gives zero.</summary>
 		public Vector3 normalized { get { return Normalize(this); } }
-
-		public void Normalize() { this = Normalize(this); }
 
 		public static Vector3 Normalize(Vector3 v)
 		{
@@ -44,8 +41,6 @@ namespace UnityEngine
 		}
 
 		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
-		public static float Magnitude(Vector3 v) { return v.magnitude; }
-		public static float SqrMagnitude(Vector3 v) { return v.sqrMagnitude; }
 
 		/// <summary>Angle in degrees between two directions; 0 when one of them is zero.</summary>
 		public static float Angle(Vector3 from, Vector3 to)
@@ -91,15 +86,7 @@ namespace UnityEngine
 			return dir * newMag;
 		}
 
-		public static Vector3 Project(Vector3 vector, Vector3 onNormal)
-		{
-			float sqr = onNormal.sqrMagnitude;
-			if (sqr < float.Epsilon) return zero;
-			return onNormal * (Dot(vector, onNormal) / sqr);
-		}
-
 		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
-		public void Scale(Vector3 scale) { x *= scale.x; y *= scale.y; z *= scale.z; }
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }

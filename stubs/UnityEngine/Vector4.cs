@@ -13,15 +13,7 @@ namespace UnityEngine
 
 		public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 
-		public static Vector4 zero { get { return new Vector4(0.0f, 0.0f, 0.0f, 0.0f); } }
 		public static Vector4 one { get { return new Vector4(1.0f, 1.0f, 1.0f, 1.0f); } }
-
-		public static bool operator ==(Vector4 a, Vector4 b)
-		{
-			float dx = a.x - b.x, dy = a.y - b.y, dz = a.z - b.z, dw = a.w - b.w;
-			return dx * dx + dy * dy + dz * dz + dw * dw < 1e-10f;
-		}
-		public static bool operator !=(Vector4 a, Vector4 b) { return !(a == b); }
 
 		public override bool Equals(object other) { return other is Vector4 v && x.Equals(v.x) && y.Equals(v.y) && z.Equals(v.z) && w.Equals(v.w); }
 		public override int GetHashCode() { return HashCode.Combine(x, y, z, w); }

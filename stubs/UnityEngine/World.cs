@@ -211,7 +211,7 @@ namespace UnityEngine
 			return go;
 		}
 
-		/// <summary>Copies every field the script's classes declare (base classes too) down to Behaviour's enabled flag.</summary>
+		/// <summary>Copies the engine's components whole, and of a script's classes the fields Unity saves (see Saved); its other fields keep their initial values.</summary>
 		static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
 		{
 			const BindingFlags flags = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
@@ -220,9 +220,30 @@ namespace UnityEngine
 				if (t == typeof(MonoBehaviour))
 					continue;
 				foreach (FieldInfo field in t.GetFields(flags))
-					field.SetValue(to, Remap(field.GetValue(from), map));
+				{
+					if (!t.IsSubclassOf(typeof(MonoBehaviour)) || Saved(field))
+						field.SetValue(to, Remap(field.GetValue(from), map));
+				}
 			}
 			to.OnCloned();
+		}
+
+		/// <summary>Public or [SerializeField], not [NonSerialized] or readonly, of a type Unity saves (alone, in an array or a List).</summary>
+		static bool Saved(FieldInfo field)
+		{
+			if (field.IsInitOnly || field.IsDefined(typeof(NonSerializedAttribute), false) || !(field.IsPublic || field.IsDefined(typeof(SerializeField), false)))
+				return false;
+			Type type = field.FieldType.IsArray ? field.FieldType.GetElementType() : field.FieldType;
+			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+				type = type.GetGenericArguments()[0];
+			return type.IsPrimitive || type.IsEnum || type == typeof(string) || typeof(Object).IsAssignableFrom(type)
+				|| (type.Namespace == "UnityEngine" ? type.IsValueType : SerializableClass(type));
+		}
+
+		/// <summary>A game type marked [Serializable] (not a generic, a delegate or a System type).</summary>
+		static bool SerializableClass(Type type)
+		{
+			return type.IsSerializable && !type.IsGenericType && !typeof(Delegate).IsAssignableFrom(type) && !type.FullName.StartsWith("System.");
 		}
 
 		/// <summary>References into the cloned hierarchy point at the copies; arrays, lists and [Serializable] classes are copied; the rest is shared.</summary>
@@ -254,7 +275,7 @@ namespace UnityEngine
 				return copy;
 			}
 			Type type = value == null ? null : value.GetType();
-			if (type != null && type.IsClass && type.IsSerializable && !type.IsGenericType && !typeof(Delegate).IsAssignableFrom(type) && !type.FullName.StartsWith("System."))
+			if (type != null && type.IsClass && SerializableClass(type))
 			{
 				// An Inspector-set [Serializable] class is kept by value: the copy gets its own, remapped.
 				object copy = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
@@ -361,7 +382,6 @@ namespace UnityEngine
 				}
 				int index = SceneIndex(load.name);
 				Application.s_LoadedLevelName = load.name;
-				Application.s_LoadedLevel = index;
 				s_Scenes[index].build();
 				foreach (MonoBehaviour script in Scripts())
 				{
