@@ -25,6 +25,8 @@ namespace UnityEngine
 
 		public void SetFloat(string name, float value) { SetFloat(StringToHash(name), value); }
 		public void SetFloat(int id, float value) { m_Floats[id] = value; }
+		public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
+		public float GetFloat(int id) { float v; return m_Floats.TryGetValue(id, out v) ? v : 0f; }
 
 		public void SetInteger(int id, int value) { m_Integers[id] = value; }
 		public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
