@@ -70,6 +70,7 @@ public static class LauncherScene
 				user.m_RefCurrentHero[i] = (TextAsset)Resources.Load("Info/Heroes/Hero_" + (GlobalStat.NATION)i, typeof(TextAsset));
 		});
 		Manager<PoolManager>(root);
+		Manager<LoaderManager>(root, loader => loader.mObjectToPoolTest = LevelScene.Preloads());
 		Manager<TransitionManager>(root);
 		Manager<ScreenManager>(root);
 		Manager<PopupManager>(root);

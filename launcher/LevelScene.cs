@@ -108,7 +108,25 @@ public static class LevelScene
 	}
 
 	/// <summary>
-	/// The level scene of that level (1-based), with its prefabs in the pool.
+	/// The LoaderManager's lists, one a GAMESTATE: nothing for the menu, the levels' prefabs for the game.
+	/// </summary>
+	internal static List<LoaderManager.LoaderResourcesList> Preloads()
+	{
+		LoaderManager.LoaderResourcesList game = new LoaderManager.LoaderResourcesList();
+		game.mObjectToPool = new List<LoaderManager.LoaderResourcesParam>
+		{
+			Preload("FX", HitFX, 6), Preload("FX", RedXFX, 2), Preload("FX", RepulseFX, 2),
+			Preload("Enemies", "Fireball", 2), Preload("Enemies", "MeleeEnemy", 2), Preload("Enemies", "RangeEnemy", 1),
+			Preload("Environment", "Tile", 4), Preload("Environment", "Rock", 4),
+		};
+		LoaderManager.LoaderResourcesList menu = new LoaderManager.LoaderResourcesList();
+		menu.mObjectToPool = new List<LoaderManager.LoaderResourcesParam>();
+		return new List<LoaderManager.LoaderResourcesList> { menu, game };
+	}
+
+	/// <summary>
+	/// The level scene of that level (1-based); its prefabs are in the pool once the loading screen has
+	/// preloaded them.
 	/// </summary>
 	public static void Build(int i_Level)
 	{
@@ -133,15 +151,6 @@ public static class LevelScene
 		input.AddComponent<InputDetectionManager>().m_HUDCamera = new GameObject("HUD Camera").AddComponent<Camera>();
 		input.SetActive(true);
 		new GameObject("ComboManager").AddComponent<ComboManager>();
-
-		PoolManager.Instance.AddPrefabToStaticPool("FX", HitFX, null, 6);
-		PoolManager.Instance.AddPrefabToStaticPool("FX", RedXFX, null, 2);
-		PoolManager.Instance.AddPrefabToStaticPool("FX", RepulseFX, null, 2);
-		PoolManager.Instance.AddPrefabToStaticPool("Enemies", "Fireball", null, 2);
-		PoolManager.Instance.AddPrefabToStaticPool("Enemies", "MeleeEnemy", null, 2);
-		PoolManager.Instance.AddPrefabToStaticPool("Enemies", "RangeEnemy", null, 1);
-		PoolManager.Instance.AddPrefabToStaticPool("Environment", "Tile", null, 4);
-		PoolManager.Instance.AddPrefabToStaticPool("Environment", "Rock", null, 4);
 
 		EnvironmentManager environment = Scene("EnvironmentManager").AddComponent<EnvironmentManager>();
 		for (int i = 0; i < 10; i++)
@@ -209,6 +218,15 @@ public static class LevelScene
 		}
 		i_Info.m_Paterns.Add(pattern);
 		i_Info.m_EnemyConfigs.Add(new LevelInfo.RangeConfig(new int[] { 0, 0, 0 }));
+	}
+
+	private static LoaderManager.LoaderResourcesParam Preload(string i_Category, string i_PrefabName, int i_Count)
+	{
+		LoaderManager.LoaderResourcesParam param = new LoaderManager.LoaderResourcesParam();
+		param.m_Category = i_Category;
+		param.m_PrefabName = i_PrefabName;
+		param.m_Count = i_Count;
+		return param;
 	}
 
 	private static T Enemy<T>(GameObject i_Prefab, ApplicationConfig.ENEMY i_Type, EnemyStat i_Stat) where T : BaseEnemy

@@ -132,13 +132,14 @@ public static class Program
 	}
 
 	/// <summary>
-	/// Runs a frame, then more while the input is locked by a screen change (at most ten seconds), and tells what is shown
-	/// when it changed.
+	/// Runs a frame, then more while a screen change goes on (the input is locked, or the loading screen waits for the
+	/// preload; at most ten seconds), and tells what is shown when it changed.
 	/// </summary>
 	private static void Settle()
 	{
 		Step();
-		for (int i = 0; i < 300 && UIManager.instance != null && (UIManager.instance.IsInputLocked() || ApplicationManager.Instance.IsLockScreen); i++)
+		for (int i = 0; i < 300 && UIManager.instance != null && (UIManager.instance.IsInputLocked() || ApplicationManager.Instance.IsLockScreen
+			|| UnityEngine.Object.FindObjectsOfType(typeof(LoadingScreen)).Length > 0); i++)
 			Step();
 		if (EngineHost.QuitRequested || ApplicationManager.Instance == null)
 			return;

@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// The screen shown while a level is prepared. Once the preloading it waits for is done (the
-/// LoaderManager's progression reaches 1, when there is a LoaderManager) it calls its callback once.
+/// The screen shown while a level or a screen is prepared. It starts the LoaderManager's preload of the
+/// state it leads to (the game when ApplicationManager is going to a level, else the menu) and, once the
+/// progression reaches 1 (at once when there is no LoaderManager), calls its callback once.
 /// </summary>
 public class LoadingScreen : MonoBehaviour
 {
@@ -11,6 +12,12 @@ public class LoadingScreen : MonoBehaviour
 	public void SetEndindCallback(Callback i_Callback)
 	{
 		m_EndingCallback = i_Callback;
+	}
+
+	private void Start()
+	{
+		if (LoaderManager.Instance != null)
+			LoaderManager.Instance.Launch(ApplicationManager.Instance.GoingToLevel ? ApplicationConfig.GAMESTATE.Game : ApplicationConfig.GAMESTATE.Menu);
 	}
 
 	private void Update()

@@ -86,6 +86,21 @@ public class ScreenTests : WorldTests
 	public void LevelsLoadWithAndWithoutTheLoadingScreenAndClearThePool()
 	{
 		ApplicationManager app = Started();
+		app.LoadLevel("Level2");
+		bool loadingShown = false;
+		for (int i = 0; i < 60 && Application.loadedLevelName != "Level2"; i++)
+		{
+			Frames(1);
+			loadingShown |= Shown<LoadingScreen>() != null;
+		}
+		Assert.True(loadingShown);
+		Frames(30);
+		Assert.Equal("Level2", Application.loadedLevelName);
+		Assert.False(app.IsLockScreen);
+		Assert.False(UIManager.instance.IsInputLocked());
+		// The loading screen had the LoaderManager preload the game's prefabs, melee enemies included.
+		Assert.NotNull(PoolManager.Instance.GetObjectForType("MeleeEnemy", true));
+
 		GameObject fx = new GameObject("Spark");
 		fx.SetActive(false);
 		EngineHost.RegisterAsset("FX/Spark", fx);
@@ -101,19 +116,6 @@ public class ScreenTests : WorldTests
 		Assert.True(app.IsLockScreen);
 		Frames(30);
 		Assert.False(app.IsLockScreen);
-
-		app.LoadLevel("Level2");
-		bool loadingShown = false;
-		for (int i = 0; i < 60 && Application.loadedLevelName != "Level2"; i++)
-		{
-			Frames(1);
-			loadingShown |= Shown<LoadingScreen>() != null;
-		}
-		Assert.True(loadingShown);
-		Frames(30);
-		Assert.Equal("Level2", Application.loadedLevelName);
-		Assert.False(app.IsLockScreen);
-		Assert.False(UIManager.instance.IsInputLocked());
 	}
 
 	[Fact]
