@@ -11,6 +11,7 @@ public class LevelSelectorScreen : UIScreen
 	{
 		base.ShowScreen();
 
+		m_AndroidBackMethod = ButtonBackOnClick;
 		InitList();
 	}
 

@@ -247,21 +247,20 @@ public class ScreenTests : WorldTests
 		Assert.Equal(1, launched);
 
 		EngineHost.Reset();
-		Started();
-		int backs = 0;
+		ApplicationManager app = Started();
 		LevelSelectorScreen screen = Shown<LevelSelectorScreen>();
-		screen.m_AndroidBackMethod = () => backs++;
 		PopupManager.Instance.ShowPopup(ApplicationConfig.POPUP.QuitPopup);
 		EngineHost.SetKeyDown(KeyCode.Escape);
-		Frames(1);
-		Assert.Equal(0, backs);
+		Frames(30);
+		Assert.Equal(SCREEN.LevelSelectorScreen, app.CurrentScreen);
 		// Unlocked behind a popup, the screen's camera entry is replaced in place, not added again.
 		screen.UnlockScreen();
 		Assert.Single(UIManager.instance.m_ListCameraSettings);
 		UIManager.instance.Press(Control("ButtonNo"));
 		Frames(2);
+		// The back key does what the level selector's back button does.
 		EngineHost.SetKeyDown(KeyCode.Escape);
-		Frames(1);
-		Assert.Equal(1, backs);
+		Frames(30);
+		Assert.Equal(SCREEN.MainMenuScreen, app.CurrentScreen);
 	}
 }
