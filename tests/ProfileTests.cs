@@ -189,7 +189,7 @@ public class ProfileTests : WorldTests
         HeroCustom lCustom = lPrefab.AddComponent<HeroCustom>();
         lCustom.m_CurrentAnimator = lPrefab.AddComponent<Animator>();
         lCustom.m_MaterialHero = lPrefab.AddComponent<SkinnedMeshRenderer>();
-        lCustom.m_MaterialHero.sharedMaterials = new[] { new Material((Shader)null) };
+        lCustom.m_MaterialHero.sharedMaterial = new Material((Shader)null);
         new GameObject("Bone").transform.parent = lPrefab.transform;
         EngineHost.RegisterAsset(i_Path, lPrefab);
     }

@@ -32,12 +32,6 @@ namespace UnityEngine
 			set { m_SharedMaterials = new Material[] { value }; m_OwnMaterials = false; }
 		}
 
-		public Material[] sharedMaterials
-		{
-			get { return (Material[])m_SharedMaterials.Clone(); }
-			set { m_SharedMaterials = (Material[])value.Clone(); m_OwnMaterials = false; }
-		}
-
 		public Material material
 		{
 			get { return materials.Length > 0 ? m_SharedMaterials[0] : null; }
