@@ -2,8 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Runs a level: starts the patterns of the scene's LevelInfo one after the other, a random time
-/// between m_TimeMinSpawnEnemy and m_TimeMaxSpawnEnemy after the previous one is done, and counts the
-/// enemies that are done.
+/// between m_TimeMinSpawnEnemy and m_TimeMaxSpawnEnemy after the previous one is done.
 /// </summary>
 public class LevelManager : MonoBehaviour
 {
@@ -12,7 +11,6 @@ public class LevelManager : MonoBehaviour
 	private static LevelManager		mInstance;
 	private EnemyPattern			mCurrentPattern;
 	private float					mSpawnTimer;
-	private int						mEnemyDiedCount;
 
 	public static event Callback FXUltimateExplode;
 
@@ -50,9 +48,11 @@ public class LevelManager : MonoBehaviour
 		mSpawnTimer = Random.Range( mLevelInfo.m_TimeMinSpawnEnemy, mLevelInfo.m_TimeMaxSpawnEnemy );
 	}
 
+	/// <summary>
+	/// An enemy is done (BaseEnemy reports each one once). Nothing in the game reads a count of them.
+	/// </summary>
 	public void EnemyDied()
 	{
-		mEnemyDiedCount++;
 	}
 
 	/// <summary>
