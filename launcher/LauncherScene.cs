@@ -135,14 +135,14 @@ public static class LauncherScene
 	/// <summary>
 	/// Built inactive, so that only its clones wake.
 	/// </summary>
-	private static GameObject Prefab(string i_Name)
+	internal static GameObject Prefab(string i_Name)
 	{
 		GameObject go = new GameObject(i_Name);
 		go.SetActive(false);
 		return go;
 	}
 
-	private static GameObject Child(GameObject i_Parent, string i_Name)
+	internal static GameObject Child(GameObject i_Parent, string i_Name)
 	{
 		GameObject go = new GameObject(i_Name);
 		go.transform.parent = i_Parent.transform;

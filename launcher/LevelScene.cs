@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using static LauncherScene;
 
 /// <summary>
 /// The host's part of a level. Unity would load the level scene and the enemy, fireball and effect
@@ -277,23 +278,6 @@ public static class LevelScene
 	/// </summary>
 	private static GameObject Scene(string i_Name)
 	{
-		GameObject go = new GameObject(i_Name);
-		go.SetActive(false);
-		return go;
-	}
-
-	/// <summary>
-	/// Built inactive, so that only its clones wake.
-	/// </summary>
-	private static GameObject Prefab(string i_Name)
-	{
-		return Scene(i_Name);
-	}
-
-	private static GameObject Child(GameObject i_Parent, string i_Name)
-	{
-		GameObject go = new GameObject(i_Name);
-		go.transform.parent = i_Parent.transform;
-		return go;
+		return Prefab(i_Name);
 	}
 }
