@@ -18,18 +18,6 @@ public class CombatTests : WorldTests
 		base.Dispose();
 	}
 
-	static void Until(Func<bool> condition)
-	{
-		for (int i = 0; i < 600 && !condition(); i++)
-			Frames(1);
-		Assert.True(condition());
-	}
-
-	static T[] Shown<T>() where T : Object
-	{
-		return (T[])Object.FindObjectsOfType(typeof(T));
-	}
-
 	/// <summary>Presses the level's button and runs until its first pattern idles in front of the player.</summary>
 	static T[] Level<T>(string level) where T : BaseEnemy
 	{

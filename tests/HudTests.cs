@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
-using Object = UnityEngine.Object;
 
 /// <summary>Issue 10: the power meter and ultimate attack, the life bar (in the launcher's level 1) and the hero's equipment view.</summary>
 public class HudTests : WorldTests
@@ -42,7 +41,7 @@ public class HudTests : WorldTests
 	public void FullPowerTurnsTheMeterOnAndTheUltimateExplodesOnEveryEnemyAfterKeepingThePlayerSafe()
 	{
 		PathTests.Level1();
-		PathTests.Until(() => PathTests.Shown<MeleeEnemy>().Length == 2);
+		Until(() => Shown<MeleeEnemy>().Length == 2);
 		PlayerCharacter player = PlayerCharacter.Instance;
 		GameObject fx = new GameObject("UltimateFX");
 		fx.SetActive(false);
@@ -65,7 +64,7 @@ public class HudTests : WorldTests
 		Assert.Equal(0, hud.mFireball.CurrentAnim);
 		hud.UseUltimateAttack();
 		Assert.Equal(Base.Power / 2f, Current.Power);
-		Assert.Empty(PathTests.Shown<UltimateFX>());
+		Assert.Empty(Shown<UltimateFX>());
 		Assert.DoesNotContain(PopupManager.Instance.m_ListPopup, p => p.name == "PowerUpTutorialPopup(Clone)");
 
 		player.Power = Base.Power;
@@ -78,17 +77,17 @@ public class HudTests : WorldTests
 		Assert.Equal(0f, Current.Power);
 		Assert.Equal(0f, hud.mProgressBar.Value);
 		Frames(1);
-		UltimateFX spawned = Assert.Single(PathTests.Shown<UltimateFX>());
+		UltimateFX spawned = Assert.Single(Shown<UltimateFX>());
 		Vector3 front = player.m_ScriptPlayerDragon.mDragonHead.position + player.transform.forward * 3f;
 		Assert.True(Vector3.Distance(front, spawned.transform.position) < 1e-4f);
 		float hp = Current.Hp;
 		player.HandleHit(10, ApplicationConfig.ENEMY.Melee, ApplicationConfig.HitType.None);
 		Assert.Equal(hp, Current.Hp);
-		Assert.All(PathTests.Shown<MeleeEnemy>(), e => Assert.False(e.IsDead));
+		Assert.All(Shown<MeleeEnemy>(), e => Assert.False(e.IsDead));
 
 		Frames(30);
 		Assert.True(hud.mFireBallHUDFX.activeSelf);
-		Assert.All(PathTests.Shown<MeleeEnemy>(), e => Assert.True(e.IsDead));
+		Assert.All(Shown<MeleeEnemy>(), e => Assert.True(e.IsDead));
 		player.HandleHit(10, ApplicationConfig.ENEMY.Melee, ApplicationConfig.HitType.None);
 		Assert.True(Current.Hp < hp);
 	}

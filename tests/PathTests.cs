@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Xunit;
-using Object = UnityEngine.Object;
 
 /// <summary>Issue 10: the player's way along the launcher's tiles (20 long, on z) and the objects that follow it.</summary>
 public class PathTests : WorldTests
@@ -12,18 +11,6 @@ public class PathTests : WorldTests
 		Application.LoadLevel("UIMainScreen");
 		Frames(1);
 		base.Dispose();
-	}
-
-	internal static void Until(Func<bool> condition)
-	{
-		for (int i = 0; i < 900 && !condition(); i++)
-			Frames(1);
-		Assert.True(condition());
-	}
-
-	internal static T[] Shown<T>() where T : Object
-	{
-		return (T[])Object.FindObjectsOfType(typeof(T));
 	}
 
 	/// <summary>The launcher's menu (started if need be), then level 1 through its button, until the player has started.</summary>

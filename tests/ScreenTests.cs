@@ -30,7 +30,7 @@ public class ScreenTests : WorldTests
 		return null;
 	}
 
-	static T Shown<T>() where T : Object
+	static new T Shown<T>() where T : Object
 	{
 		Object[] shown = Object.FindObjectsOfType(typeof(T));
 		return shown.Length > 0 ? (T)shown[0] : null;

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
 
 /// <summary>
 /// Base of the tests that run the game's world: a fresh engine, a save folder of the test's own (deleted
@@ -31,6 +33,18 @@ public abstract class WorldTests : IDisposable
 	{
 		for (int i = 0; i < n; i++)
 			EngineHost.Step(LauncherScene.FrameTime);
+	}
+
+	protected static void Until(Func<bool> condition)
+	{
+		for (int i = 0; i < 600 && !condition(); i++)
+			Frames(1);
+		Assert.True(condition());
+	}
+
+	protected static T[] Shown<T>() where T : Object
+	{
+		return (T[])Object.FindObjectsOfType(typeof(T));
 	}
 
 	/// <summary>
