@@ -137,7 +137,7 @@ public class PlayerCharacter : BaseCharacter
 	{
 		base.Update();
 
-		if( CallbackAngle != null && mFollowSpline != null )
+		if( CallbackAngle != null )
 		{
 			CallbackAngle( mFollowSpline.TurnAngle );
 		}
