@@ -46,12 +46,7 @@ public class Spline : MonoBehaviour
 
 	public Vector3 GetPositionOnSpline(float i_Param)
 	{
-		List<Vector3> nodes = Nodes();
-		if (nodes.Count == 0)
-			return transform.position;
-		if (nodes.Count == 1)
-			return nodes[0];
-		return Evaluate(nodes, i_Param);
+		return Evaluate(Nodes(), i_Param);
 	}
 
 	private static Vector3 Evaluate(List<Vector3> i_Nodes, float i_Param)
@@ -65,14 +60,11 @@ public class Spline : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The unit direction of travel at the parameter; zero for a curve of fewer than two nodes.
+	/// The unit direction of travel at the parameter.
 	/// </summary>
 	public Vector3 GetTangentToSpline(float i_Param)
 	{
 		List<Vector3> nodes = Nodes();
-		if (nodes.Count < 2)
-			return Vector3.zero;
-
 		int span;
 		float u = SpanParam(nodes, i_Param, out span);
 		Vector3 p0, p1, p2, p3;
@@ -117,9 +109,6 @@ public class Spline : MonoBehaviour
 	/// </summary>
 	private static float[] ArcLengths(List<Vector3> i_Nodes)
 	{
-		if (i_Nodes.Count < 2)
-			return new float[] { 0.0f };
-
 		int samples = (i_Nodes.Count - 1) * SAMPLES_PER_SPAN;
 		float[] lengths = new float[samples + 1];
 		Vector3 previous = i_Nodes[0];
