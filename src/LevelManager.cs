@@ -11,6 +11,7 @@ public class LevelManager : MonoBehaviour
 	private static LevelManager		mInstance;
 	private EnemyPattern			mCurrentPattern;
 	private float					mSpawnTimer;
+	private int						mEnemyDoneCount;
 
 	public static event Callback FXUltimateExplode;
 
@@ -49,10 +50,13 @@ public class LevelManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// An enemy is done (BaseEnemy reports each one once). Nothing in the game reads a count of them.
+	/// Counts the level's enemies that are done, killed or gone (BaseEnemy reports each one once), and
+	/// logs the count.
 	/// </summary>
 	public void EnemyDied()
 	{
+		mEnemyDoneCount++;
+		Debug.Log( "[LevelManager] enemies done " + mEnemyDoneCount );
 	}
 
 	/// <summary>

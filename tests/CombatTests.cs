@@ -79,6 +79,7 @@ public class CombatTests : WorldTests
 		Assert.Equal(coins + (ulong)enemy.BaseStat.CoinsGiven, CurrentUserManager.Instance.CurrentCoins);
 		Assert.Equal(1f, Mission(MissionConfig.ITEM.DEFEAT_ENEMIES));
 		Assert.Equal(1f, Mission(MissionConfig.ITEM.DISPATCH_ENEMIES));
+		Assert.Equal("[LevelManager] enemies done 1", m_Log.FindLast(l => l.StartsWith("[LevelManager]")));
 		Assert.True(enemy.GetComponentInChildren<Animation>().isPlaying);
 		Assert.Equal(1, ComboManager.Instance.ComboCount);
 
