@@ -84,7 +84,7 @@ public class BaseEnemy : BaseCharacter
 	{
 		get
 		{
-			return mCurrentStat.Hp > 0.0f;
+			return mCurrentStat.Hp > 0.001f;
 		}
 	}
 

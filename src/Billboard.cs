@@ -8,8 +8,8 @@ public class Billboard: MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Invert negates the target point; world up keeps the sprite upright.
-		transform.LookAt(((invert) ? -1f : 1f) * (transform.position - Camera.main.transform.position), new Vector3(0f, 1f, 0f));
+		// Looks along the camera-to-object direction (against it when inverted); world up keeps the sprite upright.
+		transform.LookAt(transform.position + ((invert) ? -1f : 1f) * (transform.position - Camera.main.transform.position), new Vector3(0f, 1f, 0f));
 	
 	}
 

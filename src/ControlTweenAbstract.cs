@@ -372,10 +372,9 @@ public abstract class ControlTweenAbstract : MonoBehaviour
             {
                 // Filtering compares a case-insensitive prefix of type + method with the given
                 // string. For example, "move" matches every entry whose type starts with "move".
-                // The given string must not be longer than type + method for any saved entry, or
-                // Substring throws ArgumentOutOfRangeException and the loop stops partway.
+                // An entry shorter than the given string does not match.
                 string typemethod = vars.type + vars.method;
-                typemethod = typemethod.Substring(0, type.Length);
+                typemethod = typemethod.Substring(0, Mathf.Min(type.Length, typemethod.Length));
 
                 if (typemethod.ToLower() == type.ToLower() && vars.isPaused)
                 {
@@ -392,7 +391,7 @@ public abstract class ControlTweenAbstract : MonoBehaviour
             foreach (SavedVariables vars in control.m_savedVariablesList)
             {
                 string typemethod = vars.type + vars.method;
-                typemethod = typemethod.Substring(0, type.Length);
+                typemethod = typemethod.Substring(0, Mathf.Min(type.Length, typemethod.Length));
 
                 if (typemethod.ToLower() == type.ToLower() && vars.isPaused)
                 {
@@ -418,11 +417,11 @@ public abstract class ControlTweenAbstract : MonoBehaviour
     	{
 			foreach(SavedVariables vars in control.m_savedVariablesList)
 			{
-				if(vars.delay>0 && vars.firstTime){
+				if(vars.delay>0 && vars.firstTime && vars.delayStarted!=0f){
 					// Keeps only the part of the delay that has not yet elapsed, so resuming does
 					// not restart the full wait. Example: delay 2, delayStarted 10,
 					// realtimeSinceStartup 10.5 gives a new delay of 1.5. This applies only while
-					// firstTime is set, before the tween has run.
+					// firstTime is set, before the tween has run, and the delay is being timed.
 					vars.delay=vars.delay-(Time.realtimeSinceStartup-vars.delayStarted);
 					// Zero marks that no delay timing is in progress until something sets
 					// delayStarted again.
@@ -458,11 +457,11 @@ public abstract class ControlTweenAbstract : MonoBehaviour
             foreach (SavedVariables vars in control.m_savedVariablesList)
             {
                 string typemethod = vars.type + vars.method;
-                typemethod = typemethod.Substring(0, type.Length);
+                typemethod = typemethod.Substring(0, Mathf.Min(type.Length, typemethod.Length));
 
                 if (typemethod.ToLower() == type.ToLower())
                 {
-                    if (vars.delay > 0 && vars.firstTime)
+                    if (vars.delay > 0 && vars.firstTime && vars.delayStarted != 0f)
                     {
                         vars.delay = vars.delay - (Time.realtimeSinceStartup - vars.delayStarted);
                         vars.delayStarted = 0f;
@@ -482,11 +481,11 @@ public abstract class ControlTweenAbstract : MonoBehaviour
             foreach (SavedVariables vars in control.m_savedVariablesList)
             {
                 string typemethod = vars.type + vars.method;
-                typemethod = typemethod.Substring(0, type.Length);
+                typemethod = typemethod.Substring(0, Mathf.Min(type.Length, typemethod.Length));
 
                 if (typemethod.ToLower() == type.ToLower())
                 {
-                    if (vars.delay > 0 && vars.firstTime)
+                    if (vars.delay > 0 && vars.firstTime && vars.delayStarted != 0f)
                     {
                         vars.delay = vars.delay - (Time.realtimeSinceStartup - vars.delayStarted);
                         vars.delayStarted = 0f;
@@ -518,8 +517,7 @@ public abstract class ControlTweenAbstract : MonoBehaviour
     }
 	
 	/// <summary>
-	/// Counts entries whose type + method starts with type, ignoring case. The same length rule as
-	/// the other filtered calls applies.
+	/// Counts entries whose type + method starts with type, ignoring case.
 	/// </summary>
 	public static int Count(GameObject target, string type){
 		int total=0;
@@ -531,7 +529,7 @@ public abstract class ControlTweenAbstract : MonoBehaviour
             foreach (SavedVariables vars in control.m_savedVariablesList)
             {
                 string typemethod = vars.type + vars.method;
-                typemethod = typemethod.Substring(0, type.Length);
+                typemethod = typemethod.Substring(0, Mathf.Min(type.Length, typemethod.Length));
 
                 if (typemethod.ToLower() == type.ToLower())
                 {
@@ -577,7 +575,7 @@ public abstract class ControlTweenAbstract : MonoBehaviour
             foreach (SavedVariables vars in control.m_savedVariablesList)
             {
                 string typemethod = vars.type + vars.method;
-                typemethod = typemethod.Substring(0, type.Length);
+                typemethod = typemethod.Substring(0, Mathf.Min(type.Length, typemethod.Length));
 
                 if (typemethod.ToLower() == type.ToLower())
                 {
@@ -597,7 +595,7 @@ public abstract class ControlTweenAbstract : MonoBehaviour
             foreach (SavedVariables vars in control.m_savedVariablesList)
             {
                 string typemethod = vars.type + vars.method;
-                typemethod = typemethod.Substring(0, type.Length);
+                typemethod = typemethod.Substring(0, Mathf.Min(type.Length, typemethod.Length));
 
                 if (typemethod.ToLower() == type.ToLower())
                 {

@@ -178,6 +178,7 @@ public class Fireball : AbstractPoolObject
 
         mWaitingToBeKill = false;
 
+        mFXAttackHit.SetActive(false);
         mFXReflectHit.SetActive(false);
     }
 

@@ -468,9 +468,9 @@ public class InputDetectionManager : MonoBehaviour
 			m_ObjectPosScreenSpace2D.x = m_ObjectPosScreenSpace.x;
 			m_ObjectPosScreenSpace2D.y = m_ObjectPosScreenSpace.y;
 
-			// The screen radius is the distance to the projection of a corner offset by half the
-			// size on every axis. Size 2 offsets by (1, 1, 1).
-			float __radiusEnemy = Vector3.Distance(m_ObjectPosScreenSpace, Camera.main.WorldToScreenPoint(i_CurrentObject.PositionCollision + m_VectorSizeCollision / 2.0f)) ;
+			// The screen radius is the distance, in screen x and y, to the projection of a corner
+			// offset by half the size on every axis. Size 2 offsets by (1, 1, 1).
+			float __radiusEnemy = Vector3.Distance(m_ObjectPosScreenSpace, (Vector2)Camera.main.WorldToScreenPoint(i_CurrentObject.PositionCollision + m_VectorSizeCollision / 2.0f)) ;
 			if(CircleLineIntersection(m_ObjectPosScreenSpace2D, __radiusEnemy, i_Pos1, i_Pos2) == true && i_CallbackEvent != null)
 			{
 				i_CallbackEvent(i_CurrentObject);

@@ -7,10 +7,10 @@ public class LODQuality : MonoBehaviour
 
     void Start()
     {
-        // Higher quality maps to a smaller number here: high 100, medium 200, low 300.
+        // Same caps as QualityManager.SetShaderLevel: high 300, medium 200, low 100.
         if (QualityManager.Instance.CurrentGPUQuality == QualityManager.GPUQualitySet.highQuality)
         {
-            SetLOD(100);
+            SetLOD(300);
         }
         if (QualityManager.Instance.CurrentGPUQuality == QualityManager.GPUQualitySet.mediumQuality)
         {
@@ -18,7 +18,7 @@ public class LODQuality : MonoBehaviour
         }
         if (QualityManager.Instance.CurrentGPUQuality == QualityManager.GPUQualitySet.lowQuality)
         {
-            SetLOD(300);
+            SetLOD(100);
         }
     }
 

@@ -55,10 +55,10 @@ public class LifeBar : MonoBehaviour
 #region --------------------- PUBLIC FUNCTIONS ---------------------
     public void SetActive(bool i_Active)
     {
-        m_MainBar.gameObject.SetActive(false);
-        m_SecondaryBar.gameObject.SetActive(false);
+        m_MainBar.gameObject.SetActive(i_Active);
+        m_SecondaryBar.gameObject.SetActive(i_Active);
         if (m_Backgroundrenderer != null)
-           m_Backgroundrenderer.gameObject.SetActive(false);
+           m_Backgroundrenderer.gameObject.SetActive(i_Active);
     }
 
     public void SetBaseValues(float i_MaxValue)

@@ -200,16 +200,17 @@ public class LightmapsManager : BaseManager
 		m_ObjetsList = FindObjectsOfType(typeof(GameObject)) as GameObject[];
 		if(m_ObjetsList == null)
 			return false;
+		bool l_AllLoaded = true;
 		foreach(GameObject obj in m_ObjetsList)
 		{
 			DynamicLightmapShaman script = obj.GetComponent<DynamicLightmapShaman>();
 			if(script == null)
 				continue;
-			// The first failure stops the loop, and later objects keep their old data.
+			// A failure is kept for the result, and the later objects still load their data.
 			if(!script.LoadLightmapData(Application.loadedLevelName, i_Ambiance))
-				return false;
+				l_AllLoaded = false;
 		}
-		return true;
+		return l_AllLoaded;
 	}
 	
 	public int[] GetSceneAmbiances(string i_SceneName)

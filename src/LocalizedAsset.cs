@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Shows the asset of the current language on this object. LocalizationManager calls LocalizeAsset
-/// on every active instance when the language changes.
+/// Shows the asset of the current language on this object: when it starts, and again each time the
+/// language changes (LocalizationManager calls LocalizeAsset on every active instance).
 /// </summary>
 public class LocalizedAsset : MonoBehaviour
 {
@@ -10,6 +10,11 @@ public class LocalizedAsset : MonoBehaviour
 	/// Name of the asset in the folder Languages/Assets/CODE of each language.
 	/// </summary>
 	public string m_AssetName;
+
+	void Start()
+	{
+		LocalizeAsset();
+	}
 
 	public void LocalizeAsset()
 	{

@@ -35,9 +35,8 @@ public class TryMe : MonoBehaviour
 				l_Incrementation = 0;
 			}
 
-			// Only the list length is used: ambiances 0 to Length-1 are applied in turn. An empty
-			// list applies 0 every time.
-			ApplicationConfig.LIGHTMAP_AMBIANCE l_RandomedAmbiance = (ApplicationConfig.LIGHTMAP_AMBIANCE)l_Incrementation;
+			// The scene's saved ambiances are applied in turn.
+			ApplicationConfig.LIGHTMAP_AMBIANCE l_RandomedAmbiance = (ApplicationConfig.LIGHTMAP_AMBIANCE)m_AmbianceList[l_Incrementation];
 			LightmapsManager.Instance.LoadLightMap(l_RandomedAmbiance);
 
 			// Loop.

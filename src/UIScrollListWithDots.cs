@@ -27,11 +27,11 @@ public class UIScrollListWithDots : UIScrollList
                 else
                 {
                     // Each dot covers an equal slice of the scroll range: with 4 dots, r = 0.25,
-                    // so a position of 0.6 lights dot 2.
+                    // so a position of 0.6 lights dot 2. The last dot also takes the end position 1.
                     float r = 1 / (float)m_Dots.Count;
                     for (int i = 0; i < m_Dots.Count; i++)
                     {
-                        if (ScrollPosition >= r * i && ScrollPosition < r * (i + 1))
+                        if (ScrollPosition >= r * i && (ScrollPosition < r * (i + 1) || i == m_Dots.Count - 1))
                             m_Dots[i].PlayAnim(1);
                         else
                             m_Dots[i].PlayAnim(0);

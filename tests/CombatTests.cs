@@ -65,6 +65,11 @@ public class CombatTests : WorldTests
 		float hit = Hero.Atk * (1f - enemy.CurrentStat.Def);
 
 		Swipe(new Vector3(0f, 40f, 0f), new Vector3(1280f, 40f, 0f));
+		// The hit circle's radius is measured on the screen: a swipe just outside it misses.
+		enemy.m_CollisionSize = 0.2f;
+		Vector2 centre = Camera.main.WorldToScreenPoint(enemy.PositionCollision);
+		float radius = (centre - (Vector2)Camera.main.WorldToScreenPoint(enemy.PositionCollision + Vector3.one * enemy.m_CollisionSize / 2f)).magnitude;
+		Swipe(new Vector3(centre.x - 100f, centre.y + radius + 3f, 0f), new Vector3(centre.x + 100f, centre.y + radius + 3f, 0f));
 		Assert.Equal(enemy.BaseStat.Hp, enemy.CurrentStat.Hp);
 		SwipeAcross(enemy);
 		Assert.Equal(enemy.BaseStat.Hp - hit, enemy.CurrentStat.Hp);
@@ -124,6 +129,7 @@ public class CombatTests : WorldTests
 
 		Until(() => enemy.FireBallThrownCount == 2);
 		Assert.NotEmpty(Shown<Fireball>());
+		Assert.False(Shown<Fireball>()[0].mFXAttackHit.activeSelf);
 		Until(() => enemy.GetCurrentState() == (int)STATE.Leave);
 		Assert.Empty(Shown<Fireball>());
 		Assert.Equal(hp - 2 * enemy.CurrentStat.Atk, Hero.Hp);
@@ -163,7 +169,11 @@ public class CombatTests : WorldTests
 	public void KillsWithinASecondAddUpToACombo()
 	{
 		MeleeEnemy[] enemies = Level<MeleeEnemy>("Level 1");
-		enemies[0].CurrentStat.Hp = enemies[1].CurrentStat.Hp = 1f;
+		enemies[0].CurrentStat.Hp = 1f;
+		// The second kill leaves a float residue of about 1e-6 Hp: still a swipe kill.
+		Hero.Atk = 15;
+		enemies[1].CurrentStat.m_Def = 0.6f;
+		enemies[1].CurrentStat.Hp = 12f - Hero.Atk * (1f - enemies[1].CurrentStat.Def);
 		SwipeAcross(enemies[0]);
 		Assert.Equal(1, ComboManager.Instance.ComboCount);
 		Frames(15);

@@ -79,13 +79,13 @@ public class EngineBehaviourTests
 		quality.SetShaderLevel(150);
 		Assert.Equal(150, shader.maximumLOD);
 
-		// LODQuality reads the GPU tier at Start: high quality is the smallest cap.
+		// LODQuality reads the GPU tier at Start and caps as QualityManager does: high quality is 300.
 		GameObject prop = WithRenderer("Prop", null);
 		prop.renderer.sharedMaterial = new Material(Shader.Find("Game/Prop"));
 		LODQuality lodQuality = prop.AddComponent<LODQuality>();
 		EngineHost.Step(0.1f);
-		Assert.Equal(100, Shader.Find("Game/Prop").maximumLOD);
-		Assert.Equal(100, lodQuality.m_CurrentLOD);
+		Assert.Equal(300, Shader.Find("Game/Prop").maximumLOD);
+		Assert.Equal(300, lodQuality.m_CurrentLOD);
 	}
 
 	[Fact]
@@ -171,6 +171,8 @@ public class EngineBehaviourTests
 		Billboard billboard = new GameObject("Billboard").AddComponent<Billboard>();
 		Billboard inverted = new GameObject("Inverted").AddComponent<Billboard>();
 		inverted.invert = true;
+		Billboard aside = new GameObject("Aside").AddComponent<Billboard>();
+		aside.transform.position = new Vector3(6f, -2f, 5f);
 		FaceCamera face = new GameObject("Face").AddComponent<FaceCamera>();
 		face.transform.position = new Vector3(10f, 0f, -10f);
 
@@ -184,6 +186,7 @@ public class EngineBehaviourTests
 		EngineHost.Step(0.1f);
 		Assert.True(billboard.transform.forward == Vector3.forward);
 		Assert.True(inverted.transform.forward == Vector3.back);
+		Assert.True(aside.transform.forward == new Vector3(6f, -2f, 15f).normalized);
 		Assert.True(face.transform.forward == Vector3.left);
 		Assert.False(root.activeSelf);
 		Assert.False(child.activeInHierarchy);

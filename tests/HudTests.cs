@@ -127,6 +127,10 @@ public class HudTests : WorldTests
 		Assert.Equal(Color.green, bar.m_SecondaryBar.Color);
 		Frames(12);
 		Assert.InRange(bar.m_SecondaryBar.Value, from + 0.01f, 0.99f);
+
+		bar.SetActive(false);
+		bar.SetActive(true);
+		Assert.True(bar.m_MainBar.gameObject.activeSelf && bar.m_SecondaryBar.gameObject.activeSelf);
 	}
 
 	static HeroCustomisation HeroView(GameObject i_SwordFX)

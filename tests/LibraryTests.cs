@@ -22,6 +22,9 @@ public class LibraryTests
 		Assert.False(FpComp.EQ(double.NaN, double.NaN));
 		Assert.True(FpComp.GT(2.0f, 1.0f) && !FpComp.GT(1.0f + 1e-7f, 1.0f));
 		Assert.Throws<ArgumentOutOfRangeException>(() => FpComp.EQ(1.0f, 1.0f, 0));
+		// Opposite signs far apart are simply unequal.
+		Assert.False(FpComp.EQ(2f, -2f) || FpComp.EQ(2.0, -2.0) || (Binary32)2f == (Binary32)(-2f));
+		Assert.True(FpComp.GT(2f, -2f) && (Binary32)2f != (Binary32)(-2f));
 	}
 
 	[Fact]
@@ -53,6 +56,9 @@ public class LibraryTests
 		Binary64 dz = -0.0;
 		dz++;
 		Assert.Equal(double.Epsilon, dz.AsDouble);
+		Binary64 twentyFour = 24.0;
+		twentyFour.Significand = 1.25;
+		Assert.Equal(20.0, twentyFour.AsDouble);
 	}
 
 	[Fact]

@@ -84,7 +84,6 @@ public class LightmapTests : IDisposable
 	[Fact]
 	public void TryMeCyclesTheAmbiancesAndShamansApplyTheirStoredLightmap()
 	{
-		SaveInNewRun("Forest", ApplicationConfig.LIGHTMAP_AMBIANCE.Day, 1);
 		SaveInNewRun("Forest", ApplicationConfig.LIGHTMAP_AMBIANCE.Night, 1);
 		WriteLightmapFiles("Day");
 		WriteLightmapFiles("Night");
@@ -97,6 +96,9 @@ public class LightmapTests : IDisposable
 			camera.tag = "MainCamera";
 			camera.AddComponent<Camera>();
 			new GameObject("Lightmaps").AddComponent<LightmapsManager>();
+			GameObject pebble = new GameObject("Pebble");
+			pebble.AddComponent<MeshRenderer>();
+			pebble.AddComponent<DynamicLightmapShaman>().m_SerializedData = "Forest?0:1:(1.0, 1.0, 0.0, 0.0);";
 			GameObject rock = new GameObject("Rock");
 			renderer = rock.AddComponent<MeshRenderer>();
 			rock.AddComponent<DynamicLightmapShaman>().m_SerializedData = "Forest?0:2:(1.0, 1.0, 0.0, 0.0)_1:3:(0.5, 0.5, 0.0, 0.5);";
@@ -112,8 +114,9 @@ public class LightmapTests : IDisposable
 				indices.Add(renderer.lightmapIndex);
 			}
 		}
-		// Day from Start, then TryMe applies Day, Night, Day, Night... every second.
-		Assert.Equal(new[] { 2, 3, 2, 3 }, indices);
+		// Day from Start, then TryMe applies the scene's only saved ambiance, Night, every second,
+		// even though the pebble before the rock has no Night data.
+		Assert.Equal(new[] { 2, 3 }, indices);
 
 		LightmapsManager.Instance.LoadLightMap(ApplicationConfig.LIGHTMAP_AMBIANCE.Night);
 		Texture2D night = Resources.Load("Lightmaps/Forest/Night/LightmapFar-0") as Texture2D;

@@ -75,6 +75,11 @@ public class LocalizationTests
 
 		Assert.Same(l_French, l_Manager.GetAsset("Logo"));
 		Assert.Same(l_French, l_Logo.renderer.material.mainTexture);
+
+		// One made after the switch (a level's, a screen's) localizes itself when it starts.
+		LocalizedAsset l_Later = NewLogo();
+		EngineHost.Step(0.1f);
+		Assert.Same(l_French, l_Later.renderer.material.mainTexture);
 	}
 
 	private static LocalizedAsset NewLogo()

@@ -230,10 +230,14 @@ public class ScreenTests : WorldTests
 		Frames(1);
 		Assert.Equal(new[] { 0, 1, 0 }, Array.ConvertAll(dots, d => d.CurrentAnim));
 
-		list.m_Work_With_Snap_Item = true;
 		list.ScrollToItem(2, 0f);
 		Frames(1);
 		Assert.Equal(new[] { 0, 0, 1 }, Array.ConvertAll(dots, d => d.CurrentAnim));
+
+		list.m_Work_With_Snap_Item = true;
+		list.ScrollPosition = 0.7f;
+		Frames(1);
+		Assert.Equal(new[] { 0, 1, 0 }, Array.ConvertAll(dots, d => d.CurrentAnim));
 	}
 
 	[Fact]

@@ -100,6 +100,7 @@ public class TweenTests
 		Assert.Equal(2, ControlTweenAbstract.Count(parent));
 		Assert.Equal(1, ControlTweenAbstract.Count(parent, "MOVE"));
 		Assert.Equal(1, ControlTweenAbstract.Count(parent, "Scale"));
+		Assert.Equal(1, ControlTweenAbstract.Count(parent, "scaleto"));
 		Steps(10);
 		ControlTweenAbstract.Pause(parent, true);
 		Vector3 held = parent.transform.position;
@@ -123,6 +124,24 @@ public class TweenTests
 		Steps(3);
 		Assert.Equal(0, ControlTweenAbstract.Count(parent));
 		Near(scale, parent.transform.localScale);
+	}
+
+	[Fact]
+	public void ASecondPauseKeepsTheDelayLeft()
+	{
+		EngineHost.Reset();
+		GameObject go = Make("waiting", out ControlTween ct);
+		ct.MoveTo(go, ValnorexTween.Hash("position", new Vector3(1, 0, 0), "time", 1, "delay", 5));
+		Steps(20);
+		ControlTweenAbstract.Pause(go);
+		Steps(10);
+		ControlTweenAbstract.Pause(go);
+		ControlTweenAbstract.Resume(go);
+		// About 3 s of the delay were left at the first pause.
+		Steps(25);
+		Near(Vector3.zero, go.transform.position);
+		Steps(10);
+		Assert.True(go.transform.position.x > 0f);
 	}
 
 	[Fact]

@@ -203,9 +203,8 @@ namespace BriteLix
         {
             set
             {
-                // This only ORs bits in and never clears the old significand, so it is exact only
-                // when the current significand is zero.
-                AsUInt64 |= ((Binary64)value).AsUInt64 & BIN64_BITMASK_SIGNIFICAND;
+                // Keeps the sign and exponent and replaces the significand bits with those of value.
+                AsUInt64 = (AsUInt64 & BIN64_BITMASK_SIGN_EXPONENT) | (((Binary64)value).AsUInt64 & BIN64_BITMASK_SIGNIFICAND);
             }
             get
             {

@@ -84,7 +84,7 @@ namespace BriteLix {
                 if(aY_< 0) { aY_ = BIN32_BITMASK_SIGN - aY_; }
                 // Example: 1.0f and the next float up differ by 1, so they are equal within the
                 // default of 255.
-                return Mathf.Abs(aX_ - aY_) <= aUlps;
+                return Math.Abs((long)aX_ - aY_) <= aUlps;
 
             } else {
                 // NaN,Infinity は通常の比較で行う
@@ -129,9 +129,8 @@ namespace BriteLix {
                 if(aX_ < 0) { aX_ = BIN64_BITMASK_SIGN - aX_; }
                 // Same reordering as the float overload so that -0.0 and +0.0 both map to 0.
                 if(aY_ < 0) { aY_ = BIN64_BITMASK_SIGN - aY_; }
-                // Math.Abs on a long can overflow for differences near the full range; an overflow
-                // throws instead of wrapping.
-                return Math.Abs(aX_ - aY_) <= aUlps;
+                // The difference is taken as a decimal, which holds it even for values of opposite sign.
+                return Math.Abs((decimal)aX_ - aY_) <= aUlps;
             } else {
                 // NaN,Infinity は通常の比較で行う
                 return (aX == aY);
