@@ -25,6 +25,8 @@ public class LocalizationTests
 		Assert.Equal("Niveau $value$", l_Manager.GetString("LEVEL_BTN"));
 		Assert.Equal("Merci\nd'avoir joué !", l_Manager.GetString("CREDITS_THANKS"));
 		Assert.Equal("MISSING LANG:NO_SUCH_KEY", l_Manager.GetString("NO_SUCH_KEY"));
+
+		Assert.Equal("Stufe $value$", NewManager(SystemLanguage.German).GetString("LEVEL_BTN"));
 	}
 
 	[Fact]
@@ -41,14 +43,14 @@ public class LocalizationTests
 	{
 		LocalizationManager l_Manager = NewManager(SystemLanguage.English);
 
-		Assert.Equal(new[] { "EN", "FR" }, l_Manager.GetAllLanguages());
+		Assert.Equal(new[] { "EN", "DA", "NL", "FR", "DE", "IT" }, l_Manager.GetAllLanguages());
 
 		Assert.True(l_Manager.SetLanguage("fr"));
 		Assert.Equal(LanguageCode.FR, l_Manager.GetLanguage());
 		Assert.Equal("Crédits", l_Manager.GetString("CREDITS_TITLE"));
 
-		Assert.False(l_Manager.SetLanguage("de"));
-		Assert.False(l_Manager.SetLanguage(LanguageCode.DE));
+		Assert.False(l_Manager.SetLanguage("es"));
+		Assert.False(l_Manager.SetLanguage(LanguageCode.ES));
 		Assert.Equal(LanguageCode.FR, l_Manager.GetLanguage());
 		Assert.Equal("Crédits", l_Manager.GetString("CREDITS_TITLE"));
 
