@@ -126,7 +126,7 @@ public static class LauncherScene
 	/// <summary>
 	/// A button under the script's object that calls its method when tapped.
 	/// </summary>
-	private static void Button<T>(T i_Script, string i_Name, string i_Method) where T : MonoBehaviour
+	internal static void Button<T>(T i_Script, string i_Name, string i_Method) where T : MonoBehaviour
 	{
 		UIButton button = Child(i_Script.gameObject, i_Name).AddComponent<UIButton>();
 		UIManager.AddAction<T>(button, i_Script.gameObject, i_Method, POINTER_INFO.INPUT_EVENT.TAP, null);

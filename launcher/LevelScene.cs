@@ -6,8 +6,9 @@ using static LauncherScene;
 /// The host's part of a level. Unity would load the level scene and the enemy, fireball and effect
 /// prefabs from the project; here they are built in code, as blank placeholders holding the game's
 /// scripts with their Inspector values. A level holds the main camera with the player's targets, the
-/// HUD camera, the player with its dragon, the swipe detection, the combo, the hurt flash, and the
-/// LevelManager with the level's patterns in front of the player. Level 1 sends two melee enemies, level
+/// HUD camera, the player with its dragon, the swipe detection, the combo, the hurt flash, the HUD (the
+/// power meter with the ultimate button, and the life bar), and the LevelManager with the level's
+/// patterns in front of the player. Level 1 sends two melee enemies, level
 /// 2 a fireball thrower, level 3 both. The player follows the splines of the level's tiles, laid along z
 /// from the origin, and the main camera follows the player.
 /// </summary>
@@ -22,6 +23,9 @@ public static class LevelScene
 	private static GameObject s_Fireball;
 	private static GameObject s_Tile;
 	private static GameObject s_Rock;
+	private static GameObject[] s_UltimateFX;
+	private static HUDUltimateAttack s_Ultimate;
+	private static LifeBar s_LifeBar;
 
 	/// <summary>
 	/// The prefabs the levels pool, under "category/name".
@@ -42,6 +46,14 @@ public static class LevelScene
 		Child(repulse, "Reflect");
 		Child(repulse, "Attack");
 		EngineHost.RegisterAsset("FX/" + RepulseFX, repulse);
+		// The ultimate attack's fireball effect of each nation; it explodes a second after it spawns.
+		s_UltimateFX = new GameObject[(int)GlobalStat.NATION.Count];
+		for (int i = 0; i < s_UltimateFX.Length; i++)
+		{
+			s_UltimateFX[i] = Prefab("fxUltimate_" + (GlobalStat.NATION)i);
+			s_UltimateFX[i].AddComponent<UltimateFX>().mExplodeTime = 1f;
+			EngineHost.RegisterAsset("FX/" + s_UltimateFX[i].name, s_UltimateFX[i]);
+		}
 
 		s_Fireball = Prefab("Fireball");
 		Fireball fireball = s_Fireball.AddComponent<Fireball>();
@@ -184,11 +196,29 @@ public static class LevelScene
 		info.gameObject.AddComponent<LevelManager>().mLevelInfo = info;
 		info.gameObject.SetActive(true);
 		player.SetActive(true);
+
+		s_Ultimate = Scene("HUDUltimateAttack").AddComponent<HUDUltimateAttack>();
+		s_Ultimate.mProgressBar = Child(s_Ultimate.gameObject, "PowerMeter").AddComponent<UIProgressBar>();
+		s_Ultimate.mFireball = Child(s_Ultimate.gameObject, "Fireball").AddComponent<PackedSprite>();
+		s_Ultimate.mFireball.animations.AddRange(new[] { "OFF", "ON" });
+		s_Ultimate.mFireBallHUDFX = Child(s_Ultimate.gameObject, "FireballHUDFX");
+		s_Ultimate.mFireBallHUDFX.SetActive(false);
+		s_Ultimate.mFireBallDragonFX = s_UltimateFX;
+		s_Ultimate.mParticleRenderers = new GameObject[(int)GlobalStat.NATION.None];
+		for (int i = 0; i < s_Ultimate.mParticleRenderers.Length; i++)
+			s_Ultimate.mParticleRenderers[i] = Child(s_Ultimate.gameObject, "Particles_" + (GlobalStat.NATION)i);
+		Button(s_Ultimate, "ButtonUltimate", "UseUltimateAttack");
+		s_Ultimate.gameObject.SetActive(true);
+
+		s_LifeBar = Scene("LifeBar").AddComponent<LifeBar>();
+		s_LifeBar.m_MainBar = Child(s_LifeBar.gameObject, "MainBar").AddComponent<UIProgressBar>();
+		s_LifeBar.m_SecondaryBar = Child(s_LifeBar.gameObject, "SecondaryBar").AddComponent<UIProgressBar>();
+		s_LifeBar.gameObject.SetActive(true);
 	}
 
 	/// <summary>
-	/// In a level, the hero's health, the combo, the enemies shown with their health and where the
-	/// player is.
+	/// In a level, the hero's health, the combo, the enemies shown with their health, where the player
+	/// is, and the HUD's power meter and life bar.
 	/// </summary>
 	public static string Shown()
 	{
@@ -201,7 +231,8 @@ public static class LevelScene
 		return ", hero hp " + CurrentUserManager.Instance.CurrentHero.CurrentStat.Hp
 			+ ", combo " + ComboManager.Instance.ComboCount
 			+ ", enemies [" + string.Join(", ", enemies) + "]"
-			+ ", player at " + PlayerCharacter.Instance.transform.position;
+			+ ", player at " + PlayerCharacter.Instance.transform.position
+			+ ", power " + s_Ultimate.mProgressBar.Value.ToString("0.##") + ", life " + s_LifeBar.m_MainBar.Value.ToString("0.##");
 	}
 
 	/// <summary>

@@ -115,6 +115,18 @@ public static class Program
 		return "[" + string.Join(", ", names) + "]";
 	}
 
+	/// <summary>
+	/// The popups PopupManager has open, by name.
+	/// </summary>
+	private static string Popups()
+	{
+		List<string> names = new List<string>();
+		foreach (GameObject popup in PopupManager.Instance.m_ListPopup)
+			if (popup != null)
+				names.Add(popup.name);
+		return "[" + string.Join(", ", names) + "]";
+	}
+
 	private static UIButton[] Controls()
 	{
 		return (UIButton[])UnityEngine.Object.FindObjectsOfType(typeof(UIButton));
@@ -146,7 +158,7 @@ public static class Program
 
 		string shown = "scene " + Application.loadedLevelName
 			+ ", screens " + Names(typeof(BaseScreen), typeof(LoadingScreen))
-			+ ", popups " + Names(typeof(BasePopup))
+			+ ", popups " + Popups()
 			+ ", controls " + Names(typeof(UIButton))
 			+ ", coins " + CurrentUserManager.Instance.CurrentCoins
 			+ LevelScene.Shown();

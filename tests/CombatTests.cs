@@ -217,7 +217,7 @@ public class CombatTests : WorldTests
 			EngineHost.Log = null;
 		}
 		string shown = output.ToString();
-		Assert.Contains("scene Level1, screens [], popups [], controls [], coins 0, hero hp 100, combo 0, enemies [MeleeEnemy 15 hp, MeleeEnemy 15 hp]", shown);
+		Assert.Contains("scene Level1, screens [], popups [PowerUpTutorialPopup(Clone), MeeleeTutorialPopup(Clone)], controls [ButtonUltimate], coins 0, hero hp 100, combo 0, enemies [MeleeEnemy 15 hp, MeleeEnemy 15 hp]", shown);
 		Assert.Contains("Sound: en_dr_fs_dies at MeleeEnemy", shown);
 		Assert.Contains("coins 10, hero hp 100, combo 2", shown);
 	}

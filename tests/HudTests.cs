@@ -32,48 +32,28 @@ public class HudTests : WorldTests
 		return go.GetComponent<T>();
 	}
 
-	static UIProgressBar Bar(string i_Name)
-	{
-		return new GameObject(i_Name).AddComponent<UIProgressBar>();
-	}
-
 	[Fact]
-	public void FullPowerTurnsTheMeterOnAndTheUltimateExplodesOnEveryEnemyAfterKeepingThePlayerSafe()
+	public void FullPowerTurnsTheMeterOnAndTheUltimateButtonExplodesOnEveryEnemyAfterKeepingThePlayerSafe()
 	{
 		PathTests.Level1();
 		Until(() => Shown<MeleeEnemy>().Length == 2);
 		PlayerCharacter player = PlayerCharacter.Instance;
-		GameObject fx = new GameObject("UltimateFX");
-		fx.SetActive(false);
-		fx.AddComponent<UltimateFX>().mExplodeTime = 1f;
-		EngineHost.RegisterAsset("FX/UltimateFX", fx);
+		HUDUltimateAttack hud = Assert.Single(Shown<HUDUltimateAttack>());
+		UIButton button = hud.GetComponentInChildren<UIButton>();
 		Current.RegenPower = 0f;
 		player.Power = Base.Power / 2f;
-		HUDUltimateAttack hud = Hud<HUDUltimateAttack>(h =>
-		{
-			h.mProgressBar = Bar("Meter");
-			h.mFireball = new GameObject("Fireball").AddComponent<PackedSprite>();
-			h.mFireball.animations.AddRange(new[] { "OFF", "ON" });
-			h.mFireBallHUDFX = new GameObject("HUDFX");
-			h.mFireBallHUDFX.SetActive(false);
-			h.mFireBallDragonFX = new GameObject[] { fx, fx, fx, fx, fx };
-			h.mParticleRenderers = new GameObject[0];
-		});
-		Frames(1);
 		Assert.Equal(0.5f, hud.mProgressBar.Value);
 		Assert.Equal(0, hud.mFireball.CurrentAnim);
-		hud.UseUltimateAttack();
+		Assert.True(UIManager.instance.Press(button));
 		Assert.Equal(Base.Power / 2f, Current.Power);
 		Assert.Empty(Shown<UltimateFX>());
-		Assert.DoesNotContain(PopupManager.Instance.m_ListPopup, p => p.name == "PowerUpTutorialPopup(Clone)");
 
-		player.Power = Base.Power;
 		player.Power = Base.Power;
 		Assert.Equal(1f, hud.mProgressBar.Value);
 		Assert.Equal(1, hud.mFireball.CurrentAnim);
 		Assert.Single(PopupManager.Instance.m_ListPopup, p => p.name == "PowerUpTutorialPopup(Clone)");
 
-		hud.UseUltimateAttack();
+		Assert.True(UIManager.instance.Press(button));
 		Assert.Equal(0f, Current.Power);
 		Assert.Equal(0f, hud.mProgressBar.Value);
 		Frames(1);
@@ -97,12 +77,7 @@ public class HudTests : WorldTests
 	{
 		PathTests.Level1();
 		PlayerCharacter player = PlayerCharacter.Instance;
-		LifeBar bar = Hud<LifeBar>(b =>
-		{
-			b.m_MainBar = Bar("Main");
-			b.m_SecondaryBar = Bar("Secondary");
-		});
-		Frames(1);
+		LifeBar bar = Assert.Single(Shown<LifeBar>());
 		Current.RegenHp = 0f;
 
 		player.HandleHit(40, ApplicationConfig.ENEMY.Melee, ApplicationConfig.HitType.None);
