@@ -133,7 +133,7 @@ public static class LauncherScene
 	}
 
 	/// <summary>
-	/// Built inactive, so that only its clones wake.
+	/// Built inactive, so that only its clones wake (a scene object wakes once its Inspector values are set).
 	/// </summary>
 	internal static GameObject Prefab(string i_Name)
 	{

@@ -150,29 +150,29 @@ public static class LevelScene
 		CameraAnim lean = camera.AddComponent<CameraAnim>();
 		lean.m_Animator = camera.AddComponent<Animator>();
 		lean.m_ParamName = "Angle";
-		GameObject targets = Scene("CameraTargetPlayer");
+		GameObject targets = Prefab("CameraTargetPlayer");
 		Child(targets, "Target").transform.localPosition = new Vector3(0f, -0.5f, 1f);
 		targets.AddComponent<CameraTargetPlayer>();
 		targets.SetActive(true);
 
-		GameObject hurtFX = Scene("FullScreenHurtFX");
+		GameObject hurtFX = Prefab("FullScreenHurtFX");
 		hurtFX.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null);
 		hurtFX.AddComponent<FullScreenHurtFX>();
 		hurtFX.SetActive(true);
 
-		GameObject input = Scene("InputDetectionManager");
+		GameObject input = Prefab("InputDetectionManager");
 		input.AddComponent<InputDetectionManager>().m_HUDCamera = new GameObject("HUD Camera").AddComponent<Camera>();
 		input.SetActive(true);
 		new GameObject("ComboManager").AddComponent<ComboManager>();
 
-		EnvironmentManager environment = Scene("EnvironmentManager").AddComponent<EnvironmentManager>();
+		EnvironmentManager environment = Prefab("EnvironmentManager").AddComponent<EnvironmentManager>();
 		for (int i = 0; i < 10; i++)
 			environment.mEnvironments.Add(s_Tile);
 		environment.mProps.Add(s_Rock);
 		environment.mStartEnvY = -3f;
 		environment.gameObject.SetActive(true);
 
-		GameObject player = Scene("Player");
+		GameObject player = Prefab("Player");
 		PlayerDragon dragon = player.AddComponent<PlayerDragon>();
 		dragon.mHeroAnimator = player.AddComponent<Animator>();
 		dragon.mDragonHead = Child(player, "DragonHead").transform;
@@ -185,7 +185,7 @@ public static class LevelScene
 		character.mFXDeathAnim = "Death";
 
 		// The patterns ride with the player, in front of the camera.
-		LevelInfo info = Scene("Level").AddComponent<LevelInfo>();
+		LevelInfo info = Prefab("Level").AddComponent<LevelInfo>();
 		info.m_TimeMinSpawnEnemy = info.m_TimeMaxSpawnEnemy = 1f;
 		info.m_Paterns = new List<GameObject>();
 		info.m_EnemyConfigs = new List<LevelInfo.RangeConfig>();
@@ -197,7 +197,7 @@ public static class LevelScene
 		info.gameObject.SetActive(true);
 		player.SetActive(true);
 
-		s_Ultimate = Scene("HUDUltimateAttack").AddComponent<HUDUltimateAttack>();
+		s_Ultimate = Prefab("HUDUltimateAttack").AddComponent<HUDUltimateAttack>();
 		s_Ultimate.mProgressBar = Child(s_Ultimate.gameObject, "PowerMeter").AddComponent<UIProgressBar>();
 		s_Ultimate.mFireball = Child(s_Ultimate.gameObject, "Fireball").AddComponent<PackedSprite>();
 		s_Ultimate.mFireball.animations.AddRange(new[] { "OFF", "ON" });
@@ -210,7 +210,7 @@ public static class LevelScene
 		Button(s_Ultimate, "ButtonUltimate", "UseUltimateAttack");
 		s_Ultimate.gameObject.SetActive(true);
 
-		s_LifeBar = Scene("LifeBar").AddComponent<LifeBar>();
+		s_LifeBar = Prefab("LifeBar").AddComponent<LifeBar>();
 		s_LifeBar.m_MainBar = Child(s_LifeBar.gameObject, "MainBar").AddComponent<UIProgressBar>();
 		s_LifeBar.m_SecondaryBar = Child(s_LifeBar.gameObject, "SecondaryBar").AddComponent<UIProgressBar>();
 		s_LifeBar.gameObject.SetActive(true);
@@ -302,13 +302,5 @@ public static class LevelScene
 		clip.name = i_Name;
 		clip.length = i_Length;
 		return clip;
-	}
-
-	/// <summary>
-	/// Built inactive, so that it wakes once its Inspector values are set.
-	/// </summary>
-	private static GameObject Scene(string i_Name)
-	{
-		return Prefab(i_Name);
 	}
 }

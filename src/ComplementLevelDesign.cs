@@ -22,9 +22,7 @@ public class ComplementLevelDesign : MonoBehaviour
 #region --------------------- MONOBEHAVIOUR FUNCTIONS ---------------------
     void OnDestroy()
     {
-        // Only the held instance clears it, so a destroyed duplicate leaves the singleton set.
-        if (m_Instance == this)
-            m_Instance = null;
+        m_Instance = null;
     }
 
     void Awake()

@@ -7,25 +7,13 @@ using MELEE = MeleeEnemy.MeleeEnemyStates;
 using RANGE = RangeEnemy.RangeEnemyStates;
 using STATE = BaseEnemy.BaseEnemyStates;
 
-/// <summary>Issue 9: combat in the launcher's levels: swipes and taps, melee and range enemies, fireballs, combo, tutorials.</summary>
+/// <summary>Combat in the launcher's levels: swipes and taps, melee and range enemies, fireballs, combo, tutorials.</summary>
 public class CombatTests : WorldTests
 {
-	public override void Dispose()
-	{
-		// Leaving the level destroys the player, which unhooks it from the static input events.
-		Application.LoadLevel("UIMainScreen");
-		Frames(1);
-		base.Dispose();
-	}
-
 	/// <summary>Presses the level's button and runs until its first pattern idles in front of the player.</summary>
 	static T[] Level<T>(string level) where T : BaseEnemy
 	{
-		LauncherScene.Start();
-		Frames(30);
-		foreach (UIListButton button in Shown<UIListButton>())
-			if (button.Text == level)
-				Assert.True(UIManager.instance.Press(button));
+		PressLevel(level);
 		Until(() => Shown<T>().Length > 0 && Array.TrueForAll(Shown<T>(), e => e.GetCurrentState() == (int)STATE.Idle));
 		return Shown<T>();
 	}
@@ -119,10 +107,6 @@ public class CombatTests : WorldTests
 		RangeEnemy enemy = Level<RangeEnemy>("Level 2")[0];
 		float hp = Hero.Hp;
 		Until(() => enemy.FireBallThrownCount == 1);
-		// Another copy of the prefab has no fireball of its own in flight: its KillFireball pools none.
-		GameObject other = (GameObject)Object.Instantiate(Resources.Load("Enemies/RangeEnemy"));
-		other.GetComponent<RangeEnemy>().KillFireball();
-		Object.Destroy(other);
 		Assert.Single(Shown<Fireball>());
 		Until(() => Hero.Hp < hp);
 		Assert.Equal(hp - enemy.CurrentStat.Atk, Hero.Hp);

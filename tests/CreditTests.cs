@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using SCREEN = ApplicationConfig.SCREEN;
 
-/// <summary>Issue 11: the credits screen, CreditManager laying out and scrolling its credit objects.</summary>
+/// <summary>The credits screen, CreditManager laying out and scrolling its credit objects.</summary>
 public class CreditTests : WorldTests
 {
 	const string Url = "https://example.com/credits";

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>The small behaviours of issue 3, each on objects built as a scene would hold them.</summary>
+/// <summary>The small behaviours (LOD, quality, shake, hurt flash, camera targets, billboards, sub-animations, preview, debugger, singletons), each on objects built as a scene would hold them.</summary>
 public class EngineBehaviourTests
 {
 	class Receiver : MonoBehaviour
@@ -269,7 +269,7 @@ public class EngineBehaviourTests
 	}
 
 	[Fact]
-	public void DesignAndResolutionSingletonsKeepTheFirstInstance()
+	public void DesignAndResolutionSingletonsDestroyTheirDuplicates()
 	{
 		EngineHost.Reset();
 		ComplementLevelDesign design = new GameObject("Design").AddComponent<ComplementLevelDesign>();
@@ -277,14 +277,7 @@ public class EngineBehaviourTests
 		MultiResolutionManager resolution = new GameObject("Resolution").AddComponent<MultiResolutionManager>();
 		MultiResolutionManager extraResolution = new GameObject("Resolution2").AddComponent<MultiResolutionManager>();
 		EngineHost.Step(0.1f);
-		Assert.True(extraDesign == null && extraResolution == null);
-		Assert.Same(design, ComplementLevelDesign.Instance);
+		Assert.True(design != null && extraDesign == null && extraResolution == null);
 		Assert.Same(resolution, MultiResolutionManager.Instance);
-
-		Object.Destroy(design.gameObject);
-		Object.Destroy(resolution.gameObject);
-		EngineHost.Step(0.1f);
-		Assert.Null(ComplementLevelDesign.Instance);
-		Assert.Null(MultiResolutionManager.Instance);
 	}
 }

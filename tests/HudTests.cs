@@ -3,16 +3,9 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 10: the power meter and ultimate attack, the life bar (in the launcher's level 1) and the hero's equipment view.</summary>
+/// <summary>The power meter and ultimate attack, the life bar (in the launcher's level 1) and the hero's equipment view.</summary>
 public class HudTests : WorldTests
 {
-	public override void Dispose()
-	{
-		Application.LoadLevel("UIMainScreen");
-		Frames(1);
-		base.Dispose();
-	}
-
 	static GlobalStat Base
 	{
 		get { return CurrentUserManager.Instance.CurrentHero.BaseStat; }

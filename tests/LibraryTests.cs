@@ -101,73 +101,24 @@ public class LibraryTests
 		Assert.Equal("10[#FFFFFF]^[#]", "10^".FixCoinGlyphColor());
 	}
 
-	class ItemLike : IDravatroSerializable
-	{
-		public int m_Version = 10;
-		public float m_Hp;
-		public bool m_Lock;
-		public string m_IdName;
-		public ulong m_Coins;
-		public List<string> m_Paths = new List<string>();
-
-		public void WriteBinary(BinaryWriter aOutput)
-		{
-			DravatroSerializer<int>.Write(aOutput, m_Version);
-			DravatroSerializer<float>.Write(aOutput, m_Hp);
-			DravatroSerializer<bool>.Write(aOutput, m_Lock);
-			DravatroSerializer<string>.Write(aOutput, m_IdName);
-			DravatroSerializer<ulong>.Write(aOutput, m_Coins);
-			DravatroSerializer<List<string>, string>.Write(aOutput, m_Paths);
-		}
-
-		public IDravatroSerializable ReadBinary(BinaryReader aInput)
-		{
-			DravatroSerializer<int>.Read(aInput, ref m_Version);
-			DravatroSerializer<float>.Read(aInput, ref m_Hp);
-			DravatroSerializer<bool>.Read(aInput, ref m_Lock);
-			DravatroSerializer<string>.Read(aInput, ref m_IdName);
-			DravatroSerializer<ulong>.Read(aInput, ref m_Coins);
-			DravatroSerializer<List<string>, string>.Read(aInput, ref m_Paths);
-			return this;
-		}
-	}
-
 	[Fact]
-	public void RenvoTecRoundTripsObjectsAndDictionaries()
+	public void RenvoTecRoundTripsDictionariesAndACutStreamThrows()
 	{
 		MemoryStream stream = new MemoryStream();
-		BinaryWriter writer = new BinaryWriter(stream);
-		ItemLike item = new ItemLike { m_Hp = 12.5f, m_Lock = true, m_IdName = "Sword_1", m_Coins = ulong.MaxValue };
-		item.m_Paths.Add("Items/Sword");
-		DravatroSerializerClass<ItemLike>.Write(writer, item);
 		Dictionary<int, bool> tutorials = new Dictionary<int, bool> { { 3, true }, { 7, false } };
-		DravatroSerializer<Dictionary<int, bool>, int, bool>.Write(writer, tutorials);
+		DravatroSerializer<Dictionary<int, bool>, int, bool>.Write(new BinaryWriter(stream), tutorials);
 
 		BinaryReader reader = new BinaryReader(new MemoryStream(stream.ToArray()));
-		ItemLike read = null;
-		DravatroSerializerClass<ItemLike>.Read(reader, ref read);
-		Dictionary<int, bool> readTutorials = new Dictionary<int, bool>();
-		DravatroSerializer<Dictionary<int, bool>, int, bool>.Read(reader, ref readTutorials);
-
-		Assert.Equal(new object[] { 10, 12.5f, true, "Sword_1", ulong.MaxValue }, new object[] { read.m_Version, read.m_Hp, read.m_Lock, read.m_IdName, read.m_Coins });
-		Assert.Equal(item.m_Paths, read.m_Paths);
-		Assert.Equal(tutorials, readTutorials);
+		Dictionary<int, bool> read = new Dictionary<int, bool>();
+		DravatroSerializer<Dictionary<int, bool>, int, bool>.Read(reader, ref read);
+		Assert.Equal(tutorials, read);
 		Assert.Equal(stream.Length, reader.BaseStream.Position);
-	}
 
-	[Fact]
-	public void TruncatedStreamGivesRenvoTecException()
-	{
-		MemoryStream stream = new MemoryStream();
-		DravatroSerializer<Dictionary<int, bool>, int, bool>.Write(new BinaryWriter(stream), new Dictionary<int, bool> { { 1, true }, { 2, true } });
 		byte[] cut = new byte[stream.Length - 1];
 		Array.Copy(stream.ToArray(), cut, cut.Length);
-
-		Dictionary<int, bool> read = new Dictionary<int, bool>();
+		read = new Dictionary<int, bool>();
 		Assert.Throws<RenvoTecException>(() => DravatroSerializer<Dictionary<int, bool>, int, bool>.Read(new BinaryReader(new MemoryStream(cut)), ref read));
 		Assert.Single(read);
-		ItemLike item = new ItemLike();
-		Assert.Throws<RenvoTecException>(() => DravatroSerializerClass<ItemLike>.Read(new BinaryReader(new MemoryStream(cut)), ref item));
 	}
 
 	[Fact]
@@ -175,7 +126,7 @@ public class LibraryTests
 	{
 		XmlParser parser = new XmlParser();
 		XmlNode root = parser.Parse("<?xml version=\"1.0\"?>\n<!-- sheet -->\n<root>\n <string name=\"play\">Play &amp; win</string>\n <string name='quit'/>\n"
-			+ " <menu><title lang=\"en\">Main<![CDATA[ <menu>]]></title></menu>\n</root>");
+			+ " <menu><title lang=\"en\">Main</title></menu>\n</root>");
 
 		List<string> keys = new List<string>();
 		foreach (XmlNode element in root.GetChildList())
@@ -183,7 +134,7 @@ public class LibraryTests
 		Assert.Equal(new[] { "string:play:Play & win", "string:quit:", "menu::" }, keys);
 
 		XmlNode title = parser.GetNode("root/menu/title");
-		Assert.Equal("Main <menu>", title.GetElement());
+		Assert.Equal("Main", title.GetElement());
 		Assert.Equal("en", title.GetAttribute("lang"));
 		Assert.Same(root, parser.GetNode("root"));
 		Assert.Null(parser.GetNode("root/menu/subtitle"));

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 4: lightmap ambiances (LightmapsManager, DynamicLightmapShaman, TryMe) and the level design config.
+/// Lightmap ambiances (LightmapsManager, DynamicLightmapShaman, TryMe) and the level design config.
 /// Files go to a temp Assets folder; LightmapsManager keeps its save path for the whole run, so the folder
 /// is the same for every test.
 /// </summary>

@@ -2,28 +2,13 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 10: the player's way along the launcher's tiles (20 long, on z) and the objects that follow it.</summary>
+/// <summary>The player's way along the launcher's tiles (20 long, on z) and the objects that follow it.</summary>
 public class PathTests : WorldTests
 {
-	public override void Dispose()
-	{
-		// Leaving the level destroys the player and the HUD, which unhooks them from the static events.
-		Application.LoadLevel("UIMainScreen");
-		Frames(1);
-		base.Dispose();
-	}
-
-	/// <summary>The launcher's menu (started if need be), then level 1 through its button, until the player has started.</summary>
+	/// <summary>Level 1 through its button, until the player has started.</summary>
 	internal static void Level1()
 	{
-		if (ApplicationManager.Instance == null)
-		{
-			LauncherScene.Start();
-			Frames(30);
-		}
-		foreach (UIListButton button in Shown<UIListButton>())
-			if (button.Text == "Level 1")
-				Assert.True(UIManager.instance.Press(button));
+		PressLevel("Level 1");
 		Until(() => PlayerCharacter.Instance != null);
 		Frames(2);
 	}

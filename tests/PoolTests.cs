@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 4: the pool (PoolManager, AutoPoolAnim) and the preload (LoaderManager).</summary>
+/// <summary>The pool (PoolManager, AutoPoolAnim) and the preload (LoaderManager).</summary>
 public class PoolTests
 {
 	/// <summary>A prefab with an Animation whose default clip lasts i_Length seconds and an AutoPoolAnim.</summary>

@@ -4,7 +4,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Issue 6: profile files, the shipped item data, the shop and the hero objects.
+// Profile files, the shipped item data, the shop and the hero objects.
 public class ProfileTests : WorldTests
 {
     // The managers of the first scene, with the Inspector values CurrentUserManager needs.

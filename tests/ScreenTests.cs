@@ -6,7 +6,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 using SCREEN = ApplicationConfig.SCREEN;
 
-/// <summary>Issue 8: the start, screens, popups and tutorials, in the launcher's scene.</summary>
+/// <summary>The start, screens, popups and tutorials, in the launcher's scene.</summary>
 public class ScreenTests : WorldTests
 {
 	public override void Dispose()

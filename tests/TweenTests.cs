@@ -2,7 +2,7 @@ using System.Collections;
 using UnityEngine;
 using Xunit;
 
-// Issue 5: the tweens (ValnorexTween driven by ControlTween, ControlTweenForPhysic and the test driver).
+// The tweens (ValnorexTween driven by ControlTween, ControlTweenForPhysic and the test driver).
 public class TweenTests
 {
 	static GameObject Make(string name, out ControlTween ct)

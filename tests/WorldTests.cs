@@ -23,6 +23,9 @@ public abstract class WorldTests : IDisposable
 
 	public virtual void Dispose()
 	{
+		// Leaving a level destroys the player and the HUD, which unhooks them from the static events.
+		Application.LoadLevel("UIMainScreen");
+		Frames(1);
 		EngineHost.Log = null;
 		EngineHost.Reset();
 		if (Directory.Exists(m_Save))
@@ -40,6 +43,21 @@ public abstract class WorldTests : IDisposable
 		for (int i = 0; i < 600 && !condition(); i++)
 			Frames(1);
 		Assert.True(condition());
+	}
+
+	/// <summary>
+	/// The launcher's menu (started if need be), then presses the level's button (its label, e.g. "Level 1").
+	/// </summary>
+	protected static void PressLevel(string i_Level)
+	{
+		if (ApplicationManager.Instance == null)
+		{
+			LauncherScene.Start();
+			Frames(30);
+		}
+		foreach (UIListButton button in Shown<UIListButton>())
+			if (button.Text == i_Level)
+				Assert.True(UIManager.instance.Press(button));
 	}
 
 	protected static T[] Shown<T>() where T : Object

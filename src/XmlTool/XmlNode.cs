@@ -89,7 +89,7 @@ namespace XmlTool
 
 		void Parse(string iXml, ref int ioPos)
 		{
-			// Skip what comes before the element: text, the declaration, comments, a doctype.
+			// Skip what comes before the element: text, the declaration, comments.
 			while (true)
 			{
 				ioPos = iXml.IndexOf('<', ioPos);
@@ -104,10 +104,6 @@ namespace XmlTool
 				else if (At(iXml, ioPos, "<!--"))
 				{
 					ioPos = After(iXml, ioPos, "-->");
-				}
-				else if (At(iXml, ioPos, "<!"))
-				{
-					ioPos = After(iXml, ioPos, ">");
 				}
 				else
 				{
@@ -155,7 +151,7 @@ namespace XmlTool
 				ioPos = end + 1;
 			}
 
-			// Content: text, CDATA, comments and child elements, up to the closing tag.
+			// Content: text, comments and child elements, up to the closing tag.
 			StringBuilder text = new StringBuilder();
 			while (true)
 			{
@@ -177,12 +173,6 @@ namespace XmlTool
 					}
 					ioPos = After(iXml, ioPos, ">");
 					break;
-				}
-				else if (At(iXml, ioPos, "<![CDATA["))
-				{
-					int end = After(iXml, ioPos, "]]>");
-					text.Append(iXml, ioPos + 9, end - 3 - (ioPos + 9));
-					ioPos = end;
 				}
 				else if (At(iXml, ioPos, "<!--"))
 				{
@@ -234,7 +224,7 @@ namespace XmlTool
 			return iXml.Substring(start, ioPos - start);
 		}
 
-		// Replaces the five named entities and numeric character references.
+		// Replaces the five named entities.
 		static string Decode(string iText)
 		{
 			if (iText.IndexOf('&') == -1)
@@ -262,19 +252,8 @@ namespace XmlTool
 					case "quot": result.Append('"'); break;
 					case "apos": result.Append('\''); break;
 					default:
-						if (entity.StartsWith("#x"))
-						{
-							result.Append(char.ConvertFromUtf32(Convert.ToInt32(entity.Substring(2), 16)));
-						}
-						else if (entity.StartsWith("#"))
-						{
-							result.Append(char.ConvertFromUtf32(int.Parse(entity.Substring(1))));
-						}
-						else
-						{
-							// Not an entity this parser knows: kept as written.
-							result.Append(iText, amp, semi - amp + 1);
-						}
+						// Not an entity this parser knows: kept as written.
+						result.Append(iText, amp, semi - amp + 1);
 						break;
 				}
 				pos = semi + 1;

@@ -7,23 +7,7 @@ public class UIScrollList : MonoBehaviour
 {
 	public List<GameObject> items = new List<GameObject>();
 
-	private float m_ScrollPosition;
-	private float m_ScrollTarget;
-	private float m_ScrollSpeed;
-	private bool m_Scrolling;
-
-	/// <summary>
-	/// Setting it (a drag) stops a ScrollToItem glide.
-	/// </summary>
-	public float ScrollPosition
-	{
-		get { return m_ScrollPosition; }
-		set
-		{
-			m_ScrollPosition = value;
-			m_Scrolling = false;
-		}
-	}
+	public float ScrollPosition { get; set; }
 
 	/// <summary>
 	/// The item nearest the scroll position; null for an empty list.
@@ -34,7 +18,7 @@ public class UIScrollList : MonoBehaviour
 		{
 			if (items.Count == 0)
 				return null;
-			return items[Mathf.RoundToInt(Mathf.Clamp01(m_ScrollPosition) * (items.Count - 1))];
+			return items[Mathf.RoundToInt(Mathf.Clamp01(ScrollPosition) * (items.Count - 1))];
 		}
 	}
 
@@ -54,34 +38,14 @@ public class UIScrollList : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Glides to the item over the time; a time of 0 jumps there.
+	/// Jumps to the item (the game scrolls with a time of 0).
 	/// </summary>
 	public void ScrollToItem(int i_Index, float i_ScrollTime)
 	{
-		float target = items.Count > 1 ? (float)i_Index / (items.Count - 1) : 0f;
-		if (i_ScrollTime <= 0f)
-		{
-			ScrollPosition = target;
-			return;
-		}
-		m_ScrollTarget = target;
-		m_ScrollSpeed = Mathf.Abs(target - m_ScrollPosition) / i_ScrollTime;
-		m_Scrolling = true;
+		ScrollPosition = items.Count > 1 ? (float)i_Index / (items.Count - 1) : 0f;
 	}
 
 	protected virtual void Update()
 	{
-		if (!m_Scrolling)
-			return;
-		float step = m_ScrollSpeed * Time.deltaTime;
-		if (Mathf.Abs(m_ScrollTarget - m_ScrollPosition) <= step)
-		{
-			m_ScrollPosition = m_ScrollTarget;
-			m_Scrolling = false;
-		}
-		else
-		{
-			m_ScrollPosition += m_ScrollTarget > m_ScrollPosition ? step : -step;
-		}
 	}
 }

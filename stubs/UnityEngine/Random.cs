@@ -1,7 +1,7 @@
 // Part of the stand-in for the Unity engine, written from the game's callers.
 namespace UnityEngine
 {
-	/// <summary>Seedable random numbers, so that runs can be repeated.</summary>
+	/// <summary>Random numbers from one generator for the whole run; it is not seeded, so runs differ.</summary>
 	public static class Random
 	{
 		private static System.Random s_Random = new System.Random();
