@@ -62,6 +62,7 @@ public class LocalizationTests
 	public void SwitchingRefreshesTheActiveLocalizedAssets()
 	{
 		EngineHost.Reset();
+		EngineHost.SetSystemLanguage(SystemLanguage.English);
 		Texture2D l_English = new Texture2D(1, 1);
 		Texture2D l_French = new Texture2D(1, 1);
 		EngineHost.RegisterAsset("Languages/Assets/EN/Logo", l_English);

@@ -17,6 +17,7 @@ public abstract class WorldTests : IDisposable
 	protected WorldTests()
 	{
 		EngineHost.Reset();
+		EngineHost.SetSystemLanguage(SystemLanguage.English);
 		EngineHost.PersistentDataPath = m_Save;
 		EngineHost.Log = m_Log.Add;
 	}
