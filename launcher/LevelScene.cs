@@ -20,7 +20,6 @@ public static class LevelScene
 
 	private static GameObject s_Melee;
 	private static GameObject s_Range;
-	private static GameObject s_Fireball;
 	private static GameObject s_Tile;
 	private static GameObject s_Rock;
 	private static GameObject[] s_UltimateFX;
@@ -55,20 +54,20 @@ public static class LevelScene
 			EngineHost.RegisterAsset("FX/" + s_UltimateFX[i].name, s_UltimateFX[i]);
 		}
 
-		s_Fireball = Prefab("Fireball");
-		Fireball fireball = s_Fireball.AddComponent<Fireball>();
+		GameObject fireballPrefab = Prefab("Fireball");
+		Fireball fireball = fireballPrefab.AddComponent<Fireball>();
 		fireball.m_CollisionSize = 1f;
 		fireball.mHitTargetDistance = 0.5f;
 		fireball.mAnimOn = "On";
 		fireball.mAnimOff = "Off";
-		fireball.mFXForward = FireballFX(s_Fireball, "Forward");
-		fireball.mFXBackward = FireballFX(s_Fireball, "Backward");
-		fireball.mFXAttackHit = Child(s_Fireball, "AttackHit");
-		fireball.mFXReflectHit = Child(s_Fireball, "ReflectHit");
+		fireball.mFXForward = FireballFX(fireballPrefab, "Forward");
+		fireball.mFXBackward = FireballFX(fireballPrefab, "Backward");
+		fireball.mFXAttackHit = Child(fireballPrefab, "AttackHit");
+		fireball.mFXReflectHit = Child(fireballPrefab, "ReflectHit");
 		fireball.mFXRepulseName = RepulseFX;
 		fireball.mFXReflectRepulseName = "Reflect";
 		fireball.mFXAttackRepulseName = "Attack";
-		EngineHost.RegisterAsset("Enemies/Fireball", s_Fireball);
+		EngineHost.RegisterAsset("Enemies/Fireball", fireballPrefab);
 
 		s_Melee = Prefab("MeleeEnemy");
 		Timed<EnemySpawn>(s_Melee, 0.5f);
@@ -98,7 +97,7 @@ public static class LevelScene
 		stat.m_FireballSpeed = 5f;
 		RangeEnemy range = Enemy<RangeEnemy>(s_Range, ApplicationConfig.ENEMY.RangeSolider, stat);
 		range.mRedXFXName = RedXFX;
-		range.mFireBall = s_Fireball;
+		range.mFireBall = fireballPrefab;
 		range.mFireBallStartingPos = Child(s_Range, "FireballStart").transform;
 		s_Range.AddComponent<HurtStateMachine>();
 		EngineHost.RegisterAsset("Enemies/RangeEnemy", s_Range);

@@ -41,9 +41,8 @@ public class ScreenManager : MonoBehaviour
 			m_Requests.TryGetValue(screen, out requests);
 			m_Requests[screen] = requests + 1;
 
-			// The token is the enum's int value, read back in OnScreenLoaded.
 			if (requests == 0)
-				Data.Load("Screens", screen.ToString(), typeof(GameObject), new Callback<string, Object>(OnScreenLoaded), ((int)screen).ToString());
+				Data.Load("Screens", screen.ToString(), typeof(GameObject), delegate(string i_Token, Object i_Screen) { m_LoadedScreens[screen] = i_Screen; });
 		}
 	}
 
@@ -65,13 +64,5 @@ public class ScreenManager : MonoBehaviour
 				m_Requests[screen] = requests - 1;
 			}
 		}
-	}
-
-	private void OnScreenLoaded(string i_Token, Object i_Screen)
-	{
-		// A screen let go before its load returned is not kept.
-		ApplicationConfig.SCREEN screen = (ApplicationConfig.SCREEN)int.Parse(i_Token);
-		if (m_Requests.ContainsKey(screen) && i_Screen != null)
-			m_LoadedScreens[screen] = i_Screen;
 	}
 }

@@ -59,7 +59,7 @@ public class StyleSheet : MonoBehaviour
 		transform.localPosition = localPosition;
 	}
 
-	#region Getters
+	#region Properties
 	/// <summary>
 	/// The camera whose view the percentages measure.
 	/// </summary>
@@ -78,13 +78,11 @@ public class StyleSheet : MonoBehaviour
 
 	public float Width
 	{
-		get { return m_Width; }
 		set { m_Width = value; }
 	}
 
 	public float width
 	{
-		get { return Width; }
 		set { Width = value; }
 	}
 
@@ -96,37 +94,31 @@ public class StyleSheet : MonoBehaviour
 
 	public float height
 	{
-		get { return Height; }
 		set { Height = value; }
 	}
 
 	public float Margin_top
 	{
-		get { return m_MarginTop; }
 		set { m_MarginTop = value; Place(); }
 	}
 
 	public float margin_top
 	{
-		get { return Margin_top; }
 		set { Margin_top = value; }
 	}
 
 	public float Margin_bottom
 	{
-		get { return m_MarginBottom; }
 		set { m_MarginBottom = value; }
 	}
 
 	public float Margin_right
 	{
-		get { return m_MarginRight; }
 		set { m_MarginRight = value; Place(); }
 	}
 
 	public float Margin_left
 	{
-		get { return m_MarginLeft; }
 		set { m_MarginLeft = value; Place(); }
 	}
 	#endregion

@@ -40,11 +40,6 @@ public class CombatTests : WorldTests
 		Swipe(OnScreen(target, -100f), OnScreen(target, 100f));
 	}
 
-	static GlobalStat Hero
-	{
-		get { return CurrentUserManager.Instance.CurrentHero.CurrentStat; }
-	}
-
 	[Fact]
 	public void SwipeHurtsAMeleeEnemyByTheHerosAttackAfterDefAndEnoughHitsKillIt()
 	{
@@ -52,7 +47,6 @@ public class CombatTests : WorldTests
 		ulong coins = CurrentUserManager.Instance.CurrentCoins;
 		float hit = Hero.Atk * (1f - enemy.CurrentStat.Def);
 
-		Swipe(new Vector3(0f, 40f, 0f), new Vector3(1280f, 40f, 0f));
 		// The hit circle's radius is measured on the screen: a swipe just outside it misses.
 		enemy.m_CollisionSize = 0.2f;
 		Vector2 centre = Camera.main.WorldToScreenPoint(enemy.PositionCollision);

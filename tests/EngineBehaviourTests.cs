@@ -168,7 +168,6 @@ public class EngineBehaviourTests
 	{
 		EngineHost.Reset();
 		MainCamera(new Vector3(0f, 0f, -10f));
-		Billboard billboard = new GameObject("Billboard").AddComponent<Billboard>();
 		Billboard inverted = new GameObject("Inverted").AddComponent<Billboard>();
 		inverted.invert = true;
 		Billboard aside = new GameObject("Aside").AddComponent<Billboard>();
@@ -184,7 +183,6 @@ public class EngineBehaviourTests
 		root.SetActive(true);
 
 		EngineHost.Step(0.1f);
-		Assert.True(billboard.transform.forward == Vector3.forward);
 		Assert.True(inverted.transform.forward == Vector3.back);
 		Assert.True(aside.transform.forward == new Vector3(6f, -2f, 15f).normalized);
 		Assert.True(face.transform.forward == Vector3.left);

@@ -11,11 +11,6 @@ public class HudTests : WorldTests
 		get { return CurrentUserManager.Instance.CurrentHero.BaseStat; }
 	}
 
-	static GlobalStat Current
-	{
-		get { return CurrentUserManager.Instance.CurrentHero.CurrentStat; }
-	}
-
 	static T Hud<T>(Action<T> i_Inspector) where T : MonoBehaviour
 	{
 		GameObject go = new GameObject("HUD");
@@ -33,12 +28,12 @@ public class HudTests : WorldTests
 		PlayerCharacter player = PlayerCharacter.Instance;
 		HUDUltimateAttack hud = Assert.Single(Shown<HUDUltimateAttack>());
 		UIButton button = hud.GetComponentInChildren<UIButton>();
-		Current.RegenPower = 0f;
+		Hero.RegenPower = 0f;
 		player.Power = Base.Power / 2f;
 		Assert.Equal(0.5f, hud.mProgressBar.Value);
 		Assert.Equal(0, hud.mFireball.CurrentAnim);
 		Assert.True(UIManager.instance.Press(button));
-		Assert.Equal(Base.Power / 2f, Current.Power);
+		Assert.Equal(Base.Power / 2f, Hero.Power);
 		Assert.Empty(Shown<UltimateFX>());
 
 		player.Power = Base.Power;
@@ -47,22 +42,22 @@ public class HudTests : WorldTests
 		Assert.Single(PopupManager.Instance.m_ListPopup, p => p.name == "PowerUpTutorialPopup(Clone)");
 
 		Assert.True(UIManager.instance.Press(button));
-		Assert.Equal(0f, Current.Power);
+		Assert.Equal(0f, Hero.Power);
 		Assert.Equal(0f, hud.mProgressBar.Value);
 		Frames(1);
 		UltimateFX spawned = Assert.Single(Shown<UltimateFX>());
 		Vector3 front = player.m_ScriptPlayerDragon.mDragonHead.position + player.transform.forward * 3f;
 		Assert.True(Vector3.Distance(front, spawned.transform.position) < 1e-4f);
-		float hp = Current.Hp;
+		float hp = Hero.Hp;
 		player.HandleHit(10, ApplicationConfig.ENEMY.Melee, ApplicationConfig.HitType.None);
-		Assert.Equal(hp, Current.Hp);
+		Assert.Equal(hp, Hero.Hp);
 		Assert.All(Shown<MeleeEnemy>(), e => Assert.False(e.IsDead));
 
 		Frames(30);
 		Assert.True(hud.mFireBallHUDFX.activeSelf);
 		Assert.All(Shown<MeleeEnemy>(), e => Assert.True(e.IsDead));
 		player.HandleHit(10, ApplicationConfig.ENEMY.Melee, ApplicationConfig.HitType.None);
-		Assert.True(Current.Hp < hp);
+		Assert.True(Hero.Hp < hp);
 	}
 
 	[Fact]
@@ -71,10 +66,10 @@ public class HudTests : WorldTests
 		PathTests.Level1();
 		PlayerCharacter player = PlayerCharacter.Instance;
 		LifeBar bar = Assert.Single(Shown<LifeBar>());
-		Current.RegenHp = 0f;
+		Hero.RegenHp = 0f;
 
 		player.HandleHit(40, ApplicationConfig.ENEMY.Melee, ApplicationConfig.HitType.None);
-		float hit = Current.Hp / Base.Hp;
+		float hit = Hero.Hp / Base.Hp;
 		Assert.True(hit < 1f);
 		Assert.Equal(hit, bar.m_MainBar.Value);
 		Assert.Equal(1f, bar.m_SecondaryBar.Value);
@@ -85,9 +80,9 @@ public class HudTests : WorldTests
 		Assert.Equal(hit, bar.m_SecondaryBar.Value);
 		Assert.False(bar.IsUpdating);
 
-		Current.RegenHp = 3f;
+		Hero.RegenHp = 3f;
 		Frames(10);
-		Assert.Equal(Current.Hp / Base.Hp, bar.m_MainBar.Value, 4);
+		Assert.Equal(Hero.Hp / Base.Hp, bar.m_MainBar.Value, 4);
 		Assert.True(bar.m_MainBar.Value > hit);
 
 		float from = bar.m_SecondaryBar.Value;
@@ -118,8 +113,7 @@ public class HudTests : WorldTests
 	[Fact]
 	public void TheHeroViewShowsTheEquipmentOnHudWithItsShadowInMenusOnDefaultInLevelsAndTheShopsNationFX()
 	{
-		LauncherScene.Start();
-		Frames(30);
+		Started();
 		CurrentUserManager user = CurrentUserManager.Instance;
 		user.AddOrSubtractCoins(320);
 		foreach (string item in new[] { "Shield_Ice_0", "Flag_Rock_0" })

@@ -15,21 +15,6 @@ public class ScreenTests : WorldTests
 		EngineHost.DataPath = null;
 	}
 
-	static ApplicationManager Started()
-	{
-		LauncherScene.Start();
-		Frames(30);
-		return ApplicationManager.Instance;
-	}
-
-	static UIButton Control(string label)
-	{
-		foreach (UIButton button in (UIButton[])Object.FindObjectsOfType(typeof(UIButton)))
-			if (button.name == label || (button is UIListButton && ((UIListButton)button).Text == label))
-				return button;
-		return null;
-	}
-
 	static new T Shown<T>() where T : Object
 	{
 		Object[] shown = Object.FindObjectsOfType(typeof(T));

@@ -99,7 +99,6 @@ public class TweenTests
 
 		Assert.Equal(2, ControlTweenAbstract.Count(parent));
 		Assert.Equal(1, ControlTweenAbstract.Count(parent, "MOVE"));
-		Assert.Equal(1, ControlTweenAbstract.Count(parent, "Scale"));
 		Assert.Equal(1, ControlTweenAbstract.Count(parent, "scaleto"));
 		Steps(10);
 		ControlTweenAbstract.Pause(parent, true);

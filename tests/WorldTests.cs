@@ -47,18 +47,42 @@ public abstract class WorldTests : IDisposable
 	}
 
 	/// <summary>
+	/// The hero's current stats.
+	/// </summary>
+	protected static GlobalStat Hero
+	{
+		get { return CurrentUserManager.Instance.CurrentHero.CurrentStat; }
+	}
+
+	/// <summary>
+	/// The launcher's first scene, once its first screen shows.
+	/// </summary>
+	protected static ApplicationManager Started()
+	{
+		LauncherScene.Start();
+		Frames(30);
+		return ApplicationManager.Instance;
+	}
+
+	/// <summary>
+	/// The shown control with that object name or label.
+	/// </summary>
+	protected static UIButton Control(string label)
+	{
+		foreach (UIButton button in Shown<UIButton>())
+			if (button.name == label || (button is UIListButton && ((UIListButton)button).Text == label))
+				return button;
+		return null;
+	}
+
+	/// <summary>
 	/// The launcher's menu (started if need be), then presses the level's button (its label, e.g. "Level 1").
 	/// </summary>
 	protected static void PressLevel(string i_Level)
 	{
 		if (ApplicationManager.Instance == null)
-		{
-			LauncherScene.Start();
-			Frames(30);
-		}
-		foreach (UIListButton button in Shown<UIListButton>())
-			if (button.Text == i_Level)
-				Assert.True(UIManager.instance.Press(button));
+			Started();
+		Assert.True(UIManager.instance.Press(Control(i_Level)));
 	}
 
 	protected static T[] Shown<T>() where T : Object

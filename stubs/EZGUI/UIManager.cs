@@ -45,12 +45,12 @@ public class UIManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Removes every entry of the camera; true when there was one.
+	/// Removes every entry of the camera.
 	/// </summary>
-	public bool RemoveCamera(ref Camera i_Camera)
+	public void RemoveCamera(ref Camera i_Camera)
 	{
 		Camera camera = i_Camera;
-		return m_ListCameraSettings.RemoveAll(s => s.camera == camera) > 0;
+		m_ListCameraSettings.RemoveAll(s => s.camera == camera);
 	}
 
 	/// <summary>

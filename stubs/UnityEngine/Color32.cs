@@ -2,12 +2,8 @@
 
 namespace UnityEngine
 {
-	/// <summary>RGBA colour in bytes (0..255).</summary>
+	/// <summary>RGBA colour in bytes (the game only copies arrays of them).</summary>
 	public struct Color32
 	{
-		public byte r;
-		public byte g;
-		public byte b;
-		public byte a;
 	}
 }

@@ -23,7 +23,6 @@ namespace UnityEngine
 		public override string name
 		{
 			get { return m_GameObject != null ? m_GameObject.name : base.name; }
-			set { if (m_GameObject != null) m_GameObject.name = value; else base.name = value; }
 		}
 
 		public T GetComponent<T>() where T : class { return m_GameObject.GetComponent<T>(); }

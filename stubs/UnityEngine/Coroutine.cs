@@ -36,7 +36,6 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour m_Owner;
 		internal string m_Name;
-		internal IEnumerator m_Root;
 		internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
 		internal object m_Wait;
 		internal float m_ResumeAt;

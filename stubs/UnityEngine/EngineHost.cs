@@ -81,12 +81,6 @@ namespace UnityEngine
 			Input.s_PendingKeys.Add(key);
 		}
 
-		public static void SetScreenSize(int width, int height)
-		{
-			Screen.s_Width = width;
-			Screen.s_Height = height;
-		}
-
 		public static void SetSystemLanguage(SystemLanguage language)
 		{
 			Application.s_SystemLanguage = language;

@@ -106,19 +106,14 @@ namespace UnityEngine
 
 		public T[] GetComponentsInChildren<T>() where T : class
 		{
-			return GetComponentsInChildren<T>(false);
-		}
-
-		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : class
-		{
 			List<T> found = new List<T>();
-			Collect(this, found, true, includeInactive);
+			Collect(this, found);
 			return found.ToArray();
 		}
 
-		static void Collect<T>(GameObject go, List<T> found, bool children, bool includeInactive) where T : class
+		static void Collect<T>(GameObject go, List<T> found) where T : class
 		{
-			if (!includeInactive && !go.activeInHierarchy && !go.m_IsAsset)
+			if (!go.activeInHierarchy && !go.m_IsAsset)
 				return;
 			foreach (Component c in go.m_Components)
 			{
@@ -126,11 +121,8 @@ namespace UnityEngine
 				if (t != null && !c.m_Destroyed)
 					found.Add(t);
 			}
-			if (children)
-			{
-				foreach (Transform child in go.transform.m_Children.ToArray())
-					Collect(child.gameObject, found, true, includeInactive);
-			}
+			foreach (Transform child in go.transform.m_Children.ToArray())
+				Collect(child.gameObject, found);
 		}
 
 		public void SendMessage(string methodName)

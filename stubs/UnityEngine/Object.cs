@@ -28,11 +28,6 @@ namespace UnityEngine
 			return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
 		}
 
-		public override string ToString()
-		{
-			return name + " (" + GetType().Name + ")";
-		}
-
 		static bool IsNull(Object o)
 		{
 			return ReferenceEquals(o, null) || o.m_Destroyed;

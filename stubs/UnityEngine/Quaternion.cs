@@ -1,6 +1,5 @@
 // Part of the stand-in for the Unity engine, written from the game's callers.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -141,14 +140,6 @@ namespace UnityEngine
 		{
 			float n = (float)Math.Sqrt(Dot(q, q));
 			return n > 0.0f ? new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n) : identity;
-		}
-
-		public override bool Equals(object other) { return other is Quaternion q && x.Equals(q.x) && y.Equals(q.y) && z.Equals(q.z) && w.Equals(q.w); }
-		public override int GetHashCode() { return HashCode.Combine(x, y, z, w); }
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
 		}
 	}
 }

@@ -2,12 +2,8 @@
 
 namespace UnityEngine
 {
-	/// <summary>An axis-aligned rectangle: position of its minimum corner and size.</summary>
+	/// <summary>An axis-aligned rectangle (the game only declares one).</summary>
 	public struct Rect
 	{
-		public float x;
-		public float y;
-		public float width;
-		public float height;
 	}
 }

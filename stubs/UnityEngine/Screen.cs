@@ -1,7 +1,7 @@
 // Part of the stand-in for the Unity engine, written from the game's callers.
 namespace UnityEngine
 {
-	/// <summary>Screen size in pixels, set by the host (EngineHost.SetScreenSize; 1280x720 by default).</summary>
+	/// <summary>Screen size in pixels: 1280x720.</summary>
 	public static class Screen
 	{
 		internal static int s_Width = 1280;

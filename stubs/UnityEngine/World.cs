@@ -303,7 +303,6 @@ namespace UnityEngine
 			Coroutine coroutine = new Coroutine();
 			coroutine.m_Owner = owner;
 			coroutine.m_Name = name;
-			coroutine.m_Root = routine;
 			coroutine.m_Stack.Push(routine);
 			s_Routines.Add(coroutine);
 			coroutine.Advance(s_Frame);
