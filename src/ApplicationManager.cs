@@ -162,7 +162,10 @@ public class ApplicationManager : MonoBehaviour
 		if(s_Instance == null)
 			s_Instance = this;
 		else
+		{
 			Destroy(this.gameObject);
+			return;
+		}
 
 		// Reading ApplicationData 
 		m_ApplicationData = ApplicationConfig.ApplicationData.LoadBuildbotConfig();
@@ -189,7 +192,8 @@ public class ApplicationManager : MonoBehaviour
 
 	private void OnDestroy()
 	{
-		s_Instance = null;
+		if (s_Instance == this)
+			s_Instance = null;
 	}
 
 	#region FIX_ANDROID_MESH_HIDDEN

@@ -22,7 +22,10 @@ public class ComplementLevelDesign : MonoBehaviour
 #region --------------------- MONOBEHAVIOUR FUNCTIONS ---------------------
     void OnDestroy()
     {
-        m_Instance = null;
+        if (m_Instance == this)
+        {
+            m_Instance = null;
+        }
     }
 
     void Awake()

@@ -534,13 +534,16 @@ public class CurrentUserManager : MonoBehaviour
         {
             m_Inventory.Add(PartItem.ReadStats((TextAsset)i_Object));
 
-            // Only items that load as non-null are counted. The upgrade groups are rebuilt once,
-            // when the last expected item arrives. A null load keeps the count short, so the
-            // rebuild never runs.
+            // The upgrade groups are rebuilt once, when the last expected item arrives.
             if (m_Inventory.Count == m_CountInventory)
             {
                 ResetUpgradableItems();
             }
+        }
+        // An item that fails to load is no longer expected.
+        else if (m_Inventory.Count == --m_CountInventory)
+        {
+            ResetUpgradableItems();
         }
     }
 

@@ -187,6 +187,9 @@ public class InputDetectionManager : MonoBehaviour
 
 	void OnDestroy()
 	{
+		if (m_Instance != this)
+			return;
+
 		m_BaseTrail  	        = null;
 		m_HUDCamera	            = null;
 		m_CallbackCollisionHit	= null;
@@ -262,7 +265,7 @@ public class InputDetectionManager : MonoBehaviour
 	{
 		Trail = Instantiate ((GameObject)_obj) as GameObject;
 
-		if(m_SourceTrail == null && Trail)
+		if(m_SourceTrail != null && Trail)
 		{
 			SetTrail(m_DefaultTrailSize, m_DefaultTrailSize);
 		}
@@ -599,7 +602,7 @@ public class InputDetectionManager : MonoBehaviour
 			return;
 		}
 		
-		// Queued entries that are null or no longer registered stay in the removal list.
+		// Every queued entry is applied once, then the removal list is emptied.
 		for(int i = i_ListObjectRemove.Count -1 ; i >= 0 ; --i)
 		{
 			if(i_ListObjectRemove[i] != null && i_ListObject.Contains(i_ListObjectRemove[i]))
@@ -608,5 +611,6 @@ public class InputDetectionManager : MonoBehaviour
 				i_ListObjectRemove.Remove(i_ListObjectRemove[i]);
 			}
 		}
+		i_ListObjectRemove.Clear();
 	}
 }

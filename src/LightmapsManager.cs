@@ -154,12 +154,14 @@ public class LightmapsManager : BaseManager
 	protected override void OnDestroy()
 	{
 		base.OnDestroy();
-		m_Instance = null;
+		if (m_Instance == this)
+			m_Instance = null;
 	}
 	
 	void Update()
 	{
-		Camera.main.transform.Translate(Vector3.back * 0.001f);
+		if (DebugMode && Camera.main)
+			Camera.main.transform.Translate(Vector3.back * 0.001f);
 	}
 
 	public void LoadLightMap(ApplicationConfig.LIGHTMAP_AMBIANCE i_Ambiance)
@@ -286,7 +288,7 @@ public class LightmapsManager : BaseManager
 			// Indices follow the order of LightmapSettings.lightmaps, matching the numbering
 			// LoadLightMap loads.
 			indexLightmaps.m_Index = index++;
-			indexLightmaps.m_LightmapNear = lightmap.lightmapNear.name;
+			indexLightmaps.m_LightmapNear = lightmap.lightmapNear != null ? lightmap.lightmapNear.name : string.Empty;
 			indexLightmaps.m_LightmapFar = lightmap.lightmapFar.name;
 			ambianceConfig.m_LightmapsList.Add(indexLightmaps);
 		}

@@ -81,7 +81,8 @@ class LoaderManager : MonoBehaviour
 
 	void OnDestroy()
 	{
-		m_Instance = null;
+		if (m_Instance == this)
+			m_Instance = null;
 	}
 
 	void Awake()
@@ -143,7 +144,7 @@ class LoaderManager : MonoBehaviour
 
 	public void AddResources(string i_Category, string i_PrefabName, Type i_Type, int i_Count)
 	{
-		AddResources(i_PrefabName, i_Category, i_PrefabName, typeof(GameObject), i_Count);
+		AddResources(i_PrefabName, i_Category, i_PrefabName, i_Type, i_Count);
 	}
 
 	public void AddResources(string i_KeyValue, string i_Category, string i_PrefabName, int i_Count)
@@ -169,6 +170,8 @@ class LoaderManager : MonoBehaviour
 		{
 			return;
 		}
+		// A preload still running for the previous state stops here.
+		StopAllCoroutines();
 		Clear();
 
 		for(int nCount = 0; nCount < mObjectToPoolTest[(int)i_GameState].mObjectToPool.Count; ++nCount)

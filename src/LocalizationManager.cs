@@ -97,8 +97,9 @@ public class LocalizationManager : BaseManager
 	protected override void OnDestroy()
 	{
 		base.OnDestroy();
-		// This runs for any destroyed instance, leaving Instance null until another Awake sets it.
-		m_Instance = null;
+		// Only the kept instance clears Instance; a destroyed later instance leaves it set.
+		if (m_Instance == this)
+			m_Instance = null;
 	}
 
 	protected override void Awake()

@@ -27,7 +27,8 @@ public class OBBDownloadScreen : AbstractScreen
 	{
 		base.Start();
 
-		DisableDownloadScreen();
+		if (GooglePlayDownloader.GetMainOBBPath(m_ExpPath) != null)
+			DisableDownloadScreen();
 
 		if (!m_Skipping)
 		{

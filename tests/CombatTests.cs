@@ -45,6 +45,19 @@ public class CombatTests : WorldTests
 	{
 		MeleeEnemy enemy = Level<MeleeEnemy>("Level 1")[0];
 		ulong coins = CurrentUserManager.Instance.CurrentCoins;
+		InputDetectionManager input = InputDetectionManager.Instance;
+		Assert.Equal(input.m_DefaultTrailSize, input.Trail.transform.FindChild("Trail").GetComponent<TrailRenderer>().startWidth);
+
+		// A second manager removes itself and leaves the first; an enemy queued for removal twice and
+		// registered again stays registered.
+		new GameObject("InputDetectionManager2").AddComponent<InputDetectionManager>();
+		input.RemoveCollisionObject(enemy);
+		input.RemoveCollisionObject(enemy);
+		Frames(1);
+		input.AddCollisionObject(enemy);
+		Frames(1);
+		Assert.Same(input, InputDetectionManager.Instance);
+		Assert.Contains(enemy, input.HitObjects);
 		float hit = Hero.Atk * (1f - enemy.CurrentStat.Def);
 
 		// The hit circle's radius is measured on the screen: a swipe just outside it misses.

@@ -276,6 +276,7 @@ public class EngineBehaviourTests
 		MultiResolutionManager extraResolution = new GameObject("Resolution2").AddComponent<MultiResolutionManager>();
 		EngineHost.Step(0.1f);
 		Assert.True(design != null && extraDesign == null && extraResolution == null);
+		Assert.Same(design, ComplementLevelDesign.Instance);
 		Assert.Same(resolution, MultiResolutionManager.Instance);
 	}
 }

@@ -74,10 +74,15 @@ public class LightmapTests : IDisposable
 		SaveInNewRun("Forest", ApplicationConfig.LIGHTMAP_AMBIANCE.Night, 2);
 		SaveInNewRun("Cave", ApplicationConfig.LIGHTMAP_AMBIANCE.Day, 1);
 		SaveInNewRun("Cave", ApplicationConfig.LIGHTMAP_AMBIANCE.Day, 1);
+		// A slot with no near lightmap, as with single lightmaps, saves too.
+		SetSlots(1);
+		LightmapSettings.lightmaps[0].lightmapNear = null;
+		LightmapsManager.SaveCurrentConfig("Cave", ApplicationConfig.LIGHTMAP_AMBIANCE.Night);
+		EngineHost.Reset();
 
 		LightmapsManager manager = new GameObject("Lightmaps").AddComponent<LightmapsManager>();
 		Assert.Equal(new[] { 0, 1 }, manager.GetSceneAmbiances("Forest"));
-		Assert.Equal(new[] { 0 }, manager.GetSceneAmbiances("Cave"));
+		Assert.Equal(new[] { 0, 1 }, manager.GetSceneAmbiances("Cave"));
 		Assert.Null(manager.GetSceneAmbiances("Nowhere"));
 	}
 
@@ -117,6 +122,7 @@ public class LightmapTests : IDisposable
 		// Day from Start, then TryMe applies the scene's only saved ambiance, Night, every second,
 		// even though the pebble before the rock has no Night data.
 		Assert.Equal(new[] { 2, 3 }, indices);
+		Assert.Equal(Vector3.zero, Camera.main.transform.position);
 
 		LightmapsManager.Instance.LoadLightMap(ApplicationConfig.LIGHTMAP_AMBIANCE.Night);
 		Texture2D night = Resources.Load("Lightmaps/Forest/Night/LightmapFar-0") as Texture2D;

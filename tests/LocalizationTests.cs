@@ -27,6 +27,13 @@ public class LocalizationTests
 		Assert.Equal("MISSING LANG:NO_SUCH_KEY", l_Manager.GetString("NO_SUCH_KEY"));
 
 		Assert.Equal("Stufe $value$", NewManager(SystemLanguage.German).GetString("LEVEL_BTN"));
+
+		// A later manager, once destroyed, leaves the first one as the instance.
+		LocalizationManager l_Kept = LocalizationManager.Instance;
+		GameObject l_Extra = new GameObject("LocalizationManager2");
+		l_Extra.AddComponent<LocalizationManager>();
+		Object.DestroyImmediate(l_Extra);
+		Assert.Same(l_Kept, LocalizationManager.Instance);
 	}
 
 	[Fact]

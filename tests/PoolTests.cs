@@ -133,5 +133,12 @@ public class PoolTests
 		Assert.NotNull(pool.GetObjectForType("Enemy", true));
 		Assert.NotNull(pool.GetObjectForType("Enemy", true));
 		Assert.Null(pool.GetObjectForType("Enemy", true));
+
+		// A state launched while the previous preload runs ends once.
+		loader.Launch(() => ends++, ApplicationConfig.GAMESTATE.Menu);
+		loader.Launch(() => ends++, ApplicationConfig.GAMESTATE.Game);
+		EngineHost.Step(0.1f);
+		EngineHost.Step(0.1f);
+		Assert.Equal(2, ends);
 	}
 }

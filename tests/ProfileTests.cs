@@ -47,6 +47,28 @@ public class ProfileTests : WorldTests
         Assert.Null(lUser.GetCurrentEquip(PartItem.TYPEITEM.Shield));
         Assert.Equal(0UL, lUser.CurrentCoins);
         Assert.Equal(-1, lUser.GetMaxLevelReached());
+
+        // An item that fails to load is left out, and the rest still make the groups and the hero.
+        string lData = Application.dataPath;
+        foreach (string lFile in Directory.GetFiles(Path.Combine(lData, "Resources/Info"), "*", SearchOption.AllDirectories))
+        {
+            string lCopy = Path.Combine(m_Save, Path.GetRelativePath(lData, lFile));
+            Directory.CreateDirectory(Path.GetDirectoryName(lCopy));
+            File.Copy(lFile, lCopy);
+        }
+        File.Delete(Path.Combine(m_Save, "Resources/Info/Items/Flag_Rock_1.bytes"));
+        EngineHost.DataPath = m_Save;
+        try
+        {
+            lUser = NewWorld();
+            Assert.Equal(24, lUser.Inventory.Count);
+            Assert.Equal(13, lUser.m_UpgradableItems.Count);
+            Assert.Equal(GlobalStat.NATION.Fire, lUser.CurrentHero.m_InfoStat.Nation);
+        }
+        finally
+        {
+            EngineHost.DataPath = lData;
+        }
     }
 
     [Fact]

@@ -36,6 +36,13 @@ public class ScreenTests : WorldTests
 		Assert.NotNull(Shown<LevelSelectorScreen>());
 		Assert.False(ApplicationManager.Instance.IsLockScreen);
 		Assert.False(UIManager.instance.IsInputLocked());
+
+		// The first scene loaded again: its manager is a duplicate that goes away at once.
+		ApplicationManager app = ApplicationManager.Instance;
+		Application.LoadLevel(LauncherScene.FirstScene);
+		Frames(30);
+		Assert.Same(app, ApplicationManager.Instance);
+		Assert.Equal(LauncherScene.FirstScene, Application.loadedLevelName);
 	}
 
 	[Fact]
@@ -231,6 +238,11 @@ public class ScreenTests : WorldTests
 		int launched = 0;
 		EngineHost.RegisterScene(LauncherScene.FirstScene, () => launched++);
 		new GameObject("OBB").AddComponent<OBBDownloadScreen>();
+		Frames(30);
+		// The expansion file is fetched, and the launcher opens once it is there.
+		Assert.Equal(0, launched);
+		Assert.Contains("GooglePlayDownloader: no store, no expansion file is fetched", m_Log);
+		File.WriteAllBytes(Path.Combine(m_Save, "main.1.obb"), new byte[0]);
 		Frames(30);
 		Assert.Equal(LauncherScene.FirstScene, Application.loadedLevelName);
 		Assert.Equal(1, launched);
