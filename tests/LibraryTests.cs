@@ -59,6 +59,12 @@ public class LibraryTests
 		Binary64 twentyFour = 24.0;
 		twentyFour.Significand = 1.25;
 		Assert.Equal(20.0, twentyFour.AsDouble);
+		// Neighbours on either side of a multiple of 262144 are equal, and a set finds one by the other.
+		Binary64 below = 1.0;
+		below.Index |= 0x3FFFFL;
+		Binary64 above = below;
+		above++;
+		Assert.Contains(above, new HashSet<Binary64> { below });
 	}
 
 	[Fact]

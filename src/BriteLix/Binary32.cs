@@ -175,9 +175,9 @@ namespace BriteLix {
         }
 
         public override int GetHashCode() {
-            // Masks the low bits of Index with the tolerance, so only a tolerance of 2^n-1 groups
-            // nearby values.
-            return (Index & ~mUlps).GetHashCode();
+            // Values within the tolerance are equal, and neighbours chain across any grouping of
+            // Index, so every value shares one hash.
+            return 0;
         }
 
         public static implicit operator Binary32(float aVal) { return new Binary32(aVal); }

@@ -257,9 +257,9 @@ namespace BriteLix
         
         public override int GetHashCode()
         {
-            // Masking with the tolerance is meant to keep the hash steady when values differ by
-            // only a few ULPs.
-            return (this.Index & ~mUlps).GetHashCode();
+            // Values within the tolerance are equal, and neighbours chain across any grouping of
+            // Index, so every value shares one hash.
+            return 0;
         }
 
         #endregion

@@ -21,8 +21,9 @@ namespace XmlTool
 		public XmlParser(string iFilePath)
 		{
 			// The whole file is read into one string before parsing. A missing file throws here.
-			StreamReader streamReader = new StreamReader(iFilePath);
-			string rest = streamReader.ReadToEnd();
+			string rest;
+			using (StreamReader streamReader = new StreamReader(iFilePath))
+				rest = streamReader.ReadToEnd();
 			mRootNode = new XmlNode(rest, out rest);
 		}
 
