@@ -222,6 +222,8 @@ public class BaseEnemy : BaseCharacter
 		string anim = i_Hurt ? PlayerCharacter.Instance.mFXHurtAnim : PlayerCharacter.Instance.mFXDeathAnim;
 		mHurtDeathFX.animation.Play( anim );
 
+		// The earlier effect's pending removal would cut this one short.
+		CancelInvoke("KillHurtDeathFX");
 		Invoke("KillHurtDeathFX", 2.0f);
 	}
 

@@ -84,6 +84,7 @@ public class ControlTween : ControlTweenAbstract
             // to defer any registration that arrives mid-update.
             InProgress = false;
         }
+        InProgress = false;
 
         foreach (SavedVariables entry in l_Complete)
             m_savedVariablesList.Remove(entry);
@@ -135,6 +136,7 @@ public class ControlTween : ControlTweenAbstract
 
             InProgress = false;
         }
+        InProgress = false;
 
         foreach (SavedVariables entry in l_Complete)
             m_savedVariablesList.Remove(entry);

@@ -65,6 +65,7 @@ public class ControlTweenForPhysic : ControlTweenAbstract
             // reads it to decide whether to defer new tweens.
             InProgress = false;
         }
+        InProgress = false;
         // Removal is deferred to here because changing the list inside the foreach would throw.
         foreach (SavedVariables d in savedVariablesDone)
             m_savedVariablesList.Remove(d);
@@ -113,6 +114,7 @@ public class ControlTweenForPhysic : ControlTweenAbstract
             }
             InProgress = false;
         }
+        InProgress = false;
         foreach (SavedVariables savedVariables in savedVariablesDone)
             m_savedVariablesList.Remove(savedVariables);
         // With no tweens left, FixedUpdate stops doing work until RegisterVariables sees an empty

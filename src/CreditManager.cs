@@ -447,8 +447,9 @@ public class CreditManager : MonoBehaviour{
 	public void GenerateCredits()
 	{
 		m_TitleSize			=	m_GroupSize;
-		// Names are ten times the title height; a group size of 6 gives 60.
-		m_NameSize			= 	m_TitleSize*10;
+		// Names are as tall as the group title, so with the defaults (6) they fit in the 10
+		// between two names.
+		m_NameSize			= 	m_TitleSize;
 		m_CurrentPos		=	0; 
 		
 		int	CreditObjectCount = m_CreditObjects.Count;

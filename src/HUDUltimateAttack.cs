@@ -100,9 +100,9 @@ public class HUDUltimateAttack : MonoBehaviour
 
     public void UseUltimateAttack()
     {
-        // && binds tighter than ||, so this returns if the dragon exists and is dead, or if power
-        // is not full.
-        if (PlayerCharacter.Instance.m_ScriptPlayerDragon != null && PlayerCharacter.Instance.IsDead
+        // The fireball leaves from the dragon's head: no dragon, a dead player or a power that
+        // is not full refuses the attack.
+        if (PlayerCharacter.Instance.m_ScriptPlayerDragon == null || PlayerCharacter.Instance.IsDead
         || PlayerCharacter.Instance.IsPowerFull == false)
             return;
         PlayerCharacter.Instance.Power = 0.0f;

@@ -200,6 +200,10 @@ public class HeroCustomisation : MonoBehaviour {
 	{
 		if(_obj != null && LevelManager.Instance == null)
 		{
+			if(m_Current_Shadow != null)
+			{
+				Destroy(m_Current_Shadow);
+			}
 			m_Current_Shadow = Instantiate(_obj) as GameObject;
 			m_Current_Shadow.transform.parent = m_TAG_Shadow;
 			m_Current_Shadow.transform.localPosition = Vector3.zero;

@@ -74,6 +74,7 @@ public class ShakeScript : MonoBehaviour
 		void ShakeComplete ()
 		{
 				m_isRunning = false;
+				m_transform.position = m_vector3s [0];
 				if (m_callbackTarget != null) {
 						m_callbackTarget.SendMessage (m_callback);
 				}

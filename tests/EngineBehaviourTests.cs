@@ -115,7 +115,7 @@ public class EngineBehaviourTests
 		EngineHost.Step(0.1f);
 		EngineHost.Step(0.1f);
 		Assert.Equal(1, receiver.m_Calls);
-		Assert.Equal(last, shake.transform.position);
+		Assert.Equal(start, shake.transform.position);
 		Assert.True(Vector3.Distance(last, start) <= 0.23f);
 	}
 

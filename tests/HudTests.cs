@@ -36,6 +36,14 @@ public class HudTests : WorldTests
 		Assert.Equal(Base.Power / 2f, Hero.Power);
 		Assert.Empty(Shown<UltimateFX>());
 
+		// Without a dragon to send it, a full power's ultimate is refused.
+		PlayerDragon dragon = player.m_ScriptPlayerDragon;
+		player.m_ScriptPlayerDragon = null;
+		player.Power = Base.Power;
+		Assert.True(UIManager.instance.Press(button));
+		Assert.Equal(Base.Power, Hero.Power);
+		player.m_ScriptPlayerDragon = dragon;
+
 		player.Power = Base.Power;
 		Assert.Equal(1f, hud.mProgressBar.Value);
 		Assert.Equal(1, hud.mFireball.CurrentAnim);
@@ -137,6 +145,9 @@ public class HudTests : WorldTests
 			Assert.Equal(LayerMask.NameToLayer("Hud"), tags[i].GetChild(0).gameObject.layer);
 		}
 		Assert.Equal(LayerMask.NameToLayer("Hud_Shadow"), view.m_TAG_Shadow.GetChild(0).gameObject.layer);
+		view.UpdateItemsForEquip();
+		Frames(1);
+		Assert.Equal(1, view.m_TAG_Shadow.childCount);
 		view.ShowFxNation(CustomisationScreen.Customisation_Category.SWORD, GlobalStat.NATION.Fire);
 		Assert.Equal("SwordFX(Clone)", view.m_TAG_Weapon.GetChild(1).name);
 		view.ShowFxNation(CustomisationScreen.Customisation_Category.SWORD, GlobalStat.NATION.Ice);

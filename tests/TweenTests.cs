@@ -148,14 +148,25 @@ public class TweenTests
 	{
 		EngineHost.Reset();
 		GameObject go = Make("mover", out ControlTween ct);
-		ct.MoveTo(go, new Vector3(1, 0, 0), 0.5f);
-		// The pass that finishes the tween ends with the control still inside its update.
-		Steps(7);
+		int countInside = -1;
+		Callback<object> onUpdate = v =>
+		{
+			if (countInside < 0)
+			{
+				ct.MoveTo(go, new Vector3(1, 0, 0), 0.5f);
+				countInside = ControlTweenAbstract.Count(go);
+			}
+		};
+		ct.ValueTo(go, ValnorexTween.Hash("from", 0f, "to", 1f, "time", 0.3f, "onupdate", onUpdate));
+		Steps(2);
+		Assert.Equal(1, countInside);
+		Assert.Equal(2, ControlTweenAbstract.Count(go));
+		Steps(8);
+		Near(new Vector3(1, 0, 0), go.transform.position);
 		Assert.Equal(0, ControlTweenAbstract.Count(go));
 
+		// Once the pass is over, a new tween registers at once.
 		ct.MoveTo(go, new Vector3(1, 1, 0), 0.5f);
-		Assert.Equal(0, ControlTweenAbstract.Count(go));
-		Steps(1);
 		Assert.Equal(1, ControlTweenAbstract.Count(go));
 		Steps(8);
 		Near(new Vector3(1, 1, 0), go.transform.position);

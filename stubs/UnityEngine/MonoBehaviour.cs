@@ -51,5 +51,11 @@ namespace UnityEngine
 		{
 			World.AddInvoke(this, methodName, time);
 		}
+
+		/// <summary>Drops this script's pending Invokes of that method.</summary>
+		public void CancelInvoke(string methodName)
+		{
+			World.CancelInvokes(this, methodName);
+		}
 	}
 }

@@ -324,6 +324,11 @@ namespace UnityEngine
 			s_Invokes.Add((owner, name, Time.time + time));
 		}
 
+		internal static void CancelInvokes(MonoBehaviour owner, string name)
+		{
+			s_Invokes.RemoveAll(i => i.owner == owner && i.name == name);
+		}
+
 		static void RunRoutines()
 		{
 			foreach (Coroutine c in s_Routines.ToArray())
