@@ -23,6 +23,6 @@ public class LoadingPopup : BasePopup
 
     private void ClosePopup()
     {
-        m_ScreenStateMachine.SetState(3);
+        m_ScreenStateMachine.SetState(STATE_OUT);
     }
 }

@@ -11,7 +11,7 @@ public class MeleeEnemy : BaseEnemy
         /// Numbering starts at 5 because these ids are compared as ints alongside BaseEnemyStates,
         /// and the two sets must not overlap.
         /// </summary>
-        MeleeAttack = 5,
+        MeleeAttack = (int)BaseEnemyStates.Count,
         Hurt,
         Hurt2,
         Count

@@ -20,7 +20,7 @@ public class QuitPopup : BasePopup
 
     public void ButtonNoOnTap()
     {
-        m_ScreenStateMachine.SetState(3);
+        m_ScreenStateMachine.SetState(STATE_OUT);
     }
 
     public void ButtonYesOnTap()

@@ -14,7 +14,7 @@ public class RangeEnemy : BaseEnemy
         /// Starts at 5 for the same reason as the melee states: the ids share one int space with
         /// BaseEnemyStates.
         /// </summary>
-        RangeAttackIn = 5,
+        RangeAttackIn = (int)BaseEnemyStates.Count,
         RangeAttackLoop,
         RangeAttackOut,
         RangeAttackThrow,
@@ -84,9 +84,9 @@ public class RangeEnemy : BaseEnemy
 		AddTransition(RangeEnemyStates.RangeAttackLoop, RangeEnemyStates.RangeAttackOut, () => mEnemyRangeAttackLoop.TimeSinceEnter > mBaseStat.TimeBetweenAttack && mFireBallThrownCount >= mBaseStat.Hp);
         // Leaving waits until every fireball has been pooled, so none is left flying without its
         // thrower.
-        AddTransition(RangeEnemyStates.RangeAttackLoop, BaseEnemyStates.Leave, () => mFireBallThrownCount >= mBaseStat.Hp && mLaunchedFireBall.Count <= 0 && GetCurrentState() != 4);
+        AddTransition(RangeEnemyStates.RangeAttackLoop, BaseEnemyStates.Leave, () => mFireBallThrownCount >= mBaseStat.Hp && mLaunchedFireBall.Count <= 0 && GetCurrentState() != (int)BaseEnemyStates.Death);
         AddTransition(BaseEnemyStates.Leave, BaseEnemyStates.Inactive, () => mEnemyLeave.TimeSinceEnter > mEnemyLeave.mDuration);
-        AddTransition(BaseEnemyStates.Idle, BaseEnemyStates.Leave, () => mFireBallThrownCount >= mBaseStat.Hp && mLaunchedFireBall.Count <= 0 && GetCurrentState() != 4);
+        AddTransition(BaseEnemyStates.Idle, BaseEnemyStates.Leave, () => mFireBallThrownCount >= mBaseStat.Hp && mLaunchedFireBall.Count <= 0 && GetCurrentState() != (int)BaseEnemyStates.Death);
 	}
 	
 
@@ -116,7 +116,7 @@ public class RangeEnemy : BaseEnemy
 	        FabricManagerExt.Instance.PlaySFX_3D(FabricManagerExt.SoundEvent.en_dr_dg_slash, gameObject);
 	    }
 	    
-        if (GetCurrentState() != 3)
+        if (GetCurrentState() != (int)BaseEnemyStates.Leave)
         {
             // AngryAttack moves to Inactive when its duration ends, so a trail hit ends this
             // enemy's run.

@@ -20,6 +20,6 @@ public class ShopSuccessPopup : BasePopup
 
     public void ButtonCancelOnTap()
     {
-        m_ScreenStateMachine.SetState(3);
+        m_ScreenStateMachine.SetState(STATE_OUT);
     }
 }
