@@ -94,9 +94,7 @@ public class SignalBank<T> where T : struct
 	{
 		lock(m_ThisLock)
 		{
-			bool result = false;
-			result = ((m_Signals.ContainsKey(i_Sig)) && (m_Signals[i_Sig]));
-			return result;
+			return ((m_Signals.ContainsKey(i_Sig)) && (m_Signals[i_Sig]));
 		}
 	}
 	

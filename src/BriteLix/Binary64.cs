@@ -107,9 +107,9 @@ namespace BriteLix
                 {
                     throw new ArgumentOutOfRangeException
                     (
-                        "ComparisonToleranceUlps", (object)value,
+                        "ComparisonToleranceUlps", value,
                         string.Format("Must be between {0} and {1}, exclusively.",
-                            (object)default(long), (object)BIN64_ULPS_LIMIT)
+                            default(long), BIN64_ULPS_LIMIT)
                     );
                 }
 
@@ -195,7 +195,7 @@ namespace BriteLix
             get
             {
                 return (long)((AsUInt64 & BIN64_BITMASK_EXPONENT) >> 52) -
-                       (long)BIN64_EXPONENT_BIAS;
+                       BIN64_EXPONENT_BIAS;
             }
         }
 
