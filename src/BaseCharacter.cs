@@ -14,9 +14,9 @@ public class BaseCharacter : CharacterStateMachine
 	{
 		base.Start();
 
-		SkinnedMeshRenderer[] r_enemyMat = gameObject.GetComponentsInChildren<SkinnedMeshRenderer>();
+		SkinnedMeshRenderer[] renderers = gameObject.GetComponentsInChildren<SkinnedMeshRenderer>();
 		
-		foreach( SkinnedMeshRenderer __renderer in r_enemyMat)
+		foreach( SkinnedMeshRenderer __renderer in renderers)
 		{
 			if( EnvironmentManager.Instance != null)
 			{

@@ -340,11 +340,11 @@ public class CreditManager : MonoBehaviour{
 	public void UpdateLocalization()
 	{
 		CreditGroup cGroup = null;
-		foreach (GameObject BaseCreditObject in m_CreditObjects)
+		foreach (GameObject CreditObject in m_CreditObjects)
 		{
-			if(BaseCreditObject.GetComponent<CreditGroup>() != null)
+			if(CreditObject.GetComponent<CreditGroup>() != null)
 			{
-				cGroup = BaseCreditObject.GetComponent<CreditGroup>();
+				cGroup = CreditObject.GetComponent<CreditGroup>();
 				foreach(GameObject Item in cGroup.m_GroupItems)
 				{
 					Item.GetComponent<CreditItem>().UpdateLocalization();
@@ -352,7 +352,7 @@ public class CreditManager : MonoBehaviour{
 			}
 			// Every listed object needs a BaseCreditObject component, and every group item a
 			// CreditItem, or this throws.
-			BaseCreditObject.GetComponent<BaseCreditObject>().UpdateLocalization();
+			CreditObject.GetComponent<BaseCreditObject>().UpdateLocalization();
 		}
 	}
 	

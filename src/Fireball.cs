@@ -191,7 +191,7 @@ public class Fireball : AbstractPoolObject
     /// Only one repulse FX exists at a time; an existing one is pooled first. The argument picks
     /// which child is hidden. The FX is parented to the main camera so it moves with the view.
     /// </summary>
-    public void SpawnRepulseFX(bool i_SpawnFX)
+    public void SpawnRepulseFX(bool i_IsAttack)
     {
         if (mRepulseFX != null)
         {
@@ -200,7 +200,7 @@ public class Fireball : AbstractPoolObject
 
         mRepulseFX = PoolManager.Instance.GetObjectForType(mFXRepulseName);
 
-        var lFX = i_SpawnFX ? mFXReflectRepulseName : mFXAttackRepulseName;
+        var lFX = i_IsAttack ? mFXReflectRepulseName : mFXAttackRepulseName;
         mRepulseFX.transform.FindChild(lFX).gameObject.SetActive(false);
 
         mRepulseFX.transform.position = transform.position;

@@ -27,7 +27,7 @@ public class FpEnumAdapter<T> where T : struct
 
 	static private void ValidateInitialization()
 	{
-		string	lErrMsg1 = string.Empty;
+		string	lErrMsg = string.Empty;
 		bool	lErrFlag = false;
 		
 		foreach ( T lEnumValue in Enum.GetValues( typeof( T ) ) )
@@ -35,16 +35,16 @@ public class FpEnumAdapter<T> where T : struct
 			if ( !( mEnumsToStrings.ContainsKey( lEnumValue ) ) )
 			{
 				lErrFlag = true;
-				lErrMsg1 = lErrMsg1 + "Missing enum symbol: " + lEnumValue + ";\n";
+				lErrMsg = lErrMsg + "Missing enum symbol: " + lEnumValue + ";\n";
 			}
 			else if ( mEnumsToStrings[ lEnumValue ] != lEnumValue.ToString() )
 			{
 				lErrFlag = true;
-				lErrMsg1 = lErrMsg1 + "Incorrect string (\"" + mEnumsToStrings[ lEnumValue ] + "\") for symbol " + lEnumValue + ";\n";
+				lErrMsg = lErrMsg + "Incorrect string (\"" + mEnumsToStrings[ lEnumValue ] + "\") for symbol " + lEnumValue + ";\n";
 			}
 		}
 		if ( lErrFlag )
-			throw new Exception( "The Flash Player adapter for enum type " + typeof( T ).Name + " is not initialized correctly:\n" + lErrMsg1 );
+			throw new Exception( "The Flash Player adapter for enum type " + typeof( T ).Name + " is not initialized correctly:\n" + lErrMsg );
 	}
 
 

@@ -21,7 +21,7 @@ public class TryMe : MonoBehaviour
 		// Initialization.
 		yield return new WaitForSeconds(m_LoopTimer);
 		m_AmbianceList = LightmapsManager.Instance.GetSceneAmbiances(Application.loadedLevelName);
-		int l_Incrementation = 0;
+		int l_AmbianceIndex = 0;
 
 		if (m_AmbianceList == null) { yield break; }
 
@@ -30,17 +30,17 @@ public class TryMe : MonoBehaviour
 			yield return new WaitForSeconds(m_LoopTimer);
 
 			// Restart the loop if need.
-			if (l_Incrementation > m_AmbianceList.Length - 1)
+			if (l_AmbianceIndex > m_AmbianceList.Length - 1)
 			{
-				l_Incrementation = 0;
+				l_AmbianceIndex = 0;
 			}
 
 			// The scene's saved ambiances are applied in turn.
-			ApplicationConfig.LIGHTMAP_AMBIANCE l_RandomedAmbiance = (ApplicationConfig.LIGHTMAP_AMBIANCE)m_AmbianceList[l_Incrementation];
-			LightmapsManager.Instance.LoadLightMap(l_RandomedAmbiance);
+			ApplicationConfig.LIGHTMAP_AMBIANCE l_Ambiance = (ApplicationConfig.LIGHTMAP_AMBIANCE)m_AmbianceList[l_AmbianceIndex];
+			LightmapsManager.Instance.LoadLightMap(l_Ambiance);
 
 			// Loop.
-			l_Incrementation++;
+			l_AmbianceIndex++;
 		}
 	}
 }
