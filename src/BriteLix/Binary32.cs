@@ -77,7 +77,7 @@ namespace BriteLix {
         /// <summary>
         /// Static and shared by every Binary32; the == operator reads it directly.
         /// </summary>
-        private static int mUlps = 0xFF;
+        private static int mUlps = DEFAULT_MAX_ULPS_FLOAT;
         static private int ComparisonToleranceUlps {
             get { return mUlps; }
             set {
@@ -189,11 +189,11 @@ namespace BriteLix {
         /// NaN or infinity on either side falls back to a plain float compare, so NaN never equals
         /// itself.
         /// </summary>
-        public static bool operator ==(Binary32 aX, Binary32 aY) { return ((aX.AsUInt32 & (uint)Binary32.BIN32_BITMASK_EXPONENT) != Binary32.BIN32_INF_NAN_EXPONENT && (aY.AsUInt32 & (uint)Binary32.BIN32_BITMASK_EXPONENT) != Binary32.BIN32_INF_NAN_EXPONENT)? (Math.Abs((long)aX.Index - aY.Index) <= mUlps) : (aX.AsFloat == aY.AsFloat); }
+        public static bool operator ==(Binary32 aX, Binary32 aY) { return ((aX.AsUInt32 & Binary32.BIN32_BITMASK_EXPONENT) != Binary32.BIN32_INF_NAN_EXPONENT && (aY.AsUInt32 & Binary32.BIN32_BITMASK_EXPONENT) != Binary32.BIN32_INF_NAN_EXPONENT)? (Math.Abs((long)aX.Index - aY.Index) <= mUlps) : (aX.AsFloat == aY.AsFloat); }
         /// <summary>
         /// Kept as the exact negation of == in both branches.
         /// </summary>
-        public static bool operator !=(Binary32 aX, Binary32 aY) { return ((aX.AsUInt32 & (uint)Binary32.BIN32_BITMASK_EXPONENT) != Binary32.BIN32_INF_NAN_EXPONENT && (aY.AsUInt32 & (uint)Binary32.BIN32_BITMASK_EXPONENT) != Binary32.BIN32_INF_NAN_EXPONENT)? (Math.Abs((long)aX.Index - aY.Index) > mUlps) : (aX.AsFloat != aY.AsFloat); }
+        public static bool operator !=(Binary32 aX, Binary32 aY) { return ((aX.AsUInt32 & Binary32.BIN32_BITMASK_EXPONENT) != Binary32.BIN32_INF_NAN_EXPONENT && (aY.AsUInt32 & Binary32.BIN32_BITMASK_EXPONENT) != Binary32.BIN32_INF_NAN_EXPONENT)? (Math.Abs((long)aX.Index - aY.Index) > mUlps) : (aX.AsFloat != aY.AsFloat); }
         /// <summary>
         /// A strict order also needs the two values to be outside tolerance, matching FpComp.LT.
         /// </summary>
