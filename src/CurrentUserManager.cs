@@ -386,8 +386,7 @@ public class CurrentUserManager : MonoBehaviour
     {
         // The nation's enum value is the array index, so m_RefCurrentHero must have one entry per
         // nation in enum order.
-        InfoStatPlayer temp = InfoStatPlayer.ReadStats(m_RefCurrentHero[(int)i_Nation]);
-        return temp;
+        return InfoStatPlayer.ReadStats(m_RefCurrentHero[(int)i_Nation]);
     }
 
     public string SelectHeroDisplay(GlobalStat.NATION i_Nation)
@@ -604,9 +603,9 @@ public class CurrentUserManager : MonoBehaviour
         m_CountUpgradable = m_UpgradableItems.Count;
         DravatroSerializer<int >.Write(ao_OutputStream,m_CountUpgradable);
 
-        for (int _me = 0; _me < m_CountUpgradable; _me++)
+        for (int i = 0; i < m_CountUpgradable; i++)
         {
-            m_UpgradableItems[_me].WriteBinary(ao_OutputStream);
+            m_UpgradableItems[i].WriteBinary(ao_OutputStream);
         }
     }
 
@@ -623,11 +622,11 @@ public class CurrentUserManager : MonoBehaviour
             m_UpgradableItems.Clear();
 
             UpgradableItem tempUpgradableItems = null;
-            for (int _me = 0; _me < m_CountUpgradable; _me++)
+            for (int i = 0; i < m_CountUpgradable; i++)
             {
                 tempUpgradableItems = new UpgradableItem();
                 m_UpgradableItems.Add(tempUpgradableItems);
-                m_UpgradableItems[_me].ReadBinary(ao_InputStream);
+                m_UpgradableItems[i].ReadBinary(ao_InputStream);
             }
         }
     }

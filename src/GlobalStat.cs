@@ -352,9 +352,9 @@ public class GlobalStat : RenvoTec.IDravatroSerializable
     public RenvoTec.IDravatroSerializable ReadBinary(BinaryReader aInput)
     {
         RenvoTec.DravatroSerializer<int>.Read(aInput, ref m_Version);
-        int lValue = 0;
-        RenvoTec.DravatroSerializer<int>.Read(aInput, ref lValue);
-        m_Nation = ( NATION )lValue;
+        int lNation = 0;
+        RenvoTec.DravatroSerializer<int>.Read(aInput, ref lNation);
+        m_Nation = ( NATION )lNation;
         RenvoTec.DravatroSerializer<float>.Read(aInput, ref m_Hp);
         RenvoTec.DravatroSerializer<int>.Read(aInput, ref m_Atk);
         RenvoTec.DravatroSerializer<float>.Read(aInput, ref m_Def);

@@ -87,9 +87,9 @@ public class PartItem : AbstractStatInfo
         // A negative version reads nothing past itself.
         if (m_InfoStat.m_Version >= 0)
         {
-            int lValue = 0;
-            DravatroSerializer<int>.Read(aInput, ref lValue);
-            m_InfoStat.m_Nation = (GlobalStat.NATION)lValue;
+            int lNation = 0;
+            DravatroSerializer<int>.Read(aInput, ref lNation);
+            m_InfoStat.m_Nation = (GlobalStat.NATION)lNation;
             DravatroSerializer<float>.Read(aInput, ref m_InfoStat.m_Hp);
             DravatroSerializer<int>.Read(aInput, ref m_InfoStat.m_Atk);
             DravatroSerializer<float>.Read(aInput, ref m_InfoStat.m_Def);
@@ -107,9 +107,9 @@ public class PartItem : AbstractStatInfo
             DravatroSerializer<string>.Read(aInput, ref m_IdName);
             DravatroSerializer<int>.Read(aInput, ref m_UpgradeLevel);
 
-            int lValue2 = 0;
-            DravatroSerializer<int>.Read(aInput, ref lValue2);
-            m_TypeItem = (TYPEITEM)lValue2;
+            int lTypeItem = 0;
+            DravatroSerializer<int>.Read(aInput, ref lTypeItem);
+            m_TypeItem = (TYPEITEM)lTypeItem;
         }
 
         if (m_InfoStat.m_Version >= 2)

@@ -62,9 +62,7 @@ public class UpgradableItem : IDravatroSerializable
             lPartItem = GetPartItem(0);
         }
 
-        GlobalStat lStat = lPartItem.m_InfoStat;
-
-        return lStat;
+        return lPartItem.m_InfoStat;
     }
 
     /// <summary>
@@ -110,7 +108,6 @@ public class UpgradableItem : IDravatroSerializable
             }
         }
 
-        PartItem lPartItem = null;
         foreach (PartItem lPart in m_Upgrades)
         {
             if (lPart.m_UpgradeLevel == 0)
@@ -119,7 +116,7 @@ public class UpgradableItem : IDravatroSerializable
             }
         }
 
-        return lPartItem;
+        return null;
     }
 
     /// <summary>
@@ -212,12 +209,12 @@ public class UpgradableItem : IDravatroSerializable
 
     public IDravatroSerializable ReadBinary(BinaryReader aInput)
     {
-        int lValue = 0;
-        DravatroSerializer<int>.Read(aInput, ref lValue);
-        m_TypeItem = (PartItem.TYPEITEM)lValue;
-        int lValue2 = 0;
-        DravatroSerializer<int>.Read(aInput, ref lValue2);
-        m_Nation = (GlobalStat.NATION)lValue2;
+        int lTypeItem = 0;
+        DravatroSerializer<int>.Read(aInput, ref lTypeItem);
+        m_TypeItem = (PartItem.TYPEITEM)lTypeItem;
+        int lNation = 0;
+        DravatroSerializer<int>.Read(aInput, ref lNation);
+        m_Nation = (GlobalStat.NATION)lNation;
         DravatroSerializer<bool>.Read(aInput, ref m_Locked);
         DravatroSerializer<int>.Read(aInput, ref m_CountUpgrades);
         // Replaces any previous list; the number of parts comes from the stream.
